@@ -1,0 +1,52 @@
+/*
+ * Shows a build or removal countdown: UpdatePosition takes the bar fill and the seconds left, then
+ * writes the largest non-zero time units or a localized "completed" once none remain.
+ */
+using UnityEngine;
+using I2.Loc;
+using TMPro;
+using System;
+
+public class CBuildProgressBar : MonoBehaviour {
+
+	public tk2dUIProgressBar myTK2DProgressBar;
+	public TextMeshPro labelName;
+	public TextMeshPro labelTime;
+	public tk2dClippedSprite spriteBar;
+
+	public BaseSprite BaseSprite;
+
+	private void Start()
+	{
+		// Requires the parent to carry a BaseSprite, whose name is used as the localization key.
+		labelName.text = LocalizationManager.GetTranslation(this.transform.parent.GetComponent<BaseSprite>().MyName);
+	}
+
+	internal void UpdatePosition(float position, double timeLeft)
+	{
+		myTK2DProgressBar.Value = position;
+
+		TimeSpan timeobj = TimeSpan.FromSeconds(timeLeft);
+
+		// Only the TimeSpan's hour, minute and second parts are tested: 3725 s shows "01h:02m:05
+		// s", days are dropped, and anything under one second, or negative, shows "completed".
+		if (timeobj.Hours > 0 || timeobj.Minutes > 0 || timeobj.Seconds > 0)
+		{
+			if (timeobj.Hours > 0)
+				labelTime.text = string.Format("{0:D2}h:{1:D2}m:{2:D2} s", timeobj.Hours, timeobj.Minutes, timeobj.Seconds);
+			else if (timeobj.Minutes > 0)
+				labelTime.text = string.Format("{0:D2}m:{1:D2} s", timeobj.Minutes, timeobj.Seconds);
+			else
+				labelTime.text = string.Format("{0:D2} s", timeobj.Seconds);
+		}
+		else
+		{
+			labelTime.text = LocalizationManager.GetTranslation("completed");
+		}
+	}
+
+	public void Remove()
+	{
+		spriteBar.SetSprite("build_remove_bar");
+	}
+}
