@@ -122,7 +122,7 @@ public class BuyCard : MonoBehaviour
         AnimatingLabel = false;
     }
 
-    public virtual void BuyItem(tk2dUIItem obj)
+    public virtual void BuyItem(tk2dUIItem obj = null)
     {
     }
 
@@ -149,7 +149,7 @@ public class BuyCard : MonoBehaviour
     /// Deactivates the back card only in the tween's completion callback, so the shrinking
     /// animation stays visible.
     /// </summary>
-    protected void CloseInfo(tk2dUIItem obj)
+    protected void CloseInfo(tk2dUIItem obj = null)
     {
         BaseInterface.BackCard.transform.DOScale(Vector3.zero, 0.5f).SetEase(Ease.InBack);
         BaseInterface.BackCard.transform.DOLocalMove(new Vector3(53f, 140f, -100f), 0.5f).SetEase(Ease.InBack).OnComplete(DisableBackCard);

@@ -118,7 +118,7 @@ public class BuyPlantCard : BuyCard
 		}
 	}
 
-	public override void BuyItem(tk2dUIItem obj)
+	public override void BuyItem(tk2dUIItem obj = null)
 	{
 		GardenTutorial.instance.CloseAllArrows(true);
 

@@ -43,6 +43,11 @@ public class Garden : MonoBehaviour
 
     public frameRemoveAds frameRemoveAds;
 
+    public List<BaseSprite> AllPlantations
+    {
+        get { return FindObjectsOfType<BaseSprite>().Where(p => p.placed).ToList(); }
+    }
+
     /// <summary>
     /// Runs before Start, so the lists exist before LoadGarden, reached from Start through the
     /// player, clears and refills GardenerList.

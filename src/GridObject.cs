@@ -27,6 +27,12 @@ public class GridObjectList : IEnumerable<GridObject>
         return GetEnumerator();
     }
 
+    public int QtdeNaCena(string id)
+    {
+        GridObject gridObject;
+        return ObjectList.TryGetValue(id, out gridObject) ? gridObject.Qtde : 0;
+    }
+
     public void Delete(GridObject gridObject)
     {
         ObjectList.Remove(gridObject.Id);

@@ -1,0 +1,7 @@
+/*
+ * The character who speaks a tutorial hint in the Tutorial dialog.
+ */
+public enum TutorialPerson {
+    Jack,
+    Princess
+}

@@ -1,0 +1,232 @@
+// Stand-in for 2D Toolkit (tk2d) sprites: sprites keep the name SetSprite gave them, since the art
+// is missing (CurrentSprite.name, spriteId from the collection's name list when there is one),
+// with colour, scale, flips and sorting order; sliced sprites keep their dimensions and clipped
+// sprites their clip rectangle; collections are name lists; the animator plays a clip of frames
+// at its fps and reports completion. Own code written from how the game calls them.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// What a sprite shows: its name, and bounds (centre, size) that are zero without art.
+public class tk2dSpriteDefinition
+{
+    public string name;
+    public Vector3[] boundsData = new Vector3[2];
+    public Vector3[] untrimmedBoundsData = new Vector3[2];
+}
+
+/// A sprite collection: the names of the sprites it holds, by id.
+public class tk2dSpriteCollectionData : MonoBehaviour
+{
+    public List<string> spriteNames = new List<string>();
+
+    public int GetSpriteIdByName(string name) {
+        return spriteNames.IndexOf(name);
+    }
+}
+
+public class tk2dBaseSprite : MonoBehaviour
+{
+    [SerializeField] private string spriteName = "";
+    [SerializeField] private int _spriteId = -1;
+    [SerializeField] private Color _color = Color.white;
+    [SerializeField] private Vector3 _scale = new Vector3(1f, 1f, 1f);
+    [SerializeField] private int _sortingOrder;
+    [SerializeField] private tk2dSpriteCollectionData collection;
+
+    public tk2dSpriteCollectionData Collection {
+        get { return collection; }
+        set { collection = value; }
+    }
+
+    /// The sprite shown now (a fresh definition carrying its name).
+    public tk2dSpriteDefinition CurrentSprite {
+        get { return new tk2dSpriteDefinition { name = spriteName }; }
+    }
+
+    public int spriteId {
+        get { return _spriteId; }
+        set { SetSprite(value); }
+    }
+
+    public Color color {
+        get { return _color; }
+        set { _color = value; }
+    }
+
+    public Vector3 scale {
+        get { return _scale; }
+        set { _scale = value; }
+    }
+
+    public bool FlipX {
+        get { return _scale.x < 0f; }
+        set { if (value != FlipX) _scale = new Vector3(-_scale.x, _scale.y, _scale.z); }
+    }
+
+    public bool FlipY {
+        get { return _scale.y < 0f; }
+        set { if (value != FlipY) _scale = new Vector3(_scale.x, -_scale.y, _scale.z); }
+    }
+
+    public int SortingOrder {
+        get { return _sortingOrder; }
+        set { _sortingOrder = value; }
+    }
+
+    /// Shows the sprite of that name; true when the collection (if any) holds it.
+    public bool SetSprite(string name) {
+        spriteName = name ?? "";
+        _spriteId = collection != null ? collection.GetSpriteIdByName(spriteName) : -1;
+        return collection == null || _spriteId >= 0;
+    }
+
+    public bool SetSprite(tk2dSpriteCollectionData newCollection, string name) {
+        collection = newCollection;
+        return SetSprite(name);
+    }
+
+    /// Shows the sprite of that id in the collection.
+    public void SetSprite(int newSpriteId) {
+        _spriteId = newSpriteId;
+        if (collection != null && newSpriteId >= 0 && newSpriteId < collection.spriteNames.Count)
+            spriteName = collection.spriteNames[newSpriteId];
+    }
+
+    public void SetSprite(tk2dSpriteCollectionData newCollection, int newSpriteId) {
+        collection = newCollection;
+        SetSprite(newSpriteId);
+    }
+}
+
+public class tk2dSprite : tk2dBaseSprite
+{
+}
+
+public class tk2dSlicedSprite : tk2dBaseSprite
+{
+    [SerializeField] private Vector2 _dimensions = new Vector2(50f, 50f);
+
+    /// Size in pixels.
+    public Vector2 dimensions {
+        get { return _dimensions; }
+        set { _dimensions = value; }
+    }
+}
+
+public class tk2dClippedSprite : tk2dBaseSprite
+{
+    [SerializeField] private Vector2 _clipBottomLeft = new Vector2(0f, 0f);
+    [SerializeField] private Vector2 _clipTopRight = new Vector2(1f, 1f);
+
+    public Vector2 clipBottomLeft {
+        get { return _clipBottomLeft; }
+        set { _clipBottomLeft = value; }
+    }
+
+    public Vector2 clipTopRight {
+        get { return _clipTopRight; }
+        set { _clipTopRight = value; }
+    }
+
+    /// The shown part, in 0..1 of the sprite: x, y from bottom left, then width and height.
+    public Rect ClipRect {
+        get { return new Rect(_clipBottomLeft.x, _clipBottomLeft.y, _clipTopRight.x - _clipBottomLeft.x, _clipTopRight.y - _clipBottomLeft.y); }
+        set {
+            _clipBottomLeft = new Vector2(value.x, value.y);
+            _clipTopRight = new Vector2(value.x + value.width, value.y + value.height);
+        }
+    }
+}
+
+/// A tk2d text mesh: text and how many characters show.
+public class tk2dTextMesh : MonoBehaviour
+{
+    [SerializeField] private string _text = "";
+
+    public int maxVisibleCharacters = int.MaxValue;
+
+    public string text {
+        get { return _text; }
+        set { _text = value ?? ""; }
+    }
+
+    public void SetText(string value) {
+        text = value;
+    }
+}
+
+/// A clip: frameCount frames shown at fps; Once clips end and report, Loop clips go on.
+[Serializable]
+public class tk2dSpriteAnimationClip
+{
+    public enum WrapMode { Loop, Once }
+
+    public string name = "default";
+    public float fps = 30f;
+    public int frameCount = 30;
+    public WrapMode wrapMode = WrapMode.Once;
+}
+
+/// Plays its default clip (or a named one from its clip list) frame by frame in Update.
+public class tk2dSpriteAnimator : MonoBehaviour
+{
+    public tk2dSpriteAnimationClip DefaultClip = new tk2dSpriteAnimationClip();
+    public List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
+    public bool playAutomatically;
+
+    /// Called when a Once clip has shown its last frame.
+    public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
+
+    [NonSerialized] private tk2dSpriteAnimationClip currentClip;
+    [NonSerialized] private float clipTime;
+    [NonSerialized] private bool playing;
+
+    public tk2dSpriteAnimationClip CurrentClip {
+        get { return currentClip; }
+    }
+
+    public bool Playing {
+        get { return playing; }
+    }
+
+    private void Start() {
+        if (playAutomatically) Play();
+    }
+
+    public void Play() {
+        Play(DefaultClip ?? new tk2dSpriteAnimationClip());
+    }
+
+    public void Play(string name) {
+        var clip = clips.Find(c => c != null && c.name == name);
+        if (clip == null && DefaultClip != null && DefaultClip.name == name) clip = DefaultClip;
+        if (clip == null) {
+            Debug.LogError("tk2dSpriteAnimator: no clip named " + name);
+            return;
+        }
+        Play(clip);
+    }
+
+    public void Play(tk2dSpriteAnimationClip clip) {
+        currentClip = clip;
+        clipTime = 0f;
+        playing = true;
+    }
+
+    public void Stop() {
+        playing = false;
+    }
+
+    private void Update() {
+        if (!playing || currentClip == null) return;
+        clipTime += Time.deltaTime;
+        if (currentClip.wrapMode == tk2dSpriteAnimationClip.WrapMode.Once) {
+            float length = currentClip.fps > 0f ? currentClip.frameCount / currentClip.fps : 0f;
+            if (clipTime >= length) {
+                playing = false;
+                if (AnimationCompleted != null) AnimationCompleted(this, currentClip);
+            }
+        }
+    }
+}

@@ -1,0 +1,122 @@
+// Stand-in for UnityEngine.Camera: orthographic (and simple perspective) projection between world, viewport and screen.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
+
+    public class Camera : Behaviour
+    {
+        [SerializeField] bool m_Orthographic = true;
+        [SerializeField] float m_OrthographicSize = 5f;
+        [SerializeField] float m_FieldOfView = 60f;
+        [SerializeField] float m_Aspect = -1f;
+        [SerializeField] Rect m_Rect = new Rect(0, 0, 1, 1);
+        [SerializeField] float m_Near = 0.3f, m_Far = 1000f, m_Depth;
+        [SerializeField] Color m_Background = new Color(0.19f, 0.3f, 0.47f, 0f);
+        [SerializeField] int m_CullingMask = -1;
+        [SerializeField] CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
+
+        public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
+        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
+        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
+        public float aspect {
+            get { return m_Aspect > 0 ? m_Aspect : (pixelHeight > 0 ? pixelWidth / (float)pixelHeight : 1f); }
+            set { m_Aspect = value; }
+        }
+        public void ResetAspect() { m_Aspect = -1f; }
+        public Rect rect { get { return m_Rect; } set { m_Rect = value; } }
+        public Rect pixelRect {
+            get { return new Rect(m_Rect.x * Screen.width, m_Rect.y * Screen.height, m_Rect.width * Screen.width, m_Rect.height * Screen.height); }
+            set { m_Rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
+        }
+        public int pixelWidth { get { return (int)Math.Round(m_Rect.width * Screen.width); } }
+        public int pixelHeight { get { return (int)Math.Round(m_Rect.height * Screen.height); } }
+        public float nearClipPlane { get { return m_Near; } set { m_Near = value; } }
+        public float farClipPlane { get { return m_Far; } set { m_Far = value; } }
+        public float depth { get { return m_Depth; } set { m_Depth = value; } }
+        public Color backgroundColor { get { return m_Background; } set { m_Background = value; } }
+        public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
+        public CameraClearFlags clearFlags { get { return m_ClearFlags; } set { m_ClearFlags = value; } }
+        public RenderTexture targetTexture { get; set; }
+
+        static Camera mainCache;
+
+        public static Camera main {
+            get {
+                var m = mainCache;
+                if (!ReferenceEquals(m, null) && !m.destroyed && m.enabled && m.go.activeInHierarchy && m.go.CompareTag("MainCamera")) return m;
+                mainCache = null;
+                foreach (var o in Engine.FindObjects(typeof(Camera), false)) {
+                    var c = (Camera)o;
+                    if (c.enabled && c.CompareTag("MainCamera")) return mainCache = c;
+                }
+                return null;
+            }
+        }
+
+        public static Camera current { get { return main; } }
+
+        public static Camera[] allCameras {
+            get {
+                var list = new List<Camera>();
+                foreach (var o in Engine.FindObjects(typeof(Camera), false)) if (((Camera)o).enabled) list.Add((Camera)o);
+                return list.ToArray();
+            }
+        }
+        public static int allCamerasCount { get { return allCameras.Length; } }
+
+        // camera space: x right, y up, z forward (no scale)
+        Vector3 ToCamera(Vector3 world) { return Quaternion.Inverse(transform.rotation) * (world - transform.position); }
+        Vector3 FromCamera(Vector3 local) { return transform.position + transform.rotation * local; }
+
+        float HalfHeightAt(float z) {
+            return m_Orthographic ? m_OrthographicSize : Math.Max(1e-6f, z) * (float)Math.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
+        }
+
+        public Vector3 WorldToViewportPoint(Vector3 position) {
+            Vector3 d = ToCamera(position);
+            float hh = HalfHeightAt(d.z), hw = hh * aspect;
+            return new Vector3((d.x / hw + 1f) * 0.5f, (d.y / hh + 1f) * 0.5f, d.z);
+        }
+
+        public Vector3 ViewportToWorldPoint(Vector3 position) {
+            float hh = HalfHeightAt(position.z), hw = hh * aspect;
+            return FromCamera(new Vector3((position.x * 2f - 1f) * hw, (position.y * 2f - 1f) * hh, position.z));
+        }
+
+        public Vector3 ViewportToScreenPoint(Vector3 position) {
+            Rect r = pixelRect;
+            return new Vector3(r.x + position.x * r.width, r.y + position.y * r.height, position.z);
+        }
+
+        public Vector3 ScreenToViewportPoint(Vector3 position) {
+            Rect r = pixelRect;
+            return new Vector3((position.x - r.x) / r.width, (position.y - r.y) / r.height, position.z);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
+        public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
+
+        public Ray ViewportPointToRay(Vector3 position) {
+            if (m_Orthographic) return new Ray(ViewportToWorldPoint(new Vector3(position.x, position.y, m_Near)), transform.forward);
+            Vector3 p = ViewportToWorldPoint(new Vector3(position.x, position.y, m_Near));
+            return new Ray(transform.position, p - transform.position);
+        }
+
+        public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
+
+        // the world rectangle this camera shows at distance z (rotation ignored)
+        internal Rect ViewRect(float z) {
+            float hh = HalfHeightAt(z), hw = hh * aspect;
+            Vector3 p = transform.position;
+            return new Rect(p.x - hw, p.y - hh, hw * 2f, hh * 2f);
+        }
+    }
+
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+    }
+}

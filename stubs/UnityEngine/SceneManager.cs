@@ -1,0 +1,231 @@
+// Stand-in for UnityEngine.SceneManagement: scenes are builders the host registers by name; single and additive loads, async loads.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single = 0, Additive = 1 }
+
+    public struct Scene
+    {
+        internal int handle;
+
+        internal Scene(int handle) { this.handle = handle; }
+
+        internal SceneManager.SceneData Data {
+            get { SceneManager.SceneData d; return SceneManager.scenes.TryGetValue(handle, out d) ? d : null; }
+        }
+
+        public string name { get { var d = Data; return d == null ? null : d.name; } }
+        public int buildIndex { get { var d = Data; return d == null ? -1 : d.buildIndex; } }
+        public string path { get { var d = Data; return d == null ? null : "Assets/Scenes/" + d.name + ".unity"; } }
+        public bool isLoaded { get { var d = Data; return d != null && d.loaded; } }
+        public int rootCount { get { return GetRootGameObjects().Length; } }
+        public bool IsValid() { return Data != null; }
+
+        public GameObject[] GetRootGameObjects() {
+            var list = new List<GameObject>();
+            if (handle == 0) return list.ToArray();
+            foreach (var go in Engine.LiveObjects())
+                if (go.TransformRef.parent == null && go.sceneRef.handle == handle) list.Add(go);
+            return list.ToArray();
+        }
+
+        public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
+        public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
+        public override bool Equals(object o) { return o is Scene && ((Scene)o).handle == handle; }
+        public override int GetHashCode() { return handle; }
+    }
+
+    public static class SceneManager
+    {
+        internal class SceneData { public string name; public int buildIndex; public bool loaded; }
+        class Request { public string name; public LoadSceneMode mode; public AsyncOperation op; }
+
+        static readonly List<KeyValuePair<string, Action>> builders = new List<KeyValuePair<string, Action>>();
+        internal static readonly Dictionary<int, SceneData> scenes = new Dictionary<int, SceneData>();
+        static readonly List<Request> requests = new List<Request>();
+        static int nextHandle;
+        static Scene active, building, ddol;
+        static bool isBuilding;
+
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+        public static event UnityAction<Scene> sceneUnloaded;
+        public static event UnityAction<Scene, Scene> activeSceneChanged;
+
+        static SceneManager() { Reset(); }
+
+        internal static void Register(string name, Action build) {
+            for (int i = 0; i < builders.Count; i++)
+                if (builders[i].Key == name) { builders[i] = new KeyValuePair<string, Action>(name, build); return; }
+            builders.Add(new KeyValuePair<string, Action>(name, build));
+        }
+
+        internal static void Reset() {
+            scenes.Clear();
+            requests.Clear();
+            nextHandle = 0;
+            isBuilding = false;
+            ddol = NewScene("DontDestroyOnLoad", -1);
+            active = NewScene("", -1);   // the untitled scene the host's own objects land in before any load
+            building = default(Scene);
+        }
+
+        static Scene NewScene(string name, int index) {
+            var s = new Scene(++nextHandle);
+            scenes[s.handle] = new SceneData { name = name, buildIndex = index, loaded = true };
+            return s;
+        }
+
+        internal static Scene DontDestroyScene { get { return ddol; } }
+        internal static Scene SceneForNewObjects { get { return isBuilding ? building : active; } }
+
+        public static int sceneCount {
+            get { int n = 0; foreach (var kv in scenes) if (kv.Key != ddol.handle && kv.Value.loaded) n++; return n; }
+        }
+        public static int sceneCountInBuildSettings { get { return builders.Count; } }
+
+        public static Scene GetActiveScene() { return active; }
+
+        public static bool SetActiveScene(Scene scene) {
+            if (!scene.isLoaded || scene == ddol) return false;
+            var old = active;
+            active = scene;
+            if (activeSceneChanged != null) activeSceneChanged(old, scene);
+            return true;
+        }
+
+        public static Scene GetSceneByName(string name) {
+            foreach (var kv in scenes) if (kv.Value.loaded && kv.Value.name == name && kv.Key != ddol.handle) return new Scene(kv.Key);
+            return default(Scene);
+        }
+
+        public static Scene GetSceneByBuildIndex(int index) {
+            foreach (var kv in scenes) if (kv.Value.loaded && kv.Value.buildIndex == index && index >= 0) return new Scene(kv.Key);
+            return default(Scene);
+        }
+
+        public static Scene GetSceneAt(int index) {
+            int i = 0;
+            foreach (var kv in scenes) {
+                if (kv.Key == ddol.handle || !kv.Value.loaded) continue;
+                if (i++ == index) return new Scene(kv.Key);
+            }
+            return default(Scene);
+        }
+
+        static string NameOf(int buildIndex) {
+            return buildIndex >= 0 && buildIndex < builders.Count ? builders[buildIndex].Key : null;
+        }
+
+        static int IndexOf(string name) {
+            for (int i = 0; i < builders.Count; i++) if (builders[i].Key == name) return i;
+            // Unity also accepts the last part of a path
+            for (int i = 0; i < builders.Count; i++) if (name != null && name.EndsWith("/" + builders[i].Key)) return i;
+            return -1;
+        }
+
+        static bool Check(string name) {
+            if (IndexOf(name) >= 0) return true;
+            Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+            return false;
+        }
+
+        public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
+        public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
+        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) {
+            string n = NameOf(sceneBuildIndex);
+            if (n == null) { Debug.LogError("Cannot load scene: Invalid scene index " + sceneBuildIndex); return; }
+            LoadScene(n, mode);
+        }
+        public static void LoadScene(string sceneName, LoadSceneMode mode) {
+            if (!Check(sceneName)) return;
+            requests.Add(new Request { name = builders[IndexOf(sceneName)].Key, mode = mode });
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single); }
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) {
+            string n = NameOf(sceneBuildIndex);
+            if (n == null) { Debug.LogError("Cannot load scene: Invalid scene index " + sceneBuildIndex); return null; }
+            return LoadSceneAsync(n, mode);
+        }
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) {
+            if (!Check(sceneName)) return null;
+            var op = new AsyncOperation();
+            requests.Add(new Request { name = builders[IndexOf(sceneName)].Key, mode = mode, op = op });
+            return op;
+        }
+
+        public static AsyncOperation UnloadSceneAsync(string sceneName) { return UnloadSceneAsync(GetSceneByName(sceneName)); }
+        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) { return UnloadSceneAsync(GetSceneByBuildIndex(sceneBuildIndex)); }
+        public static AsyncOperation UnloadSceneAsync(Scene scene) {
+            if (!scene.isLoaded || scene == ddol) return null;
+            var op = new AsyncOperation();
+            Unload(scene);
+            op.Complete();
+            return op;
+        }
+
+        static void Unload(Scene s) {
+            int h = s.handle;
+            Engine.DestroyScenes(x => x.handle == h);
+            scenes[h].loaded = false;
+            if (sceneUnloaded != null) sceneUnloaded(s);
+            if (active == s) {
+                foreach (var kv in scenes) if (kv.Value.loaded && kv.Key != ddol.handle) { active = new Scene(kv.Key); break; }
+            }
+        }
+
+        // start of a frame: sync loads apply now; async ones rise to 0.9 and apply once allowed
+        internal static void ProcessLoads() {
+            while (requests.Count > 0) {
+                var r = requests[0];
+                if (r.op != null) {
+                    if (r.op.progressValue < 0.9f) {
+                        r.op.progressValue = Math.Min(0.9f, r.op.progressValue + 0.45f);
+                        return;
+                    }
+                    if (!r.op.allowSceneActivation) return;
+                }
+                requests.RemoveAt(0);
+                Apply(r);
+            }
+        }
+
+        static void Apply(Request r) {
+            Console.Out.WriteLine("Scene: " + r.name);
+            if (r.mode == LoadSceneMode.Single) {
+                Engine.DestroyScenes(s => s.handle != ddol.handle);
+                foreach (var kv in new List<KeyValuePair<int, SceneData>>(scenes)) {
+                    if (kv.Key == ddol.handle || !kv.Value.loaded) continue;
+                    kv.Value.loaded = false;
+                    if (sceneUnloaded != null) sceneUnloaded(new Scene(kv.Key));
+                }
+            }
+            var scene = NewScene(r.name, IndexOf(r.name));
+            if (r.mode == LoadSceneMode.Single) {
+                var old = active;
+                active = scene;
+                Time.SceneLoaded();
+                if (activeSceneChanged != null) activeSceneChanged(old, scene);
+            }
+            Engine.BeginDefer();
+            var prevBuilding = building; var prevFlag = isBuilding;
+            building = scene; isBuilding = true;
+            try { builders[IndexOf(r.name)].Value(); }
+            catch (Exception e) { Engine.ReportException(e); }
+            finally {
+                building = prevBuilding; isBuilding = prevFlag;
+                Engine.EndDefer();
+            }
+            if (r.op != null) r.op.Complete();
+            if (sceneLoaded != null)
+                foreach (UnityAction<Scene, LoadSceneMode> h in sceneLoaded.GetInvocationList()) {
+                    try { h(scene, r.mode); }
+                    catch (Exception e) { Engine.ReportException(e); }
+                }
+        }
+    }
+}
