@@ -1,8 +1,8 @@
 /*
- * The prefabs Main.LoadPrefabs loads: the options, game mode, quit, extras and remove-ads dialogs.
+ * The prefabs Main.LoadPrefabs loads: the options, game mode, quit and extras dialogs
+ * (the remove-ads dialog is in MainExtras).
  */
 using UnityEngine;
-using UnityEngine.UI;
 using TMPro;
 using static SceneKit;
 
@@ -12,13 +12,5 @@ public static class MainDialogs {
         Engine.RegisterPrefab("Prefabs/formGameMode", () => Fill(Obj<formGameMode>("formGameMode")).gameObject);
         Engine.RegisterPrefab("Prefabs/formQuitGame", () => Fill(Obj<formQuitGame>("formQuitGame")).gameObject);
         Engine.RegisterPrefab("Prefabs/formExtras", () => Fill(Obj<formExtras>("formExtras")).gameObject);
-        Engine.RegisterPrefab("Prefabs/formRemoveAds", () => {
-            var go = Obj("formRemoveAds");
-            go.AddComponent<RectTransform>();
-            go.AddComponent<CanvasGroup>();
-            go.AddComponent<Dialog>();
-            Fill(go.AddComponent<formRemoveAds>());
-            return go;
-        });
     }
 }

@@ -12,6 +12,7 @@ public static class StartScenes {
         Engine.RegisterScene("loading", BuildLoading);
         Engine.RegisterScene("loadingscreen", () => Obj<LoadingScreenEmpty>("LoadingScreenEmpty"));
         MainDialogs.Register();
+        MainExtras.Register();
     }
 
     /// <summary>The persistent Main: settings from the start command, its Canvas and the Loading overlay.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine renderers and graphics assets: Renderer, SpriteRenderer, MeshRenderer, Sprite, Texture2D, Material, Shader, Mesh, ParticleSystem, Animator, Animation, AudioSource.
+// Stand-in for UnityEngine renderers and graphics assets: Renderer, SpriteRenderer, MeshRenderer, Sprite, Texture2D, Material, Shader, ParticleSystem, Animator.
 using System;
 using System.Collections.Generic;
 
@@ -56,19 +56,6 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
-
-    public class LineRenderer : Renderer
-    {
-        public int positionCount { get; set; }
-        public float startWidth { get; set; }
-        public float endWidth { get; set; }
-        public Color startColor { get; set; }
-        public Color endColor { get; set; }
-        public void SetPosition(int index, Vector3 position) { }
-    }
-
-    public enum SpriteDrawMode { Simple = 0, Sliced = 1, Tiled = 2 }
 
     public class SpriteRenderer : Renderer
     {
@@ -82,7 +69,6 @@ namespace UnityEngine
         public bool flipX { get { return m_FlipX; } set { m_FlipX = value; } }
         public bool flipY { get { return m_FlipY; } set { m_FlipY = value; } }
         public Vector2 size { get { return m_Size; } set { m_Size = value; } }
-        public SpriteDrawMode drawMode { get; set; }
 
         public override Bounds localBounds {
             get { return m_Sprite != null ? m_Sprite.bounds : base.localBounds; }
@@ -90,33 +76,21 @@ namespace UnityEngine
         }
     }
 
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12 }
-
     public class Texture : Object
     {
         [SerializeField] int m_Width, m_Height;
         public virtual int width { get { return m_Width; } set { m_Width = value; } }
         public virtual int height { get { return m_Height; } set { m_Height = value; } }
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; }
     }
 
     public class Texture2D : Texture
     {
-        Color32[] pixels;
-
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-        public TextureFormat format { get { return TextureFormat.RGBA32; } }
 
         /// <summary>Reads the size of PNG or JPEG data (the pixels are not decoded); false for other data (8x8 as Unity).</summary>
         public bool LoadImage(byte[] data) { return LoadImage(data, false); }
 
         public bool LoadImage(byte[] data, bool markNonReadable) {
-            pixels = null;
             int w, h;
             if (ImageSize(data, out w, out h)) { width = w; height = h; return true; }
             width = 8; height = 8;
@@ -147,36 +121,7 @@ namespace UnityEngine
             }
             return false;
         }
-
-        Color32[] Pixels {
-            get {
-                if (pixels == null || pixels.Length != width * height) pixels = new Color32[Math.Max(0, width * height)];
-                return pixels;
-            }
-        }
-
-        public Color GetPixel(int x, int y) {
-            if (x < 0 || y < 0 || x >= width || y >= height) return Color.clear;
-            return Pixels[y * width + x];
-        }
-        public void SetPixel(int x, int y, Color color) {
-            if (x < 0 || y < 0 || x >= width || y >= height) return;
-            Pixels[y * width + x] = color;
-        }
-        public Color[] GetPixels() { var p = Pixels; var r = new Color[p.Length]; for (int i = 0; i < p.Length; i++) r[i] = p[i]; return r; }
-        public void SetPixels(Color[] colors) { var p = Pixels; for (int i = 0; i < p.Length && i < colors.Length; i++) p[i] = colors[i]; }
-        public Color32[] GetPixels32() { return (Color32[])Pixels.Clone(); }
-        public void SetPixels32(Color32[] colors) { var p = Pixels; for (int i = 0; i < p.Length && i < colors.Length; i++) p[i] = colors[i]; }
-        public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public bool Resize(int width, int height) { this.width = width; this.height = height; pixels = null; return true; }
-        public byte[] EncodeToPNG() { return new byte[0]; }
-
-        public static Texture2D whiteTexture { get { return new Texture2D(4, 4); } }
-        public static Texture2D blackTexture { get { return new Texture2D(4, 4); } }
     }
-
-    public enum SpriteMeshType { FullRect = 0, Tight = 1 }
 
     public class Sprite : Object
     {
@@ -190,7 +135,6 @@ namespace UnityEngine
         public Rect textureRect { get { return m_Rect; } }
         public Vector2 pivot { get { return m_Pivot; } }
         public float pixelsPerUnit { get { return m_PixelsPerUnit; } }
-        public Vector4 border { get; internal set; }
         public Bounds bounds {
             get {
                 Vector2 size = m_Rect.size / m_PixelsPerUnit;
@@ -207,20 +151,11 @@ namespace UnityEngine
                 name = texture != null ? texture.name : ""
             };
         }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType) {
-            return Create(texture, rect, pivot, pixelsPerUnit);
-        }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border) {
-            var s = Create(texture, rect, pivot, pixelsPerUnit);
-            s.border = border;
-            return s;
-        }
     }
 
     public class Shader : Object
     {
         public static Shader Find(string name) { return new Shader { name = name }; }
-        public static int PropertyToID(string name) { return Animator.StringToHash(name); }
     }
 
     public class Material : Object
@@ -239,48 +174,10 @@ namespace UnityEngine
         public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
-        public int renderQueue { get; set; } = 2000;
-
         public bool HasProperty(string name) { return props.ContainsKey(name) || name == "_Color" || name == "_MainTex"; }
         public void SetColor(string name, Color value) { props[name] = value; }
         public Color GetColor(string name) { object v; return props.TryGetValue(name, out v) && v is Color ? (Color)v : Color.white; }
-        public void SetFloat(string name, float value) { props[name] = value; }
-        public float GetFloat(string name) { object v; return props.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-        public void SetInt(string name, int value) { props[name] = value; }
-        public int GetInt(string name) { object v; return props.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-        public void SetTexture(string name, Texture value) { props[name] = value; }
-        public Texture GetTexture(string name) { object v; return props.TryGetValue(name, out v) ? v as Texture : null; }
-        public void SetVector(string name, Vector4 value) { props[name] = value; }
-        public Vector4 GetVector(string name) { object v; return props.TryGetValue(name, out v) && v is Vector4 ? (Vector4)v : Vector4.zero; }
     }
-
-    public class Mesh : Object
-    {
-        public Vector3[] vertices { get; set; } = new Vector3[0];
-        public int[] triangles { get; set; } = new int[0];
-        public Vector2[] uv { get; set; } = new Vector2[0];
-        public Color[] colors { get; set; } = new Color[0];
-        public Bounds bounds { get; set; }
-        public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; }
-        public void RecalculateBounds() {
-            if (vertices.Length == 0) { bounds = new Bounds(); return; }
-            var b = new Bounds(vertices[0], Vector3.zero);
-            foreach (var v in vertices) b.Encapsulate(v);
-            bounds = b;
-        }
-        public void RecalculateNormals() { }
-    }
-
-    public class MeshFilter : Component
-    {
-        [SerializeField] Mesh m_Mesh;
-        public Mesh sharedMesh { get { return m_Mesh; } set { m_Mesh = value; } }
-        public Mesh mesh { get { if (m_Mesh == null) m_Mesh = new Mesh(); return m_Mesh; } set { m_Mesh = value; } }
-    }
-
-    public enum ParticleSystemStopBehavior { StopEmittingAndClear = 0, StopEmitting = 1 }
 
     public class ParticleSystem : Component
     {
@@ -290,21 +187,15 @@ namespace UnityEngine
         public bool isPlaying { get { return m_Playing && !m_Paused; } }
         public bool isPaused { get { return m_Paused; } }
         public bool isStopped { get { return !m_Playing; } }
-        public bool isEmitting { get { return isPlaying; } }
-        public int particleCount { get { return 0; } }
-        public float time { get; set; }
 
         public void Play() { Play(true); }
         public void Play(bool withChildren) { Each(withChildren, p => { p.m_Playing = true; p.m_Paused = false; }); }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { Each(withChildren, p => { p.m_Playing = false; p.m_Paused = false; }); }
-        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior) { Stop(withChildren); }
         public void Pause() { Pause(true); }
         public void Pause(bool withChildren) { Each(withChildren, p => p.m_Paused = true); }
         public void Clear() { }
         public void Clear(bool withChildren) { }
-        public void Emit(int count) { }
-        public void Simulate(float t) { }
         public bool IsAlive() { return m_Playing; }
         public bool IsAlive(bool withChildren) { return m_Playing; }
 
@@ -313,40 +204,6 @@ namespace UnityEngine
             foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) a(p);
         }
 
-        public MainModule main { get { return new MainModule(this); } }
-        public EmissionModule emission { get { return new EmissionModule(this); } }
-
-        public struct MainModule
-        {
-            readonly ParticleSystem ps;
-            internal MainModule(ParticleSystem ps) { this.ps = ps; }
-            public bool loop { get { return ps.loop; } set { ps.loop = value; } }
-            public float duration { get { return ps.duration; } set { ps.duration = value; } }
-            public bool playOnAwake { get { return ps.playOnAwake; } set { ps.playOnAwake = value; } }
-            public MinMaxGradient startColor { get { return ps.startColor; } set { ps.startColor = value; } }
-            public float simulationSpeed { get { return ps.simulationSpeed; } set { ps.simulationSpeed = value; } }
-        }
-
-        public struct EmissionModule
-        {
-            readonly ParticleSystem ps;
-            internal EmissionModule(ParticleSystem ps) { this.ps = ps; }
-            public bool enabled { get { return ps.emissionEnabled; } set { ps.emissionEnabled = value; } }
-        }
-
-        public struct MinMaxGradient
-        {
-            public Color color { get; set; }
-            public MinMaxGradient(Color color) { this.color = color; }
-            public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
-        }
-
-        [SerializeField] bool loop = true;
-        [SerializeField] float duration = 5f;
-        [SerializeField] bool playOnAwake = true;
-        [SerializeField] bool emissionEnabled = true;
-        [SerializeField] float simulationSpeed = 1f;
-        MinMaxGradient startColor = new MinMaxGradient(Color.white);
     }
 
     public struct AnimatorStateInfo
@@ -361,8 +218,6 @@ namespace UnityEngine
         public float length { get { return 1f; } }
     }
 
-    public class RuntimeAnimatorController : Object { }
-
     public class Animator : Behaviour
     {
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
@@ -370,8 +225,6 @@ namespace UnityEngine
         int state;
 
         public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
         /// <summary>Name of the state last played (for the host to show).</summary>
         public string CurrentStateName { get; private set; }
 
@@ -414,161 +267,4 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { hash = state, normalized = 1f }; }
     }
 
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-
-    public class AnimationClip : Object
-    {
-        public float length { get; set; } = 1f;
-        public WrapMode wrapMode { get; set; }
-        public bool legacy { get; set; }
-    }
-
-    public class AnimationState
-    {
-        public string name { get; set; }
-        public float speed { get; set; } = 1f;
-        public float time { get; set; }
-        public float normalizedTime { get; set; }
-        public float length { get; set; } = 1f;
-        public WrapMode wrapMode { get; set; }
-        public AnimationClip clip { get; set; }
-    }
-
-    public class Animation : Behaviour, System.Collections.IEnumerable
-    {
-        [SerializeField] AnimationClip m_Clip;
-        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        string playing;
-
-        public AnimationClip clip { get { return m_Clip; } set { m_Clip = value; } }
-        public bool playAutomatically { get; set; } = true;
-        public WrapMode wrapMode { get; set; }
-        public bool isPlaying { get { return playing != null; } }
-
-        public AnimationState this[string name] {
-            get {
-                AnimationState s;
-                if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { name = name };
-                return s;
-            }
-        }
-
-        public bool Play() { return Play(m_Clip != null ? m_Clip.name : ""); }
-        public bool Play(PlayMode mode) { return Play(); }
-        public bool Play(string animation) { playing = animation; return true; }
-        public bool Play(string animation, PlayMode mode) { return Play(animation); }
-        public void CrossFade(string animation) { Play(animation); }
-        public void CrossFade(string animation, float fadeLength) { Play(animation); }
-        public bool IsPlaying(string name) { return playing == name; }
-        public void Stop() { playing = null; }
-        public void Stop(string name) { if (playing == name) playing = null; }
-        public void Rewind() { }
-        public void Sample() { }
-        public void AddClip(AnimationClip clip, string newName) { this[newName].clip = clip; }
-        public int GetClipCount() { return states.Count; }
-        public System.Collections.IEnumerator GetEnumerator() { return states.Values.GetEnumerator(); }
-    }
-
-    public class AudioClip : Object
-    {
-        public float length { get; set; }
-        public int samples { get; set; }
-        public int channels { get; set; } = 2;
-        public int frequency { get; set; } = 44100;
-    }
-
-    public class AudioSource : Behaviour
-    {
-        [SerializeField] AudioClip m_Clip;
-        [SerializeField] float m_Volume = 1f, m_Pitch = 1f;
-        [SerializeField] bool m_Loop, m_Mute, m_PlayOnAwake = true;
-        bool playing;
-
-        public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
-        public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
-        public float pitch { get { return m_Pitch; } set { m_Pitch = value; } }
-        public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public bool mute { get { return m_Mute; } set { m_Mute = value; } }
-        public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
-        public bool isPlaying { get { return playing; } }
-        public float time { get; set; }
-        public float spatialBlend { get; set; }
-
-        public void Play() { playing = true; }
-        public void Play(ulong delay) { playing = true; }
-        public void PlayDelayed(float delay) { playing = true; }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
-        public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
-        public void UnPause() { playing = true; }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-    }
-
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
-    }
-
-    public class Font : Object
-    {
-        public Font() { }
-        public Font(string name) { this.name = name; }
-    }
-
-    public class Light : Behaviour
-    {
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-    }
-
-    public class Gradient
-    {
-        public Color Evaluate(float time) { return Color.white; }
-    }
-
-    [Serializable]
-    public class AnimationCurve
-    {
-        public Keyframe[] keys = new Keyframe[0];
-        public AnimationCurve() { }
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
-        public int length { get { return keys.Length; } }
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd)) { smooth = true };
-        }
-        bool smooth;
-        /// <summary>Linear between keys (smoothstep for EaseInOut curves).</summary>
-        public float Evaluate(float time) {
-            if (keys.Length == 0) return 0f;
-            if (time <= keys[0].time) return keys[0].value;
-            for (int i = 1; i < keys.Length; i++) {
-                if (time <= keys[i].time) {
-                    float t = (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time);
-                    if (smooth) t = t * t * (3f - 2f * t);
-                    return keys[i - 1].value + (keys[i].value - keys[i - 1].value) * t;
-                }
-            }
-            return keys[keys.Length - 1].value;
-        }
-        public int AddKey(float time, float value) {
-            var l = new List<Keyframe>(keys) { new Keyframe(time, value) };
-            l.Sort((a, b) => a.time.CompareTo(b.time));
-            keys = l.ToArray();
-            return l.FindIndex(k => k.time == time);
-        }
-    }
-
-    [Serializable]
-    public struct Keyframe
-    {
-        public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0f; }
-        public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
-    }
 }
