@@ -1,6 +1,6 @@
 /*
- * The level's shuffle of the board when no move is left, held by LevelInterface. It comes with the
- * level issue (8).
+ * The level's shuffle of the board when no move is left, held by LevelInterface. Finding moves is
+ * the board's matching, which these files do not have, so nothing here is called.
  */
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 /*
  * One goal of a board: how many to collect (Qtde), how many are collected, the sprite it shows and
- * its icon in the level (not saved). Gold, the goal's reward on the results screen, comes with the
- * level issue (8).
+ * its icon in the level (not saved). Gold is the goal's reward on the results screen: one gold an
+ * item to collect.
  */
 using System;
 using Newtonsoft.Json;
@@ -17,6 +17,6 @@ public class BoardObjective {
     public LevelObjective LevelObjective;
 
     public int Gold() {
-        throw new NotImplementedException();
+        return Qtde;
     }
 }

@@ -1,6 +1,6 @@
 /*
  * The goals of a board: five token goals, the special token, the butterfly and the gem. Start
- * readies them as play begins; it comes with the level issue (8).
+ * readies them as play begins: nothing is collected yet.
  */
 using System;
 
@@ -16,6 +16,11 @@ public class BoardObjectives {
     public BoardObjective Gem = new BoardObjective();
 
     public void Start() {
-        throw new NotImplementedException();
+        foreach (var objective in All())
+            objective.QtdeCompleted = 0;
+    }
+
+    public BoardObjective[] All() {
+        return new[] {Token1, Token2, Token3, Token4, Token5, SpecialToken1, Butterfly, Gem};
     }
 }

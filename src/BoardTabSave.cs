@@ -1,6 +1,6 @@
 /*
- * A board cell as the level file keeps it: its column and row. Taking a cell's state and putting
- * it back onto a cell come with the level issue (8).
+ * A board cell as the level file keeps it: its column and row. Only visible cells are kept, so
+ * putting one back onto a cell makes that cell visible.
  */
 using System;
 
@@ -13,10 +13,11 @@ public class BoardTabSave {
     }
 
     public BoardTabSave(BoardTab tab) {
-        throw new NotImplementedException();
+        Coluna = tab.Coluna;
+        Linha = tab.Linha;
     }
 
     public void Load(BoardTab tab) {
-        throw new NotImplementedException();
+        tab.Visible = true;
     }
 }

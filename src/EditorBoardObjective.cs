@@ -95,11 +95,11 @@ public class EditorBoardObjective : MonoBehaviour
 
     public void Minus()
     {
-        // Nothing changes once the count is zero.
+        // Nothing changes once the count is zero, and a step of 10 stops at zero.
         if (Objective.Qtde > 0)
         {
             if (Input.GetKey(KeyCode.LeftShift))
-                Objective.Qtde -= 10;
+                Objective.Qtde = Mathf.Max(0, Objective.Qtde - 10);
             else
                 Objective.Qtde--;
         }

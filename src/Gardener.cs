@@ -1,12 +1,11 @@
 /*
- * One of the garden's five gardeners. Garden hands a job to a free one through the delegates;
- * the gardener walks to the object's cell and builds it (ObjetoAcaoAtual). Walking and the free
- * check come with the garden issue (5).
+ * One of the garden's five gardeners, a walker of the grid. Garden hands a job to a free one
+ * through the delegates; the gardener walks to the object's cell (MoveTo) and builds it
+ * (ObjetoAcaoAtual). It is free again once that building is completed or gone.
  */
-using System;
 using UnityEngine;
 
-public class Gardener : MonoBehaviour {
+public class Gardener : MovePathGrid {
     public delegate void OperacaoGardenerVaiFazer(Gardener gardener);
 
     public delegate void OperacaoGardenerVaiFazerNaoTiver();
@@ -14,10 +13,13 @@ public class Gardener : MonoBehaviour {
     public BaseSprite ObjetoAcaoAtual;
 
     public bool LivrePraTrabalhar() {
-        throw new NotImplementedException();
+        return ObjetoAcaoAtual == null || ObjetoAcaoAtual.SaveData.BuldingCompleted;
     }
 
+    /// <summary>
+    /// Walks to the cell over every tile, roads or not.
+    /// </summary>
     public void MoveTo(Vector2 gridPosition) {
-        throw new NotImplementedException();
+        WalkTo(gridPosition, false);
     }
 }

@@ -181,6 +181,7 @@ public class IsoManager : MonoBehaviour
                     {
                         if (OnlyRoad)
                         {
+                            _gridArrayPathFind[x, y] = 1;
                             for (var index = 0; index < MovePathGrid.CoisasAndando.Count; index++)
                             {
                                 var _thisgrid = MovePathGrid.CoisasAndando[index];

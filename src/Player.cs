@@ -198,7 +198,7 @@ public class Player {
     /// <summary>
     /// Charges Main.main.player, not this instance. A coin price takes priority, and any gem price
     /// is then ignored. When both are zero it returns true without running the callback, and a
-    /// failed charge plays a wrong sound and returns false.
+    /// failed charge runs the second callback, plays a wrong sound and returns false.
     /// </summary>
     public bool EfetuaOperacaoSeTiverDinheiro(int _coin, int _gem, OperacaoVaiFazer vaiFazer,
         OperacaoVaiFazerNaoTiverDinheiro vaiFazerNaoTiverDinheiro) {
@@ -211,6 +211,7 @@ public class Player {
                 return true;
             }
 
+            if (vaiFazerNaoTiverDinheiro != null) vaiFazerNaoTiverDinheiro.Invoke();
             DarkTonic.MasterAudio.MasterAudio.PlaySound("sfx-wrong");
             return false;
         }
@@ -224,6 +225,7 @@ public class Player {
                 return true;
             }
 
+            if (vaiFazerNaoTiverDinheiro != null) vaiFazerNaoTiverDinheiro.Invoke();
             DarkTonic.MasterAudio.MasterAudio.PlaySound("sfx-wrong");
             return false;
         }

@@ -39,7 +39,13 @@ public class RateControl : MonoBehaviour
 	
 	private void Awake ()
 	{
-		
+		instance = this;
+		EventCount = PlayerPrefs.GetInt("EventCount", EventCount);
+		StartCount = PlayerPrefs.GetInt("StartCount", StartCount);
+		DontAsk = PlayerPrefs.GetInt("DontAsk", DontAsk ? 1 : 0) == 1;
+		ShowCount = PlayerPrefs.GetInt("ShowCount", ShowCount);
+		LastVersionRated = PlayerPrefs.GetString("LastVersionRated", LastVersionRated);
+		StartCoroutine(CheckRateScreen());
 	}
 
 	private IEnumerator CheckRateScreen()

@@ -1,12 +1,33 @@
 /*
- * What else Main's object carries in the first scene (the rate prompt and its dialog), and the
- * remove-ads dialog prefab Main.LoadPrefabs loads.
+ * What else Main's object carries in the first scene (the iOS store ids the rate prompt opens,
+ * RateControl and formRate under the Canvas), the remove-ads dialog prefab Main.LoadPrefabs
+ * loads, and the garden's remove-ads frame (BuildFrameRemoveAds; the "frameremoveads" scene
+ * shows one alone for a check).
  */
+using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using static SceneKit;
 
 public static class MainExtras {
     public static void Build(GameObject main) {
+        var m = main.GetComponent<Main>();
+        m.Config.iOSAppIDFree = "100000001";
+        m.Config.iOSAppIDFull = "100000002";
+        var form = Fill(Obj<formRate>("formRate", m.Canvas.gameObject));
+        form.gameObject.AddComponent<CanvasGroup>();
+        Inactive(form.gameObject);
+        main.AddComponent<RateControl>().formRate = form;
+    }
+
+    /// <summary>The frame that slides in with an ad; its button opens the remove-ads dialog.</summary>
+    public static frameRemoveAds BuildFrameRemoveAds(GameObject parent) {
+        var frame = Obj<frameRemoveAds>("frameRemoveAds", parent);
+        var button = Obj<tk2dUIItem>("btRemoveAds", frame.gameObject);
+        button.sendMessageTarget = frame.gameObject;
+        button.SendMessageOnClickMethodName = "RemoveAds";
+        Inactive(frame.gameObject);
+        return frame;
     }
 
     public static void Register() {
@@ -15,8 +36,16 @@ public static class MainExtras {
             go.AddComponent<RectTransform>();
             go.AddComponent<CanvasGroup>();
             go.AddComponent<Dialog>();
-            Fill(go.AddComponent<formRemoveAds>());
+            var form = go.AddComponent<formRemoveAds>();
+            form.RemoveAdsCanvasGroup = Obj<CanvasGroup>("RemoveAds", go);
+            var offer = form.RemoveAdsCanvasGroup.gameObject;
+            form.labelEnjoy = Obj<TextMeshProUGUI>("labelEnjoy", offer);
+            form.btRemoveAds = Obj<Button>("btRemoveAds", offer);
+            form.btAlreadyBought = Obj<Button>("btAlreadyBought", offer);
+            form.PleaseWaitCanvasGroup = Obj<CanvasGroup>("PleaseWait", go);
+            form.labelPleaseWait = Obj<TextMeshProUGUI>("labelPleaseWait", Inactive(form.PleaseWaitCanvasGroup.gameObject));
             return go;
         });
+        Engine.RegisterScene("frameremoveads", () => BuildFrameRemoveAds(null));
     }
 }

@@ -5,5 +5,10 @@ public static class Scenes {
     public static void RegisterAll() {
         StartScenes.Register();
         MainMenuScene.Register();
+        GardenScene.Register();
+        CreditsScene.Register(); CrossPromotionScene.Register();
+        LevelScene.Register();
+        GardenShop.Register();
+        EditorScene.Register();
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine.Analytics
 
     public static class Analytics
     {
-        public static bool enabled { get; set; } = true;
 
         public static AnalyticsResult CustomEvent(string customEventName) { return CustomEvent(customEventName, null); }
 
@@ -26,10 +25,6 @@ namespace UnityEngine.Analytics
             sb.Append('}');
             System.Console.Out.WriteLine(sb.ToString());
             return AnalyticsResult.Ok;
-        }
-
-        public static AnalyticsResult CustomEvent(string customEventName, Vector3 position) {
-            return CustomEvent(customEventName, new Dictionary<string, object> { { "position", position } });
         }
     }
 }

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public class Camera : Behaviour
     {
         [SerializeField] bool m_Orthographic = true;
@@ -14,9 +12,6 @@ namespace UnityEngine
         [SerializeField] float m_Aspect = -1f;
         [SerializeField] Rect m_Rect = new Rect(0, 0, 1, 1);
         [SerializeField] float m_Near = 0.3f, m_Far = 1000f, m_Depth;
-        [SerializeField] Color m_Background = new Color(0.19f, 0.3f, 0.47f, 0f);
-        [SerializeField] int m_CullingMask = -1;
-        [SerializeField] CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
 
         public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
         public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
@@ -36,10 +31,6 @@ namespace UnityEngine
         public float nearClipPlane { get { return m_Near; } set { m_Near = value; } }
         public float farClipPlane { get { return m_Far; } set { m_Far = value; } }
         public float depth { get { return m_Depth; } set { m_Depth = value; } }
-        public Color backgroundColor { get { return m_Background; } set { m_Background = value; } }
-        public int cullingMask { get { return m_CullingMask; } set { m_CullingMask = value; } }
-        public CameraClearFlags clearFlags { get { return m_ClearFlags; } set { m_ClearFlags = value; } }
-        public RenderTexture targetTexture { get; set; }
 
         static Camera mainCache;
 
@@ -56,7 +47,6 @@ namespace UnityEngine
             }
         }
 
-        public static Camera current { get { return main; } }
 
         public static Camera[] allCameras {
             get {
@@ -65,7 +55,6 @@ namespace UnityEngine
                 return list.ToArray();
             }
         }
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         // camera space: x right, y up, z forward (no scale)
         Vector3 ToCamera(Vector3 world) { return Quaternion.Inverse(transform.rotation) * (world - transform.position); }
@@ -99,24 +88,11 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position) { return ViewportToScreenPoint(WorldToViewportPoint(position)); }
         public Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
 
-        public Ray ViewportPointToRay(Vector3 position) {
-            if (m_Orthographic) return new Ray(ViewportToWorldPoint(new Vector3(position.x, position.y, m_Near)), transform.forward);
-            Vector3 p = ViewportToWorldPoint(new Vector3(position.x, position.y, m_Near));
-            return new Ray(transform.position, p - transform.position);
-        }
-
-        public Ray ScreenPointToRay(Vector3 position) { return ViewportPointToRay(ScreenToViewportPoint(position)); }
-
         // the world rectangle this camera shows at distance z (rotation ignored)
         internal Rect ViewRect(float z) {
             float hh = HalfHeightAt(z), hw = hh * aspect;
             Vector3 p = transform.position;
             return new Rect(p.x - hw, p.y - hh, hw * 2f, hh * 2f);
         }
-    }
-
-    public class RenderTexture : Texture
-    {
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's coroutine scheduler and yield instructions (null, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate, AsyncOperation, WWW, nested IEnumerator, Coroutine).
+// Stand-in for Unity's coroutine scheduler and yield instructions (null, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate, AsyncOperation, WWW, nested IEnumerator, Coroutine) and Invoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,21 +13,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        double until = -1;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting {
-            get {
-                if (until < 0) until = Time.realtimeD + waitTime;
-                if (Time.realtimeD + 1e-6 < until) return true;
-                until = -1;
-                return false;
-            }
-        }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
 
@@ -39,20 +24,6 @@ namespace UnityEngine
         public virtual void Reset() { }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         internal bool done;
@@ -60,15 +31,12 @@ namespace UnityEngine
         public bool isDone { get { return done; } }
         public float progress { get { return progressValue; } }
         public bool allowSceneActivation { get; set; }
-        public int priority { get; set; }
-        public event Action<AsyncOperation> completed;
 
         public AsyncOperation() { allowSceneActivation = true; }
 
         internal void Complete() {
             done = true;
             progressValue = 1f;
-            if (completed != null) completed(this);
         }
     }
 

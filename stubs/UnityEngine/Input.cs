@@ -1,21 +1,9 @@
-// Stand-in for UnityEngine.Input: keys, mouse and axes set by the host, seen by the game through Unity's API frame by frame.
+// Stand-in for UnityEngine.Input: keys and mouse set by the host, seen by the game through Unity's API frame by frame.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
-
-    public struct Touch
-    {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
-        public TouchPhase phase { get; set; }
-    }
-
     public static class Input
     {
         struct Change { public int frame; public KeyCode key; public bool down; }
@@ -24,19 +12,11 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> downNow = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> upNow = new HashSet<KeyCode>();
         static readonly List<Change> changes = new List<Change>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static int frame;
-        static string typed = "", typedPending = "";
 
         public static Vector3 mousePosition { get; private set; }
-        public static Vector2 mouseScrollDelta { get; private set; }
         public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
-        public static bool touchSupported { get { return false; } }
-        public static bool mousePresent { get { return true; } }
         public static bool multiTouchEnabled { get; set; } = true;
-        public static bool simulateMouseWithTouches { get; set; } = true;
-        public static string inputString { get { return typed; } }
         public static bool anyKey { get { return held.Count > 0; } }
         public static bool anyKeyDown { get { return downNow.Count > 0; } }
 
@@ -54,17 +34,11 @@ namespace UnityEngine
         public static void ClickMouse(int button = 0) { PressKey(KeyCode.Mouse0 + button); }
         public static void SetMouseButton(int button, bool down) { SetKey(KeyCode.Mouse0 + button, down); }
         public static void SetMousePosition(Vector3 position) { mousePosition = position; }
-        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
-        public static void SetMouseScrollDelta(Vector2 delta) { mouseScrollDelta = delta; }
-        /// <summary>Text seen in inputString the next frame.</summary>
-        public static void TypeText(string text) { typedPending += text; }
 
         internal static void BeginFrame(int frameCount) {
             frame = frameCount;
             downNow.Clear();
             upNow.Clear();
-            typed = typedPending;
-            typedPending = "";
             for (int i = 0; i < changes.Count; i++) {
                 var c = changes[i];
                 if (c.frame > frame) continue;
@@ -75,10 +49,9 @@ namespace UnityEngine
         }
 
         internal static void Reset() {
-            held.Clear(); downNow.Clear(); upNow.Clear(); changes.Clear(); axes.Clear();
-            frame = 0; typed = typedPending = "";
+            held.Clear(); downNow.Clear(); upNow.Clear(); changes.Clear();
+            frame = 0;
             mousePosition = Vector3.zero;
-            mouseScrollDelta = Vector2.zero;
             multiTouchEnabled = true;
         }
 
@@ -93,18 +66,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return downNow.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return upNow.Contains(KeyCode.Mouse0 + button); }
-
-        public static bool GetButton(string buttonName) { return GetAxisRaw(buttonName) != 0; }
-        public static bool GetButtonDown(string buttonName) { return false; }
-        public static bool GetButtonUp(string buttonName) { return false; }
-        public static float GetAxis(string axisName) { return GetAxisRaw(axisName); }
-        public static float GetAxisRaw(string axisName) {
-            float v;
-            if (axisName == "Mouse ScrollWheel" && !axes.ContainsKey(axisName)) return mouseScrollDelta.y;
-            return axes.TryGetValue(axisName, out v) ? v : 0f;
-        }
-
-        public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
 
         // Unity's key names: "a", "escape", "left shift", "[1]", "mouse 0"...
         static KeyCode KeyFromName(string name) {

@@ -64,17 +64,10 @@ namespace UnityEngine
         public static float InverseLerp(float a, float b, float value) { return a != b ? Clamp01((value - a) / (b - a)) : 0f; }
         public static bool Approximately(float a, float b) { return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f); }
         public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
-        public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Abs(t - length); }
         public static float DeltaAngle(float current, float target) {
             float d = Repeat(target - current, 360f);
             if (d > 180f) d -= 360f;
             return d;
-        }
-        public static bool IsPowerOfTwo(int value) { return value > 0 && (value & (value - 1)) == 0; }
-        public static int NextPowerOfTwo(int value) { int p = 1; while (p < value) p <<= 1; return p; }
-        public static float PerlinNoise(float x, float y) {
-            double v = Math.Sin(x * 12.9898 + y * 78.233) * 43758.5453;
-            return (float)(v - Math.Floor(v));
         }
     }
 
@@ -82,17 +75,9 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random(0);
 
-        public struct State { internal int seed; internal int calls; }
-        static int seed0, calls;
+        public static void InitState(int seed) { rng = new System.Random(seed); }
 
-        public static void InitState(int seed) { seed0 = seed; calls = 0; rng = new System.Random(seed); }
-        [Obsolete] public static int seed { get { return seed0; } set { InitState(value); } }
-        public static State state {
-            get { return new State { seed = seed0, calls = calls }; }
-            set { InitState(value.seed); for (int i = 0; i < value.calls; i++) Next(); }
-        }
-
-        static double Next() { calls++; return rng.NextDouble(); }
+        static double Next() { return rng.NextDouble(); }
 
         public static float value { get { return (float)Next(); } }
 
@@ -104,20 +89,5 @@ namespace UnityEngine
 
         /// <summary>min and max inclusive.</summary>
         public static float Range(float min, float max) { return min + (float)Next() * (max - min); }
-
-        public static Vector2 insideUnitCircle {
-            get { double a = Next() * Math.PI * 2, r = Math.Sqrt(Next()); return new Vector2((float)(Math.Cos(a) * r), (float)(Math.Sin(a) * r)); }
-        }
-        public static Vector3 insideUnitSphere {
-            get { var v = onUnitSphere; return v * (float)Math.Pow(Next(), 1.0 / 3.0); }
-        }
-        public static Vector3 onUnitSphere {
-            get {
-                double z = Next() * 2 - 1, a = Next() * Math.PI * 2, r = Math.Sqrt(1 - z * z);
-                return new Vector3((float)(r * Math.Cos(a)), (float)(r * Math.Sin(a)), (float)z);
-            }
-        }
-        public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
-        public static Color ColorHSV() { return Color.HSVToRGB(value, value, value); }
     }
 }

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
     public class Object
     {
         static int nextId;
@@ -14,7 +11,6 @@ namespace UnityEngine
         internal bool destroyed;
         string objectName = "";
 
-        public HideFlags hideFlags { get; set; }
 
         public virtual string name {
             get { return objectName; }
@@ -81,8 +77,6 @@ namespace UnityEngine
             return go != null && go.isAsset && Engine.assetDepth == 0;
         }
 
-        public static void DestroyObject(Object obj) { Destroy(obj); }
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
         public static void DontDestroyOnLoad(Object target) {
             if (!IsAlive(target)) return;

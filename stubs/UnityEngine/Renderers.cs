@@ -15,16 +15,12 @@ namespace UnityEngine
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
         public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value ?? "Default"; } }
-        public int sortingLayerID { get; set; }
-        public bool receiveShadows { get; set; }
 
         public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
         public Material material {
             get { if (m_Material == null) m_Material = new Material((Shader)null); return m_Material; }
             set { m_Material = value; }
         }
-        public Material[] materials { get { return new[] { material }; } set { m_Material = value != null && value.Length > 0 ? value[0] : null; } }
-        public Material[] sharedMaterials { get { return m_Material == null ? new Material[0] : new[] { m_Material }; } set { materials = value; } }
 
         /// <summary>Local bounds of what is drawn (the host or a sprite stand-in sets them).</summary>
         public virtual Bounds localBounds { get { return m_LocalBounds; } set { m_LocalBounds = value; } }
@@ -173,8 +169,7 @@ namespace UnityEngine
 
         public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public bool HasProperty(string name) { return props.ContainsKey(name) || name == "_Color" || name == "_MainTex"; }
+        public bool HasProperty(string name) { return props.ContainsKey(name) || name == "_Color"; }
         public void SetColor(string name, Color value) { props[name] = value; }
         public Color GetColor(string name) { object v; return props.TryGetValue(name, out v) && v is Color ? (Color)v : Color.white; }
     }
@@ -203,7 +198,6 @@ namespace UnityEngine
             if (!withChildren) { a(this); return; }
             foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) a(p);
         }
-
     }
 
     public struct AnimatorStateInfo
@@ -242,7 +236,6 @@ namespace UnityEngine
         public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
         public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
         public void Play(int stateNameHash, int layer, float normalizedTime) { CurrentStateName = null; state = stateNameHash; }
-        public void CrossFade(string stateName, float normalizedTransitionDuration) { Play(stateName); }
 
         public void SetTrigger(string name) { triggers.Add(StringToHash(name)); }
         public void SetTrigger(int id) { triggers.Add(id); }
@@ -266,5 +259,4 @@ namespace UnityEngine
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { hash = state, normalized = 1f }; }
     }
-
 }

@@ -71,17 +71,6 @@ namespace UnityEngine
         static Object FromFile(string file, Type type) {
             byte[] bytes = File.ReadAllBytes(file);
             string name = Path.GetFileNameWithoutExtension(file);
-            if (type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Sprite)) {
-                var tex = new Texture2D(2, 2);
-                tex.LoadImage(bytes);
-                tex.name = name;
-                if (type == typeof(Sprite)) {
-                    var sp = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-                    sp.name = name;
-                    return sp;
-                }
-                return tex;
-            }
             if (!type.IsAssignableFrom(typeof(TextAsset))) return null;
             var ta = new TextAsset(bytes);
             ta.name = name;
@@ -101,34 +90,6 @@ namespace UnityEngine
                 if (string.Equals(Path.GetFileName(f), leaf, StringComparison.OrdinalIgnoreCase)) exact = f;
             }
             return exact;
-        }
-
-        public static T[] LoadAll<T>(string path) where T : Object {
-            var list = new List<T>();
-            foreach (var o in LoadAll(path, typeof(T))) list.Add((T)o);
-            return list.ToArray();
-        }
-
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-
-        public static Object[] LoadAll(string path, Type type) {
-            var list = new List<Object>();
-            string dir = Path.Combine(Folder, (path ?? "").Replace('/', Path.DirectorySeparatorChar));
-            if (Directory.Exists(dir))
-                foreach (var f in Directory.GetFiles(dir)) {
-                    string rel = (string.IsNullOrEmpty(path) ? "" : path.Trim('/') + "/") + Path.GetFileNameWithoutExtension(f);
-                    var o = Load(rel, type);
-                    if (o != null) list.Add(o);
-                }
-            return list.ToArray();
-        }
-
-        public static void UnloadAsset(Object assetToUnload) { }
-
-        public static AsyncOperation UnloadUnusedAssets() {
-            var op = new AsyncOperation();
-            op.Complete();
-            return op;
         }
     }
 }

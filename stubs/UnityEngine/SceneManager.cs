@@ -19,7 +19,6 @@ namespace UnityEngine.SceneManagement
 
         public string name { get { var d = Data; return d == null ? null : d.name; } }
         public int buildIndex { get { var d = Data; return d == null ? -1 : d.buildIndex; } }
-        public string path { get { var d = Data; return d == null ? null : "Assets/Scenes/" + d.name + ".unity"; } }
         public bool isLoaded { get { var d = Data; return d != null && d.loaded; } }
         public int rootCount { get { return GetRootGameObjects().Length; } }
         public bool IsValid() { return Data != null; }
@@ -51,8 +50,6 @@ namespace UnityEngine.SceneManagement
         static bool isBuilding;
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
 
         static SceneManager() { Reset(); }
 
@@ -84,34 +81,17 @@ namespace UnityEngine.SceneManagement
         public static int sceneCount {
             get { int n = 0; foreach (var kv in scenes) if (kv.Key != ddol.handle && kv.Value.loaded) n++; return n; }
         }
-        public static int sceneCountInBuildSettings { get { return builders.Count; } }
 
         public static Scene GetActiveScene() { return active; }
 
         public static bool SetActiveScene(Scene scene) {
             if (!scene.isLoaded || scene == ddol) return false;
-            var old = active;
             active = scene;
-            if (activeSceneChanged != null) activeSceneChanged(old, scene);
             return true;
         }
 
         public static Scene GetSceneByName(string name) {
             foreach (var kv in scenes) if (kv.Value.loaded && kv.Value.name == name && kv.Key != ddol.handle) return new Scene(kv.Key);
-            return default(Scene);
-        }
-
-        public static Scene GetSceneByBuildIndex(int index) {
-            foreach (var kv in scenes) if (kv.Value.loaded && kv.Value.buildIndex == index && index >= 0) return new Scene(kv.Key);
-            return default(Scene);
-        }
-
-        public static Scene GetSceneAt(int index) {
-            int i = 0;
-            foreach (var kv in scenes) {
-                if (kv.Key == ddol.handle || !kv.Value.loaded) continue;
-                if (i++ == index) return new Scene(kv.Key);
-            }
             return default(Scene);
         }
 
@@ -158,26 +138,6 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        public static AsyncOperation UnloadSceneAsync(string sceneName) { return UnloadSceneAsync(GetSceneByName(sceneName)); }
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) { return UnloadSceneAsync(GetSceneByBuildIndex(sceneBuildIndex)); }
-        public static AsyncOperation UnloadSceneAsync(Scene scene) {
-            if (!scene.isLoaded || scene == ddol) return null;
-            var op = new AsyncOperation();
-            Unload(scene);
-            op.Complete();
-            return op;
-        }
-
-        static void Unload(Scene s) {
-            int h = s.handle;
-            Engine.DestroyScenes(x => x.handle == h);
-            scenes[h].loaded = false;
-            if (sceneUnloaded != null) sceneUnloaded(s);
-            if (active == s) {
-                foreach (var kv in scenes) if (kv.Value.loaded && kv.Key != ddol.handle) { active = new Scene(kv.Key); break; }
-            }
-        }
-
         // start of a frame: sync loads apply now; async ones rise to 0.9 and apply once allowed
         internal static void ProcessLoads() {
             while (requests.Count > 0) {
@@ -201,15 +161,12 @@ namespace UnityEngine.SceneManagement
                 foreach (var kv in new List<KeyValuePair<int, SceneData>>(scenes)) {
                     if (kv.Key == ddol.handle || !kv.Value.loaded) continue;
                     kv.Value.loaded = false;
-                    if (sceneUnloaded != null) sceneUnloaded(new Scene(kv.Key));
                 }
             }
             var scene = NewScene(r.name, IndexOf(r.name));
             if (r.mode == LoadSceneMode.Single) {
-                var old = active;
                 active = scene;
                 Time.SceneLoaded();
-                if (activeSceneChanged != null) activeSceneChanged(old, scene);
             }
             Engine.BeginDefer();
             var prevBuilding = building; var prevFlag = isBuilding;

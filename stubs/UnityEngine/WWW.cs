@@ -1,57 +1,27 @@
-// Stand-in for UnityEngine.WWW and WWWForm: files and file:// URLs read from disk, http(s) through HttpClient (completed when constructed).
+// Stand-in for UnityEngine.WWW: files and file:// URLs read from disk, http(s) through HttpClient (completed when constructed).
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
 
 namespace UnityEngine
 {
-    public class WWWForm
-    {
-        readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-        public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-        public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
-        public byte[] data {
-            get {
-                var sb = new StringBuilder();
-                foreach (var kv in fields) {
-                    if (sb.Length > 0) sb.Append('&');
-                    sb.Append(Uri.EscapeDataString(kv.Key)).Append('=').Append(Uri.EscapeDataString(kv.Value));
-                }
-                return Encoding.UTF8.GetBytes(sb.ToString());
-            }
-        }
-    }
-
     public class WWW : CustomYieldInstruction, IDisposable
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
         byte[] data = new byte[0];
-        readonly Dictionary<string, string> headers = new Dictionary<string, string>();
 
-        public WWW(string url) : this(url, (byte[])null, null) { }
-        public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers) {
+        public WWW(string url) {
             this.url = url;
-            Fetch(url, postData, headers);
+            Fetch(url);
         }
 
-        void Fetch(string u, byte[] postData, Dictionary<string, string> reqHeaders) {
+        void Fetch(string u) {
             try {
                 if (u != null && (u.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || u.StartsWith("https://", StringComparison.OrdinalIgnoreCase))) {
-                    var req = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, u);
-                    if (postData != null) req.Content = new ByteArrayContent(postData);
-                    if (reqHeaders != null)
-                        foreach (var kv in reqHeaders)
-                            if (!req.Headers.TryAddWithoutValidation(kv.Key, kv.Value) && req.Content != null)
-                                req.Content.Headers.TryAddWithoutValidation(kv.Key, kv.Value);
-                    using (var resp = http.SendAsync(req).GetAwaiter().GetResult()) {
+                    using (var resp = http.GetAsync(u).GetAwaiter().GetResult()) {
                         data = resp.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-                        foreach (var h in resp.Headers) headers[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
                         if (!resp.IsSuccessStatusCode) error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
                     }
                 } else {
@@ -82,10 +52,7 @@ namespace UnityEngine
         public string error { get; private set; }
         public bool isDone { get { return true; } }
         public float progress { get { return 1f; } }
-        public float uploadProgress { get { return 1f; } }
-        public int bytesDownloaded { get { return data.Length; } }
         public override bool keepWaiting { get { return false; } }
-        public Dictionary<string, string> responseHeaders { get { return headers; } }
 
         public byte[] bytes { get { return data; } }
         public string text {
@@ -101,8 +68,6 @@ namespace UnityEngine
                 return t;
             }
         }
-        public Texture2D textureNonReadable { get { return texture; } }
-        public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(data); }
         public void Dispose() { }
 
         public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
@@ -117,6 +82,5 @@ namespace UnityEngine
             }
             return sb.ToString();
         }
-        public static string UnEscapeURL(string s) { return s == null ? null : Uri.UnescapeDataString(s.Replace('+', ' ')); }
     }
 }
