@@ -42,7 +42,7 @@ public class Host {
         Scenes.RegisterAll();
         if (scene != FirstScene) {
             // A scene opened directly still has the persistent Main that the first scene builds.
-            StartScenes.BuildMain();
+            Engine.Build(StartScenes.BuildMain);
         }
         UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
         Engine.Step();
@@ -187,8 +187,13 @@ public class Host {
         var sprite = t.GetComponent<tk2dBaseSprite>();
         if (sprite != null) parts.Add("sprite=" + sprite.CurrentSprite.name + " color=" + sprite.color);
         var renderer = t.GetComponent<SpriteRenderer>();
-        if (renderer != null) parts.Add("color=" + renderer.color);
+        if (renderer != null) parts.Add((renderer.sprite != null ? "sprite=" + renderer.sprite.name + " " : "") + "color=" + renderer.color);
+        var anyRenderer = t.GetComponent<Renderer>();
+        if (anyRenderer != null && !anyRenderer.enabled) parts.Add("renderer off");
+        var collider = t.GetComponent<Collider>();
+        if (collider != null && !collider.enabled) parts.Add("collider off");
         parts.Add("pos=" + t.position);
+        if (t.localScale != Vector3.one) parts.Add("scale=" + t.localScale);
         Console.WriteLine(indent + string.Join(" ", parts));
         if (indent.Length < 8) {
             foreach (Transform child in t) Show(child, indent + "  ");

@@ -8,14 +8,16 @@ using UnityEngine.Purchasing;
 using Xunit;
 
 public class ExtrasTests {
-    const string Rate = "Main/Canvas/formRate", Ads = "Main/Canvas/formRemoveAds(Clone)", Games = "crosspromotion/Games";
+    const string Rate = "Main/Canvas/formRate", Ads = "Main/Canvas/formRemoveAds(Clone)", Wait = Ads + "/PleaseWait/labelPleaseWait",
+        Games = "crosspromotion/Games", Send = "send " + Games + " ";
     static readonly string[] ToMenu = {"wait 8", "mouse", "wait 4"};
 
+    static string New() => GameRun.NewDataFolder();
     static bool Active(string path) => Host.Find(path).activeInHierarchy;
     static string Text(string path) => Host.Find(path).GetComponent<TMP_Text>().text;
-    static GameRun Boot(string folder, string publisher = "Default") => new GameRun(folder, "--publisher", publisher);
+    static GameRun Boot(string folder, string publisher = "GoogleAndroidFree") => new GameRun(folder, "--publisher", publisher);
 
-    static GameRun ToCross(string folder, string publisher) {
+    static GameRun ToCross(string folder, string publisher = "GoogleAndroidFree") {
         var game = Boot(folder, publisher);
         game.Run("wait 8", "mouse", "wait 3");
         return game;
@@ -24,7 +26,7 @@ public class ExtrasTests {
     static string[] Avatars() => crosspromotion_games.instance.Avatars.Select(a => a.Game.Name).ToArray();
 
     [Fact]
-    public void CreditsShowTheVersionScrollAndGoBackAfterThePause() {
+    public void CreditsShowVersionScrollAndLeaveAfterThePause() {
         var game = new GameRun();
         game.Run(ToMenu);
         game.Run("send MainMenu Credits", "wait 3");
@@ -47,24 +49,23 @@ public class ExtrasTests {
 
     [Fact]
     public void TheThirdStartAsksForARatingAndRateNowStopsAsking() {
-        string folder = GameRun.NewDataFolder();
-        Boot(folder, "GoogleAndroidFree");
-        Boot(folder, "GoogleAndroidFree");
+        string folder = New();
+        Boot(folder);
+        Boot(folder);
         Assert.Equal(2, RateControl.instance.StartCount);
-        var game = Boot(folder, "GoogleAndroidFree");
+        var game = Boot(folder);
         string shown = game.Run("wait 3", "show " + Rate, "send " + Rate + " RateNow", "wait 2");
         Assert.Contains("formRate active", shown);
         Assert.Contains("OpenURL: market://details?id=" + Application.identifier, shown);
         Assert.False(Active(Rate));
-        Boot(folder, "GoogleAndroidFree").Run("wait 3");
-        Assert.True(RateControl.instance.DontAsk);
+        Boot(folder).Run("wait 3");
+        Assert.True(RateControl.instance.DontAsk && !Active(Rate));
         Assert.Equal(MainBase.Version, RateControl.instance.LastVersionRated);
-        Assert.False(Active(Rate));
     }
 
     [Fact]
-    public void RemindLaterAsksAgainEightStartsLaterAndNoThanksNever() {
-        string folder = GameRun.NewDataFolder();
+    public void RemindLaterAsksAgainAfterEightStartsNoThanksNever() {
+        string folder = New();
         Boot(folder);
         Boot(folder);
         Boot(folder).Run("wait 3", "send " + Rate + " RemindLater", "wait 2");
@@ -78,14 +79,13 @@ public class ExtrasTests {
         Assert.Equal(2, RateControl.instance.ShowCount);
         Assert.False(Active(Rate));
         for (int i = 0; i < 9; i++) Boot(folder);
-        Assert.True(RateControl.instance.DontAsk);
-        Assert.False(RateControl.instance.NeedShowRateScreen);
+        Assert.True(RateControl.instance.DontAsk && !RateControl.instance.NeedShowRateScreen);
     }
 
     [Fact]
     public void TheTenthEventAsksForARating() {
         var game = new GameRun();
-        MethodInfo logEvent = typeof(RateControl).GetMethod("LogEvent", BindingFlags.Static | BindingFlags.NonPublic);
+        var logEvent = typeof(RateControl).GetMethod("LogEvent", BindingFlags.Static | BindingFlags.NonPublic);
         for (int i = 0; i < 9; i++) logEvent.Invoke(null, null);
         Assert.False(RateControl.instance.NeedShowRateScreen);
         logEvent.Invoke(null, null);
@@ -97,17 +97,16 @@ public class ExtrasTests {
     [Fact]
     public void RateUsOpensTheStorePageOfThePublisher() {
         const string rateUs = "send Main/formExtras(Clone) RateUs";
-        Assert.Contains("OpenURL: amzn://apps/android?p=com.garden.game", Boot(GameRun.NewDataFolder(), "AmazonAndroidFree").Run(rateUs));
-        Assert.Contains("OpenURL: itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?type=Purple+Software&id=100000001",
-            Boot(GameRun.NewDataFolder(), "iOSFree").Run(rateUs));
+        Assert.Contains("amzn://apps/android?p=com.garden.game", Boot(New(), "AmazonAndroidFree").Run(rateUs));
+        Assert.Contains("viewContentsUserReviews?type=Purple+Software&id=100000001", Boot(New(), "iOSFree").Run(rateUs));
         string os = SystemInfo.operatingSystem;
         SystemInfo.operatingSystem = "iPhone OS 12.4";
         try {
-            Assert.Contains("OpenURL: itms-apps://itunes.apple.com/app/id100000002", Boot(GameRun.NewDataFolder(), "iOSFull").Run(rateUs));
+            Assert.Contains("itms-apps://itunes.apple.com/app/id100000002", Boot(New(), "iOSFull").Run(rateUs));
         } finally {
             SystemInfo.operatingSystem = os;
         }
-        Assert.DoesNotContain("OpenURL", Boot(GameRun.NewDataFolder(), "WindowsStore").Run(rateUs));
+        Assert.DoesNotContain("OpenURL", Boot(New(), "WindowsStore").Run(rateUs));
         Assert.True(RateControl.instance.DontAsk);
     }
 
@@ -116,16 +115,15 @@ public class ExtrasTests {
         var game = new GameRun();
         game.Run(ToMenu);
         game.Run("send MainMenu RemoveAds", "wait 1", "send " + Ads + " Buy", "wait 0.2");
-        Assert.Equal("Please wait...", Text(Ads + "/PleaseWait/labelPleaseWait"));
+        Assert.Equal("Please wait...", Text(Wait));
         Assert.Contains("Purchase failed", game.Run("wait 1"));
-        Assert.Equal("The purchase could not be completed.", Text(Ads + "/PleaseWait/labelPleaseWait"));
+        Assert.Equal("The purchase could not be completed.", Text(Wait));
         game.Run("wait 8");
         Assert.False(Active(Ads + "/PleaseWait"));
         Assert.Equal(1f, Host.Find(Ads + "/RemoveAds").GetComponent<CanvasGroup>().alpha);
         Assert.False(Main.main.SaveData.UnlockedGame);
         Assert.Contains("Ad: rewarded video", game.Run("send " + Ads + " MaybeLater", "wait 1"));
-        Assert.False(Active(Ads));
-        Assert.Empty(Dialogs.Modals);
+        Assert.True(!Active(Ads) && Dialogs.Modals.Count == 0);
         Assert.Equal(5, Main.main.SaveData.ShowRemoveAdsCount);
     }
 
@@ -136,21 +134,15 @@ public class ExtrasTests {
     }
 
     [Fact]
-    public void TheFrameSlidesInOpensTheDialogAndSlidesOut() {
-        var game = ToFrame();
+    public void TheFrameSlidesInAndOpensTheDialogWhereARestoreFindsNothing() {
+        var game = ToFrame("--publisher", "iOSFree");
         game.Run("send frameRemoveAds Show", "wait 2.1");
         Assert.Equal(31f, Host.Find("frameRemoveAds").transform.localPosition.y, 1);
-        game.Run("click frameRemoveAds/btRemoveAds", "wait 1", "send frameRemoveAds Close", "wait 2.1");
-        Assert.True(Active(Ads));
-        Assert.False(Active(Ads + "/RemoveAds/btAlreadyBought"));
+        game.Run("click frameRemoveAds/btRemoveAds", "wait 1", "click frameRemoveAds/btClose", "wait 2.1");
         Assert.False(Active("frameRemoveAds"));
-    }
-
-    [Fact]
-    public void AlreadyBoughtOnIOSFindsNothingToRestore() {
-        var game = ToFrame("--publisher", "iOSFree");
-        game.Run("click frameRemoveAds/btRemoveAds", "wait 1", "send " + Ads + " AlreadyBought", "wait 1");
-        Assert.Equal("No earlier purchase was found.", Text(Ads + "/PleaseWait/labelPleaseWait"));
+        Assert.True(Active(Ads + "/RemoveAds/btAlreadyBought"));
+        game.Run("send " + Ads + " AlreadyBought", "wait 1");
+        Assert.Equal("No earlier purchase was found.", Text(Wait));
         Assert.False(Main.main.SaveData.UnlockedGame);
     }
 
@@ -161,64 +153,59 @@ public class ExtrasTests {
         game.Run("click frameRemoveAds/btRemoveAds", "wait 1");
         StandinStore.Paid = true;
         Assert.Contains("Purchase Completed - Game Unlocked", game.Run("send " + Ads + " Buy", "wait 2"));
-        Assert.False(Active(Ads));
-        Assert.Empty(Dialogs.Modals);
+        Assert.True(!Active(Ads) && Dialogs.Modals.Count == 0);
         var again = new GameRun(game.DataPath);
         Assert.True(Main.main.SaveData.UnlockedGame);
         Assert.DoesNotContain("Starting InApp", again.Output);
     }
 
     [Fact]
-    public void CrossPromotionShowsThePublishersGamesAndOpensTheirLinks() {
-        var game = ToCross(GameRun.NewDataFolder(), "GoogleAndroidFree");
+    public void CrossPromotionShowsPublishersGamesAndOpensLinks() {
+        var game = ToCross(New());
         Assert.Contains("Fade In Banner - Tulip Lane", game.Output);
         Assert.Equal(new[] {"Lantern Pond", "Tulip Lane"}, Avatars());
         Assert.True(Active(Games + "/GamesArea/Tulip Lane/NewGame"));
         Assert.Equal("30% OFF", Text(Games + "/GamesArea/Lantern Pond/Discount/OffPorcentage"));
-        string shown = game.Run("send " + Games + " PlayItFree", "send " + Games + " Right", "send " + Games + " PlayItFree",
+        string shown = game.Run(Send + "PlayItFree", Send + "Right", Send + "PlayItFree",
             "send crosspromotion SendEmail", "send crosspromotion Facebook", "send crosspromotion Twitter", "send crosspromotion Close", "wait 4");
-        Assert.Contains("OpenURL: market://details?id=com.placeholderstudio.tuliplane\n", shown);
-        Assert.Contains("OpenURL: market://details?id=com.placeholderstudio.lanternpond\n", shown);
-        Assert.Contains("OpenURL: mailto:support@placeholderstudio.example?subject=Garden&body=\n", shown);
-        Assert.Contains("OpenURL: https://www.facebook.com/placeholderstudio/\n", shown);
-        Assert.Contains("OpenURL: https://twitter.com/placeholderstudio\n", shown);
-        Assert.Contains("Scene: mainmenu", shown);
+        Assert.Matches("tuliplane\n[\\s\\S]*lanternpond\n[\\s\\S]*mailto:support@placeholderstudio.example\\?subject=Garden&body=\n"
+            + "[\\s\\S]*facebook.com/placeholderstudio/\n[\\s\\S]*twitter.com/placeholderstudio\n[\\s\\S]*Scene: mainmenu", shown);
     }
 
     [Fact]
     public void IOSGamesCycleAroundBothEnds() {
-        var game = ToCross(GameRun.NewDataFolder(), "iOSFree");
+        var game = ToCross(New(), "iOSFree");
         var games = crosspromotion_games.instance;
         Assert.Equal(new[] {"Moss Quest", "Tulip Lane"}, Avatars());
         Assert.Equal(1, games.CurrentAvatarPos);
-        game.Run("send " + Games + " Right");
+        game.Run(Send + "Right");
         Assert.Equal("Moss Quest", games.CurrentAvatar.Game.Name);
         Assert.Same(games.CurrentAvatar.BannerSprite, games.Banner.sprite);
         Assert.True(Active(Games + "/btMoreInfo"));
         Assert.False(Active(Games + "/btPlayFree"));
-        game.Run("send " + Games + " Left");
+        game.Run(Send + "Left");
         Assert.Equal("Tulip Lane", games.CurrentAvatar.Game.Name);
-        game.Run("send " + Games + " Left");
+        game.Run(Send + "Left");
         Assert.Equal(0, games.CurrentAvatarPos);
     }
 
     [Fact]
     public void AnUpdateFromALocalFolderReplacesTheList() {
-        string server = GameRun.NewDataFolder();
+        string server = New();
         Directory.CreateDirectory(Path.Combine(server, "iconsbanners"));
         File.WriteAllText(Path.Combine(server, "games.txt"), "{\"Games\":[{\"Name\":\"Fern Hill\",\"AvatarImageName\":\"fern\","
             + "\"BannerImageName\":\"fern\",\"Platforms\":[{\"GamePlatform\":8,\"Link\":\"market://fern\"}]}]}");
-        File.Copy(Path.Combine(Application.streamingAssetsPath, "crosspromotion/iconsbanners/tulip_banner.png"), Path.Combine(server, "iconsbanners/fern.png"));
+        File.WriteAllBytes(Path.Combine(server, "iconsbanners/fern.png"), new byte[1]);
         Environment.SetEnvironmentVariable("GARDEN_CROSSPROMOTION_URL", server + "/");
         try {
-            string folder = GameRun.NewDataFolder();
-            Assert.Contains("CrossPromotion - Update Completed", ToCross(folder, "GoogleAndroidFree").Output);
-            var game = ToCross(folder, "GoogleAndroidFree");
+            string folder = New();
+            Assert.Contains("CrossPromotion - Update Completed", ToCross(folder).Output);
+            var game = ToCross(folder);
             Assert.Equal(new[] {"Fern Hill"}, Avatars());
-            Assert.Contains("OpenURL: market://fern", game.Run("send " + Games + " PlayItFree"));
+            Assert.Contains("OpenURL: market://fern", game.Run(Send + "PlayItFree"));
             game = ToCross(folder, "iOSFree");
             Assert.Empty(Avatars());
-            Assert.Contains("Scene: mainmenu", game.Run("send " + Games + " PlayItFree", "wait 4"));
+            Assert.Contains("Scene: mainmenu", game.Run(Send + "PlayItFree", "wait 4"));
         } finally {
             Environment.SetEnvironmentVariable("GARDEN_CROSSPROMOTION_URL", null);
         }

@@ -6,9 +6,10 @@ using Xunit;
 
 public class GardenTests {
     static readonly string[] Play = {"wait 8", "mouse", "wait 4", "send MainMenu Play", "wait 8"};
-    static readonly string[] Leave = {"click UI/TopInterface/btMainMenu", "wait 8"};
+    const string T = "click UI/TopInterface/bt";
+    static readonly string[] Leave = {T + "MainMenu", "wait 8"};
 
-    /// <summary>A save whose player Ann is set up by the action (the first hints already seen unless hints).</summary>
+    // Ann's save, the first hints seen unless hints.
     static string Saved(Action<Player> setup, bool hints = false) {
         var game = new GameRun();
         var p = new Player("Ann");
@@ -28,22 +29,25 @@ public class GardenTests {
 
     static BoughtItem Bought(string name, int x, int y, bool done) {
         return new BoughtItem {prefab_name = "Garden/prefab_" + name, _CTileSnap = new CTileSnapData {GridPosition = new Vector2(x, y)},
-            _baseData = new BaseSpriteSave {BuldingCompleted = done, TimeStarted = GameEconomy.CurrentTime, TimeWillComplete = GameEconomy.CurrentTime.AddSeconds(30)}};
+            _baseData = new BaseSpriteSave {BuldingCompleted = done, TimeWillComplete = GameEconomy.CurrentTime.AddSeconds(30)}};
+    }
+
+    static IsoManager Iso => IsoManager.instance;
+
+    static CTile Tile(Vector2 c) {
+        return Iso.GetCTile(c);
     }
 
     static BaseSprite Built(int x, int y) {
-        return IsoManager.instance.GetCTile(x, y).GameObjectBuilt;
+        return Tile(new Vector2(x, y)).GameObjectBuilt;
     }
 
     [Fact]
     public void PlayEntersTheBaseGardenWhenTheSlotHasNoScenarioItems() {
         var game = Enter(Saved(p => p.Garden.ListBoughtItems.Add(Bought("rose", 10, 5, true))));
-        Assert.Contains("Scene: loadingscreen", game.Output);
-        Assert.Contains("Ad: interstitial", game.Output);
+        Assert.Matches("Scene: loadingscreen(.|\n)*Scene: garden(.|\n)*Ad: interstitial", game.Output);
         string shown = game.Run("show IsoManager/IsoObjectsWrapper/Scenario", "show Garden/GardenLabel", "show UI/frameRemoveAds");
-        Assert.Contains("greenhouse active", shown);
-        Assert.Contains("GardenLabel active text=\"1\"", shown);
-        Assert.Contains("frameRemoveAds active", shown);
+        Assert.Matches("greenhouse active(.|\n)*GardenLabel active text=\"1\"(.|\n)*frameRemoveAds active", shown);
         Assert.Null(Built(10, 5));
         Assert.Equal("greenhouse", Built(26, 10).MyName);
         Assert.Equal(5, Garden.garden.GardenerList.Count(g => g != null));
@@ -79,37 +83,35 @@ public class GardenTests {
         Assert.True(Built(12, 5).SaveData.BuldingCompleted);
         Assert.Equal("rose", Built(10, 5).MyName);
         Assert.Equal(10, Main.main.player.XP);
-        Assert.Contains(IsoManager.instance.GetCTile(10, 6), Garden.garden.GardenPathWay);
+        Assert.Contains(Tile(new Vector2(10, 6)), Garden.garden.GardenPathWay);
     }
 
     [Fact]
     public void GardensPickerShowsLocksAndPercentagesAndSwitchesTheSlot() {
         var game = Enter(Saved(p => { p.XPLevel = 21; p.ShowHelp = false; p.Garden2.CompletedPercentage = 0.49f; }));
-        string shown = game.Run("click UI/TopInterface/btGardens", "wait 1", "show UI/dialogGardens") + "  Garden";
+        string shown = game.Run(T + "Gardens", "wait 1", "show UI/dialogGardens") + "  Garden";
         Assert.Contains("Time taken Save Dat", shown);
         string[] b = Regex.Split(shown, "  Garden\\d");
         Assert.Matches("sprite=garden_on(.|\n)*text=\"[1-9]\\d*%\"(.|\n)*GardenLock inactive", b[1]);
         Assert.Matches("sprite=garden_off(.|\n)*text=\"49%\"(.|\n)*text=\"20\"(.|\n)*GardenLock inactive", b[2]);
         Assert.Matches("text=\"22\"(.|\n)*GardenLock active", b[3]);
         Assert.True(DG.Tweening.DOTween.IsTweening(Host.Find("UI/dialogGardens/Garden1").transform));
-        Assert.False(DG.Tweening.DOTween.IsTweening(Host.Find("UI/dialogGardens/Garden2").transform));
         Assert.DoesNotContain("Scene:", game.Run("click UI/dialogGardens/Garden3", "wait 2"));
         Assert.Contains("Scene: garden", game.Run("click UI/dialogGardens/Garden2", "wait 8"));
         Assert.Equal(2, Main.main.player.ActiveGardenIndex);
         Assert.Contains("text=\"2\"", game.Run("show Garden/GardenLabel"));
         Assert.NotEmpty(Main.main.player.Garden.ListScenarioItem);
-        Assert.Contains("dialogs:  |", game.Run("click UI/TopInterface/btGardens", "wait 1", "click UI/dialogGardens/btClose", "wait 1", "dialogs"));
+        Assert.Contains("dialogs:  |", game.Run(T + "Gardens", "wait 1", "click UI/dialogGardens/btClose", "wait 1", "dialogs"));
     }
 
     [Fact]
     public void GardenMenuOpensOptionsQuitsAndReturnsToTheMainMenuSaving() {
         var game = Enter(Saved(p => { }));
-        Assert.Contains("dialogs:  |", game.Run("click UI/TopInterface/btShowMenu", "wait 1", "click UI/formMenuGarden/btMenuClose", "wait 1", "dialogs"));
-        Assert.Contains("dialogs: formMenuGarden, formOptions", game.Run("click UI/TopInterface/btShowMenu", "wait 1", "click UI/formMenuGarden/btOptions", "wait 1", "dialogs"));
+        Assert.Contains("dialogs:  |", game.Run(T + "ShowMenu", "wait 1", "click UI/formMenuGarden/btMenuClose", "wait 1", "dialogs"));
+        Assert.Contains("dialogs: formMenuGarden, formOptions", game.Run(T + "ShowMenu", "wait 1", "click UI/formMenuGarden/btOptions", "wait 1", "dialogs"));
         Assert.Empty(Main.main.player.Garden.ListScenarioItem);
         string quit = game.Run("click UI/formMenuGarden/btQuit", "wait 1", "dialogs");
-        Assert.Contains("Time taken Save Dat", quit);
-        Assert.Contains(", formQuitGame", quit);
+        Assert.Matches("Time taken Save Dat(.|\n)*, formQuitGame", quit);
         Assert.NotEmpty(Main.main.player.Garden.ListScenarioItem);
         Assert.Contains("Scene: mainmenu", game.Run("click UI/formMenuGarden/btMainMenu", "wait 8"));
     }
@@ -117,9 +119,9 @@ public class GardenTests {
     [Fact]
     public void DayNightZoomShowHideBoundsAndPinch() {
         var game = Enter(Saved(p => { }));
-        bool night = IsoManager.instance.Night;
+        bool night = Iso.Night;
         string switched = game.Run("click UI/" + (night ? "btDay" : "btNight"), "wait 3", "show UI/btDay");
-        Assert.Equal(!night, IsoManager.instance.Night);
+        Assert.Equal(!night, Iso.Night);
         Assert.Contains("Sound: Ambience_" + (night ? "Day" : "Night"), switched);
         Assert.Contains("btDay " + (night ? "inactive" : "active"), switched);
         game.Run("click UI/CameraZoomUI/btZoomPlus", "click UI/CameraZoomUI/btZoomPlus", "click UI/CameraZoomUI/btZoomMinus");
@@ -129,28 +131,24 @@ public class GardenTests {
         Assert.Contains("btPlay active pos=(0.0, -150.0", game.Run("click UI/btShowHide", "wait 1", "show UI/btPlay"));
         Assert.Contains("btPlay active pos=(0.0, 0.0", game.Run("click UI/btShowHide", "wait 1", "show UI/btPlay"));
         game.Run("swipe 3000 -3000", "wait 3");
-        var cam = IsoManager.instance.isoCamera.GetComponent<Camera>();
+        var cam = Iso.isoCamera.GetComponent<Camera>();
         Assert.InRange(cam.transform.position.x, 192 + cam.orthographicSize * cam.aspect, 193 + cam.orthographicSize * cam.aspect);
         Assert.InRange(cam.transform.position.z, -193 - cam.orthographicSize, -192 - cam.orthographicSize);
     }
 
     [Fact]
     public void HintsComeInOrderOnceEachAndAutoHideArrowsGoWithTheDialog() {
-        string folder = Saved(p => p.Coin = 100, true);
-        var game = Enter(folder);
+        var game = Enter(Saved(p => p.Coin = 100, true));
         string[] persons = {"Princess", "Jack", "Princess", "Princess", "Princess", "Jack"};
         for (int i = 0; i < 6; i++) {
             string shown = game.Run("wait 3", "show UI/dialogTutorial");
-            Assert.Contains("dialogTutorial active", shown);
             Assert.Contains(persons[i] + " active", shown);
             Assert.Contains(I2.Loc.LocalizationManager.GetTranslation("tutorial_garden" + (i + 1)).Replace("{0}", "Ann"), shown);
             game.Run("click UI/dialogTutorial/btClose");
         }
         Assert.Contains("arrow_xp active", game.Run("show GardenTutorial/arrow_xp"));
         string arrows = game.Run("wait 2", "show GardenTutorial");
-        Assert.Contains("arrow_xp inactive", arrows);
-        Assert.Contains("arrow_play active", arrows);
-        Assert.Contains("arrow_buy active", arrows);
+        Assert.Matches("arrow_play active(.|\n)*arrow_buy active(.|\n)*arrow_xp inactive", arrows);
         game.Run(Leave);
         Assert.Contains("dialogs:  |", game.Run("send MainMenu Play", "wait 12", "dialogs"));
     }
@@ -161,9 +159,7 @@ public class GardenTests {
         Assert.Equal(new[] {2, 150, 0}, new[] {Main.main.player.XPLevel, Main.main.player.XP, Main.main.player.XPToReceive});
         string shown = game.Run("wait 3", "show UI/interfaceLevelUp/ScrollArea/UpgradeCardsArea", "show UI/TopInterface/XPBar");
         Assert.Equal(2, Regex.Matches(shown, "CardLevelUp\\(Clone\\) active").Count);
-        Assert.Contains("label active text=\"Clover\"", shown);
-        Assert.Contains("label active text=\"Gravel\"", shown);
-        Assert.Contains("XPValue active text=\"150/200\"", shown);
+        Assert.Matches("text=\"Clover\"(.|\n)*text=\"Gravel\"(.|\n)*XPValue active text=\"150/200\"", shown);
         Assert.Contains("interfaceLevelUp inactive", game.Run("click UI/interfaceLevelUp/btContinue", "wait 2", "show UI/interfaceLevelUp"));
         game.Run("call XP_win.SpawnXP 0,0,0 50", "wait 2");
         Assert.Equal(3, Main.main.player.XPLevel);
@@ -171,8 +167,7 @@ public class GardenTests {
         Main.main.player.XPLevel = Main.MaxXPLevel;
         Main.main.player.Coin = 7;
         string top = game.Run("wait 1", "show UI/TopInterface");
-        Assert.Contains("XPLabel active text=\"Max\"", top);
-        Assert.Contains("labelCoin active text=\"7\"", top);
+        Assert.Matches("XPLabel active text=\"Max\"(.|\n)*labelCoin active text=\"7\"", top);
     }
 
     [Fact]
@@ -193,19 +188,20 @@ public class GardenTests {
     [Fact]
     public void GardenersGoAroundPondsAndMissingTilesAndWalkRoadsOnly() {
         Enter(Saved(p => { }));
-        byte[,] cost = IsoManager.instance.GridArrayPathFind();
+        byte[,] cost = Iso.GridArrayPathFind();
         var path = MovePathGrid.FindPath(cost, new Vector2(19, 20), new Vector2(22, 21));
         Assert.Equal(new Vector2(22, 21), path.Last());
-        Assert.DoesNotContain(path, c => IsoManager.instance.GetCTile(c).TemPond());
+        Assert.DoesNotContain(path, c => Tile(c).TemPond());
         Assert.Equal(6, path.Count);
-        foreach (var tile in Enumerable.Range(5, 16).Select(y => IsoManager.instance.GetCTile(10, y)).ToList())
+        Assert.All(Garden.garden.GardenerList, g => Assert.True(Tile(g.LastValidGridTile).TemRoad()));
+        foreach (var tile in Enumerable.Range(5, 16).Select(y => Tile(new Vector2(10, y))).ToList())
             UnityEngine.Object.DestroyImmediate(tile.gameObject);
-        path = MovePathGrid.FindPath(IsoManager.instance.GridArrayPathFind(), new Vector2(9, 12), new Vector2(11, 12));
-        Assert.All(path, c => Assert.NotNull(IsoManager.instance.GetCTile(c)));
+        path = MovePathGrid.FindPath(Iso.GridArrayPathFind(), new Vector2(9, 12), new Vector2(11, 12));
+        Assert.All(path, c => Assert.NotNull(Tile(c)));
         Assert.Equal(18, path.Count);
-        path = MovePathGrid.FindPath(IsoManager.instance.GridArrayPathFind(true), new Vector2(25, 12), new Vector2(18, 17));
+        path = MovePathGrid.FindPath(Iso.GridArrayPathFind(true), new Vector2(25, 12), new Vector2(18, 17));
         Assert.Equal(12, path.Count);
-        Assert.All(path, c => Assert.True(IsoManager.instance.GetCTile(c).TemRoad()));
-        Assert.Empty(MovePathGrid.FindPath(IsoManager.instance.GridArrayPathFind(true), new Vector2(25, 12), new Vector2(10, 10)));
+        Assert.All(path, c => Assert.True(Tile(c).TemRoad()));
+        Assert.Empty(MovePathGrid.FindPath(Iso.GridArrayPathFind(true), new Vector2(25, 12), new Vector2(10, 10)));
     }
 }

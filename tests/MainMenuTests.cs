@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 
 public class MainMenuTests {
-    const string C = "MainMenu/formCreatePlayer/", P = "MainMenu/formPlayers/", CP = "click " + P, O = "Main/formOptions(Clone)/", CO = "click " + O,
-        G = "Main/formGameMode(Clone)/", CG = "click " + G, E = "Main/formExtras(Clone)/", CE = "click " + E,
+    const string C = "MainMenu/formCreatePlayer/", P = "MainMenu/formPlayers/", CP = "click " + P,
+        O = "Main/formOptions(Clone)/", CO = "click " + O, G = "Main/formGameMode(Clone)/", CG = "click " + G, E = "Main/formExtras(Clone)/", CE = "click " + E,
         More = "click MainMenu/MoreGames/frame/btMoreGames", Opt = "send MainMenu Options\nwait 1", Ext = "send MainMenu Extras\nwait 1",
         Delete = CP + "btDelete\nwait 1\nclick MainMenu/formDeletePlayer/btYes", Saved = "Time taken Save Dat",
         Boot = "wait 8\nmouse\nwait 4", Mode = Opt + K + "btGameMode\nwait 1";
@@ -163,9 +163,9 @@ public class MainMenuTests {
         string shown = Menu("Ann", 0, "--publisher", "AmazonAndroidFull", "--mobile")
             .Run(Ext, CE + "btFacebook", CE + "btRate", CE + "btMoreGames");
         Assert.True(Active("MainMenu/interfaceBaseMobile") && !Active("MainMenu/interfaceBase"));
-        Assert.Contains("www.facebook.com/placeholderstudio/", shown);
-        Assert.Contains("OpenURL: amzn://apps/", shown);
-        Assert.Contains("www.amazon.com/s/", shown);
+        Assert.Contains("com/placeholderstudio/\n", shown);
+        Assert.Contains("?p=com.garden.game", shown);
+        Assert.Contains("Placeholder%20Studio&node", shown);
         Menu("Ann", 0, "--publisher", "Steam").Run(Ext);
         Assert.False(Active(E + "btMoreGames"));
     }
@@ -173,13 +173,13 @@ public class MainMenuTests {
     [Fact]
     public void MoreGamesOpensThePublisherLinkAndLogsIt() {
         string shown = Menu().Run(More);
-        Assert.Contains("OpenURL: https://games.example/more/bigfish-en", shown);
+        Assert.Contains("OpenURL: https://games.example/more/en", shown);
         Assert.Contains("Analytics: MoreGames {Game=btMoreGames}", shown);
     }
 
     [Fact]
-    public void MoreGamesFollowsTheBigFishLanguage() {
-        Assert.Contains("bigfish-fr", Menu("Ann", 0, "--publisher", "BigFish", "--language", "French").Run(More));
+    public void MoreGamesFollowsTheLanguageOfItsPortal() {
+        Assert.Contains("more/fr", Menu("Ann", 0, "--publisher", "BigFish", "--language", "French").Run(More));
         Menu("Ann", 0, "--publisher", "BigFish", "--language", "Dutch");
         Assert.False(Active("MainMenu/MoreGames"));
     }

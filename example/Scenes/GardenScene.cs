@@ -224,16 +224,12 @@ public static class GardenScene {
         Fill(levelUp);
         script.interfaceLevelUp = levelUp.gameObject;
 
-        var frame = Inactive(Obj("frameRemoveAds", ui)).AddComponent<frameRemoveAds>();
-        Button("btRemoveAds", frame.gameObject, frame.gameObject, "RemoveAds");
-        Button("btClose", frame.gameObject, frame.gameObject, "Close");
-
         var gardenObject = Obj("Garden");
         // The catalogue configures the plant prefabs before Garden loads the garden from them.
         var plants = gardenObject.AddComponent<GardenPlants>();
         var garden = gardenObject.AddComponent<Garden>();
         garden.IsoManager = manager;
-        garden.frameRemoveAds = frame;
+        garden.frameRemoveAds = MainExtras.BuildFrameRemoveAds(ui);
         garden.Rain = Inactive(Obj("Rain", gardenObject));
         garden.GardenLabel = Obj<TextMeshPro>("GardenLabel", gardenObject);
         garden.LabelCoin = Obj<TextMeshPro>("LabelCoin", gardenObject);
@@ -257,7 +253,7 @@ public static class GardenScene {
         foreach (string side in new[] {"Up:1856:-192", "Down:1856:-3392", "Left:192:-1856", "Right:3392:-1856"}) {
             string[] p = side.Split(':');
             var marker = Obj<CameraBounds2D>("Bound" + p[0], bounds);
-            marker.transform.position = new Vector3(float.Parse(p[1]), 0, float.Parse(p[2]));
+            marker.transform.position = new Vector3(int.Parse(p[1]), 0, int.Parse(p[2]));
             marker.LockUp = p[0] == "Up";
             marker.LockDown = p[0] == "Down";
             marker.LockLeft = p[0] == "Left";

@@ -1,8 +1,7 @@
 /*
  * What else Main's object carries in the first scene (the iOS store ids the rate prompt opens,
  * RateControl and formRate under the Canvas), the remove-ads dialog prefab Main.LoadPrefabs
- * loads, and the garden's remove-ads frame (BuildFrameRemoveAds; the "frameremoveads" scene
- * shows one alone for a check).
+ * loads, and the remove-ads frame the garden shows (BuildFrameRemoveAds).
  */
 using TMPro;
 using UnityEngine;
@@ -20,12 +19,14 @@ public static class MainExtras {
         main.AddComponent<RateControl>().formRate = form;
     }
 
-    /// <summary>The frame that slides in with an ad; its button opens the remove-ads dialog.</summary>
+    /// <summary>The frame that slides in with an ad; its buttons open the remove-ads dialog or close it.</summary>
     public static frameRemoveAds BuildFrameRemoveAds(GameObject parent) {
         var frame = Obj<frameRemoveAds>("frameRemoveAds", parent);
-        var button = Obj<tk2dUIItem>("btRemoveAds", frame.gameObject);
-        button.sendMessageTarget = frame.gameObject;
-        button.SendMessageOnClickMethodName = "RemoveAds";
+        foreach (string message in new[] {"RemoveAds", "Close"}) {
+            var button = Obj<tk2dUIItem>("bt" + message, frame.gameObject);
+            button.sendMessageTarget = frame.gameObject;
+            button.SendMessageOnClickMethodName = message;
+        }
         Inactive(frame.gameObject);
         return frame;
     }
@@ -46,6 +47,5 @@ public static class MainExtras {
             form.labelPleaseWait = Obj<TextMeshProUGUI>("labelPleaseWait", Inactive(form.PleaseWaitCanvasGroup.gameObject));
             return go;
         });
-        Engine.RegisterScene("frameremoveads", () => BuildFrameRemoveAds(null));
     }
 }

@@ -48,20 +48,20 @@ public static class MainMenuScene {
         item.sendMessageTarget = more.gameObject;
         item.SendMessageOnClickMethodName = "Click";
         const string site = "https://games.example/more/";
-        more.BigFishLink = site + "bigfish-en";
-        more.BigFishLinkDE = site + "bigfish-de";
-        more.BigFishLinkES = site + "bigfish-es";
-        more.BigFishLinkFR = site + "bigfish-fr";
-        more.BigFishLinkPT = site + "bigfish-pt";
+        more.BigFishLink = site + "en";
+        more.BigFishLinkDE = site + "de";
+        more.BigFishLinkES = site + "es";
+        more.BigFishLinkFR = site + "fr";
+        more.BigFishLinkPT = site + "pt";
         more.BigFishLinkNL = "";
-        more.BigFishLinkIT = site + "bigfish-it";
-        more.GameHouseLink = site + "gamehouse";
-        more.IWINLink = site + "iwin";
-        more.MacGameStoreLink = site + "macgamestore";
-        more.MacAppStoreLink = site + "macappstore";
-        more.IOSLink = site + "ios";
-        more.AndroidLink = site + "android";
-        more.AndroidAmazonLink = site + "amazon";
+        more.BigFishLinkIT = site + "it";
+        more.GameHouseLink = site + "shop1";
+        more.IWINLink = site + "shop2";
+        more.MacGameStoreLink = site + "shop3";
+        more.MacAppStoreLink = site + "shop4";
+        more.IOSLink = site + "shop5";
+        more.AndroidLink = site + "shop6";
+        more.AndroidAmazonLink = site + "shop7";
     }
 
     static formError ErrorDialog(GameObject menu) {

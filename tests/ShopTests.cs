@@ -1,0 +1,133 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ShopTests {
+    const string Cards = "UI/dialogStore/ScrollGardenPlants/Content/GardenPlants/";
+    const string Create = "interfaceCreateItem/ChildInterface/";
+    const string Panel = "interfaceItemSelected/Buttons/";
+    static readonly string[] BuyRose = {"click UI/btStore", "wait 1", "click " + Cards + "rose", "wait 1", "click " + Create + "btConfirm", "wait 4"};
+    static readonly string[] Leave = {"click UI/TopInterface/btMainMenu", "wait 8"};
+    static readonly string[] Play = {"send MainMenu Play", "wait 8"};
+
+    /// <summary>Ann (XP level 3, hints seen) enters her garden from the start command; scenario names a slot's fences.</summary>
+    static GameRun Enter(int coin = 1000, int gem = 50, params string[] scenario) {
+        var game = new GameRun();
+        var p = new Player("Ann") {Coin = coin, Gem = gem, XPLevel = 3};
+        p.Messages.tutorial_garden1 = p.Messages.tutorial_garden2 = p.Messages.tutorial_garden3 = true;
+        foreach (string s in scenario) {
+            var w = s.Split(' ');
+            p.Garden.ListScenarioItem.Add(new ScenarioItem {prefab_name = "Garden/" + w[0], _CTileSnap = new CTileSnapData {GridPosition = new Vector2(int.Parse(w[1]), int.Parse(w[2]))}});
+        }
+        Main.main.SaveData.playerList.Add(p);
+        Main.main.Save();
+        game = new GameRun(game.DataPath);
+        game.Run(new[] {"wait 8", "mouse", "wait 4"}.Concat(Play).ToArray());
+        return game;
+    }
+
+    static CTile Tile(int x, int y) => IsoManager.instance.GetCTile(x, y);
+    static BaseSprite Ghost => IsoManager.instance._selectedBuilding;
+    static string Fences => string.Join(" ", Fence.FenceList.Select(f => f.FenceName + f.Snap.Data.GridPosition));
+
+    [Fact]
+    public void StoreSortsCardsIntoTabsWithPricesLocksAndInfo() {
+        var game = Enter(coin: 60);
+        string shown = game.Run("click UI/btStore", "wait 1", "show " + Cards + "rose", "click UI/dialogStore/Tabs/tabHalloween", "show UI/dialogStore/ScrollHalloween/Content/Halloween/pumpkin/FrontCard");
+        Assert.Contains("rose active pos=(210.0", shown);
+        Assert.Contains("labelPrice active text=\"x80\"", shown);
+        Assert.Contains("labelXP active text=\"+16\"", shown);
+        Assert.Contains("Unlock_Level active text=\"Unlocks at level 5\"", shown);
+        Assert.Contains("labelPrice inactive text=\"x3\"", shown);
+        Assert.Equal(Color.red, GardenPlants.instance.getPlantCard("rose").BaseInterface.labelPrice.color);
+        Assert.Equal(Color.white, GardenPlants.instance.getPlantCard("boxwood").BaseInterface.labelPrice.color);
+        Assert.Equal(new[] {"pathway", "delete", "pond", "bridge1", "bridge2"}, interfaceGardenPlants.instance.ManMadeGroup.BuyCards.Select(c => c.id));
+        game.Run("click UI/dialogStore/ScrollHalloween/Content/Halloween/pumpkin", "click UI/dialogStore/Tabs/tabGardenPlants");
+        Assert.Null(Ghost);
+        shown = game.Run("send " + Cards + "rose ShowInfo", "wait 1", "click " + Cards + "rose/BackCard/btBuy", "wait 1", "show " + Cards + "rose/BackCard");
+        Assert.Contains("BackCard active", shown);
+        Assert.Contains("labelNotEnough active text=\"Not enough coins!\"", shown);
+        Assert.Contains("BackCard inactive", game.Run("click " + Cards + "rose/BackCard/btClose", "wait 1", "show " + Cards + "rose/BackCard"));
+        game.Run("click UI/dialogStore/btClose", "wait 1");
+        Assert.DoesNotContain(UIScript.garden.dialogStore, GameUtils.ModalDialogs);
+        game.Run("click UI/btStore", "wait 1", "click UI/dialogStore/btBack", "wait 1");
+        Assert.DoesNotContain(UIScript.garden.dialogStore, GameUtils.ModalDialogs);
+    }
+
+    [Fact]
+    public void BuyingPlacesAGhostThenAGardenerBuildsItForCoinsAndXP() {
+        var game = Enter();
+        string shown = game.Run("click UI/btStore", "wait 1", "click " + Cards + "rose", "wait 1", "show interfaceCreateItem");
+        Assert.DoesNotContain(UIScript.garden.dialogStore, GameUtils.ModalDialogs);
+        Assert.Contains("LabelName active text=\"Rose\"", shown);
+        Assert.Contains("BuyPriceLabel active text=\"x80\"", shown);
+        Assert.Equal(new Vector2(15, 15), Ghost.Runtime.GridPosition.Data.GridPosition);
+        Assert.Equal(BaseSprite.BuildingStatusType.PlacingPlant, Ghost.Status);
+        game.Run("click " + Create + "btFlip");
+        Assert.Equal(-1, Ghost.SaveData.Flipped);
+        shown = game.Run("click " + Create + "btConfirm", "wait 1", "show rose/ProgressBar");
+        Assert.Contains("labelTime active", shown);
+        Assert.Equal(920, Main.main.player.Coin);
+        var rose = Tile(15, 15).GameObjectBuilt;
+        Assert.Contains(Garden.garden.GardenerList, g => g.ObjetoAcaoAtual == rose && g.Walking);
+        game.Run("wait 3");
+        Assert.True(rose.SaveData.BuldingCompleted);
+        Assert.Equal(16, Main.main.player.XP);
+        game.Run("click UI/btStore", "wait 1", "click " + Cards + "boxwood", "wait 1", "click " + Create + "btCancel", "wait 1");
+        Assert.Equal(ActiveOperationType.Normal, IsoManager.instance.ActiveOperation);
+        Assert.Null(GameObject.Find("boxwood"));
+        Assert.Equal(920, Main.main.player.Coin);
+    }
+
+    [Fact]
+    public void TapSelectsDragMovesAndBuyAnotherPutsAGhostBeside() {
+        var game = Enter();
+        game.Run(BuyRose);
+        string shown = game.Run("tap rose", "wait 1", "show interfaceItemSelected");
+        Assert.Contains("RemovePriceLabel active text=\"x8\"", shown);
+        Assert.Contains("BuyPriceLabel active text=\"x80\"", shown);
+        Assert.Contains("interfaceItemSelected inactive", game.Run("tap IsoManager/IsoObjectsWrapper/Scenario/greenhouse", "wait 1", "show interfaceItemSelected"));
+        var rose = Tile(15, 15).GameObjectBuilt;
+        game.Run("tap rose", "drag rose 10 12");
+        Assert.Equal(rose, Tile(10, 12).GameObjectBuilt);
+        Assert.Null(Tile(15, 15).GameObjectBuilt);
+        game.Run("click " + Panel + "btFlip", "tap IsoGrid/Tile_5_20", "wait 1");
+        Assert.Equal(-1, rose.SaveData.Flipped);
+        Assert.Null(Ghost);
+        game.Run("tap rose", "wait 1", "click " + Panel + "btBuyAnother", "wait 1");
+        Assert.Equal(BaseSprite.BuildingStatusType.PlacingPlant, Ghost.Status);
+        Assert.True((Ghost.Runtime.GridPosition.Data.GridPosition - new Vector2(10, 12)).magnitude < 1.5f);
+    }
+
+    [Fact]
+    public void RemovalIsPaidShowsItsProgressThenFreesTheTilesWithXP() {
+        var game = Enter();
+        game.Run(BuyRose);
+        const string Owned = "show " + Cards + "rose/FrontCard/YouHave";
+        Assert.Contains("YouHave active", game.Run("click UI/btStore", "wait 1", Owned, "click UI/dialogStore/btClose", "wait 1"));
+        string shown = game.Run("tap rose", "wait 1", "click " + Panel + "btRemove", "wait 1", "show rose/ProgressBar");
+        Assert.Contains("spriteBar active sprite=build_remove_bar", shown);
+        Assert.Equal(912, Main.main.player.Coin);
+        Assert.NotNull(Tile(15, 15).GameObjectBuilt);
+        game.Run("wait 3");
+        Assert.Null(Tile(15, 15).GameObjectBuilt);
+        Assert.Null(GameObject.Find("rose"));
+        Assert.Equal(36, Main.main.player.XP);
+        Assert.Contains("YouHave inactive", game.Run("click UI/btStore", "wait 1", Owned));
+    }
+
+    [Fact]
+    public void FencePiecesTakeTheShapeTheirNeighboursNeedAndALonePieceGoes() {
+        Enter(1000, 50, "prefab_greenhouse 25 9", "Fence/prefab_fencecross 8 22", "Fence/prefab_fence01 9 22", "Fence/prefab_fence02 8 23", "Fence/prefab_fence_upleft 12 22");
+        Assert.Equal("fence01(9.0, 22.0) fence02(8.0, 23.0) upright(8.0, 22.0)", Fences);
+    }
+
+    [Fact]
+    public void FenceShapeRules() {
+        Enter(1000, 50, "prefab_greenhouse 25 9", "Fence/prefab_fencecross 14 22", "Fence/prefab_fence01 13 22", "Fence/prefab_fence01 15 22",
+            "Fence/prefab_fence02 14 23", "Fence/prefab_fence_upleft 18 22", "Fence/prefab_fence01 17 22", "Fence/prefab_fence02 18 23", "Fence/prefab_fence01 18 21");
+        Engine.Run(1);
+        Assert.Equal("fence01(13.0, 22.0) fence01(15.0, 22.0) fence02(14.0, 23.0) upleft(18.0, 22.0) fence01(17.0, 22.0) fence02(18.0, 23.0) fence01(18.0, 21.0) cross1(14.0, 22.0)", Fences);
+    }
+}
