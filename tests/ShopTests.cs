@@ -40,6 +40,7 @@ public class ShopTests {
         Assert.Contains("labelXP active text=\"+16\"", shown);
         Assert.Contains("Unlock_Level active text=\"Unlocks at level 5\"", shown);
         Assert.Contains("labelPrice inactive text=\"x3\"", shown);
+        Assert.Contains("spriteCurrency active sprite=gem", shown);
         Assert.Equal(Color.red, GardenPlants.instance.getPlantCard("rose").BaseInterface.labelPrice.color);
         Assert.Equal(Color.white, GardenPlants.instance.getPlantCard("boxwood").BaseInterface.labelPrice.color);
         Assert.Equal(new[] {"pathway", "delete", "pond", "bridge1", "bridge2"}, interfaceGardenPlants.instance.ManMadeGroup.BuyCards.Select(c => c.id));
@@ -98,6 +99,7 @@ public class ShopTests {
         game.Run("tap rose", "wait 1", "click " + Panel + "btBuyAnother", "wait 1");
         Assert.Equal(BaseSprite.BuildingStatusType.PlacingPlant, Ghost.Status);
         Assert.True((Ghost.Runtime.GridPosition.Data.GridPosition - new Vector2(10, 12)).magnitude < 1.5f);
+        Assert.Equal(1, IsoManager.instance.GridObjectList.QtdeNaCena("rose"));
     }
 
     [Fact]
@@ -129,5 +131,118 @@ public class ShopTests {
             "Fence/prefab_fence02 14 23", "Fence/prefab_fence_upleft 18 22", "Fence/prefab_fence01 17 22", "Fence/prefab_fence02 18 23", "Fence/prefab_fence01 18 21");
         Engine.Run(1);
         Assert.Equal("fence01(13.0, 22.0) fence01(15.0, 22.0) fence02(14.0, 23.0) upleft(18.0, 22.0) fence01(17.0, 22.0) fence02(18.0, 23.0) fence01(18.0, 21.0) cross1(14.0, 22.0)", Fences);
+    }
+
+    [Fact]
+    public void SearchSkipsPathwaysAndPutsBridgesOnPondsWholeFootprint() {
+        var game = Enter();
+        Main.main.player.XPLevel = 4;
+        Tile(15, 15).PathWay = new CObjectInfo {SpriteName = "s"};
+        game.Run("click UI/btStore", "wait 1", "click " + Cards + "rose", "wait 1");
+        Assert.Equal(new Vector2(14, 14), Ghost.Runtime.GridPosition.Data.GridPosition);
+        game.Run("click " + Create + "btCancel", "click UI/btStore", "wait 1", "click UI/dialogStore/Tabs/tabManMade", "click UI/dialogStore/ScrollManMade/Content/ManMade/bridge2", "wait 1");
+        Assert.Equal(new Vector2(20, 20), Ghost.Runtime.GridPosition.Data.GridPosition);
+        game.Run("drag bridge2 21 20");
+        Assert.True(Ghost.IsBlocked());
+        game.Run("drag bridge2 20 21", "click " + Create + "btConfirm", "wait 4");
+        Assert.Equal(new[] {"bridge2", "bridge2"}, new[] {Tile(20, 21).GameObjectBuilt.MyName, Tile(21, 21).GameObjectBuilt.MyName});
+        Assert.Equal(45, Main.main.player.Gem);
+    }
+
+    [Fact]
+    public void WithoutAFitTheFirstUnpavedTileElseTheHintSaysThereIsNoSpace() {
+        var game = Enter(1000, 50, "prefab_greenhouse 25 9");
+        Main.main.player.XPLevel = 3;
+        game.Run("click UI/btStore", "wait 1", "click UI/dialogStore/Tabs/tabManMade", "click UI/dialogStore/ScrollManMade/Content/ManMade/bridge1", "wait 1");
+        Assert.Contains("there is no free pond", game.Run("show UI/dialogTutorial"));
+        Assert.Null(Ghost);
+        foreach (var tile in CTile.CTileList) tile.Locked = true;
+        game.Run("click UI/btStore", "wait 1", "click " + Cards + "rose", "wait 1");
+        Assert.Equal(new Vector2(4, 8), Ghost.Runtime.GridPosition.Data.GridPosition);
+        game.Run("click " + Create + "btCancel", "wait 1");
+        foreach (var tile in CTile.CTileList) tile.PathWay = new CObjectInfo {SpriteName = "s"};
+        game.Run("click UI/btStore", "wait 1", "click " + Cards + "rose", "wait 1");
+        Assert.Contains("there is no free space", game.Run("show UI/dialogTutorial"));
+        Assert.Equal(ActiveOperationType.Normal, IsoManager.instance.ActiveOperation);
+    }
+
+    [Fact]
+    public void PaymentTakesCoinsFirstThenGemsAndWithoutMoneyTheGhostIsCancelled() {
+        var game = Enter(coin: 100);
+        game.Run("click UI/btStore", "wait 1", "click " + Cards + "rose", "wait 1");
+        Main.main.player.Coin = 50;
+        game.Run("wait 1");
+        Assert.False(GameObject.Find(Create + "btConfirm").GetComponent<tk2dUIHoverDisabledItem>().Enabled);
+        Assert.Contains("Sound: sfx-wrong", game.Run("send interfaceCreateItem Confirm", "wait 1"));
+        Assert.Null(GameObject.Find("rose"));
+        Assert.Equal(ActiveOperationType.Normal, IsoManager.instance.ActiveOperation);
+        Assert.True(global::Garden.garden.GardenerList.All(g => g.LivrePraTrabalhar()));
+        var p = Main.main.player;
+        int ok = 0, fail = 0;
+        p.Gem = 10;
+        foreach (var price in new[] {new[] {5, 3}, new[] {0, 3}, new[] {0, 0}, new[] {0, 8}})
+            p.EfetuaOperacaoSeTiverDinheiro(price[0], price[1], () => ok++, () => fail++);
+        Assert.Equal(new[] {45, 7, 2, 1}, new[] {p.Coin, p.Gem, ok, fail});
+    }
+
+    [Fact]
+    public void RemovalWithoutTheCoinsDoesNothing() {
+        var game = Enter(coin: 85);
+        game.Run(BuyRose);
+        game.Run("tap rose", "wait 1");
+        Assert.False(GameObject.Find(Panel + "btRemove").GetComponent<tk2dUIHoverDisabledItem>().Enabled);
+        Assert.DoesNotContain("Gardening_GoldCoin", game.Run("click " + Panel + "btRemove", "wait 4"));
+        Assert.Equal("rose", Tile(15, 15).GameObjectBuilt.name);
+    }
+
+    const string Toolbar = "UI/interfacePathway/";
+
+    [Fact]
+    public void PaintingChargesAndDrawsTheTileAndItsNeighbours() {
+        var game = Enter();
+        string shown = game.Run("click UI/btBuyPathway", "wait 2", "show UI/interfacePathway", "show UI/CursorPathway", "show UI/btStore");
+        Assert.Contains("labelLeft active text=\"Pathway\"", shown);
+        Assert.Contains("labelPathWayCoin active text=\"x10\"", shown);
+        Assert.Contains("labelPathWayXP active text=\"x2\"", shown);
+        Assert.Contains("CursorPathway active sprite=pathway ", shown);
+        Assert.Contains("btStore inactive", shown);
+        shown = game.Run("tap IsoGrid/Tile_10_12", "tap IsoGrid/Tile_11_12", "show IsoGrid/Tile_10_12/MyGraphic", "show IsoGrid/Tile_11_12/MyGraphic");
+        Assert.Contains("Sound: buyroad", shown);
+        Assert.Contains("MyGraphic active sprite=s_r ", shown);
+        Assert.Contains("MyGraphic active sprite=s_l ", shown);
+        Assert.Equal(980, Main.main.player.Coin);
+        Assert.Contains(Tile(11, 12), global::Garden.garden.GardenPathWay);
+    }
+
+    [Fact]
+    public void DeleteErasesFreeAndPathwayPaintsAgain() {
+        var game = Enter();
+        game.Run("click UI/btBuyPathway", "wait 1", "tap IsoGrid/Tile_10_12", "tap IsoGrid/Tile_11_12");
+        string shown = game.Run("click " + Toolbar + "btDelete", "tap IsoGrid/Tile_11_12", "show UI/CursorPathway", "show " + Toolbar + "labelLeft", "show IsoGrid/Tile_10_12/MyGraphic");
+        Assert.Contains("Sound: sfx_break", shown);
+        Assert.Contains("sprite=remove_road", shown);
+        Assert.Contains("text=\"Erase\"", shown);
+        Assert.Contains("MyGraphic active sprite=s_ ", shown);
+        Assert.Null(Tile(11, 12).PathWay);
+        Assert.Equal(980, Main.main.player.Coin);
+        Assert.Contains("Sound: buyroad", game.Run("click " + Toolbar + "btPathWay", "tap IsoGrid/Tile_11_12"));
+        Assert.Equal("s", Tile(11, 12).PathWay.SpriteName);
+    }
+
+    static Color Tint(int x, int y) => Tile(x, y).transform.Find("MouseOver(Clone)").GetComponent<tk2dSprite>().color;
+
+    [Fact]
+    public void BackEndsPaintingAndTheHoveredTileIsTintedByWhetherATapWouldPaint() {
+        var game = Enter();
+        game.Run("click UI/btBuyPathway", "wait 1", "tap IsoManager/IsoObjectsWrapper/Scenario/oak");
+        Assert.Equal(1000, Main.main.player.Coin);
+        Assert.Equal(1f, Tint(10, 10).r);
+        game.Run("tap IsoGrid/Tile_12_12");
+        Assert.Equal(1f, Tint(12, 12).g);
+        Assert.False(Tile(10, 10).transform.Find("MouseOver(Clone)").GetComponent<Renderer>().enabled);
+        string shown = game.Run("click " + Toolbar + "btBack", "wait 2", "show UI/interfacePathway", "show UI/btStore", "show UI/CursorPathway");
+        Assert.Contains("interfacePathway inactive", shown);
+        Assert.Contains("btStore active", shown);
+        Assert.Contains("CursorPathway inactive", shown);
     }
 }

@@ -67,15 +67,22 @@ public class StartTests {
 
     [Fact]
     public void GooglePublisherLoadsCrossPromotionInsteadOfMenu() {
-        var game = new GameRun("--publisher", "GoogleAndroidFree");
+        var game = new GameRun(GameRun.NewDataFolder(), "--publisher", "GoogleAndroidFree");
         string shown = game.Run(ToMenu, "mouse", "wait 2");
         Assert.Contains("Scene: crosspromotion", shown);
         Assert.DoesNotContain("Scene: mainmenu", shown);
     }
 
+    /// <summary>The main menu once its opening block has run out and its dialogs are put away.</summary>
+    static void QuietMenu() {
+        new GameRun(GameRun.NewDataFolder(), "mainmenu");
+        Engine.Run(6);
+        GameUtils.CheckAndCloseModals();
+    }
+
     [Fact]
     public void DialogStackKeepsOrderAndCloseRaisesOnClose() {
-        new GameRun("mainmenu");
+        QuietMenu();
         var a = new GameObject("a");
         var b = new GameObject("b");
         b.SetActive(false);
@@ -102,7 +109,7 @@ public class StartTests {
 
     [Fact]
     public void UiBlockCountsDownPastZero() {
-        new GameRun("mainmenu");
+        QuietMenu();
         Main.main.SetBlockedUITickCount(1f);
         Engine.Run(0.5f);
         Assert.True(Main.main.BlockedUITickCount > 0);
