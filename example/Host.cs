@@ -186,6 +186,8 @@ public class Host {
         if (input != null) parts.Add("input=\"" + input.text + "\"");
         var sprite = t.GetComponent<tk2dBaseSprite>();
         if (sprite != null) parts.Add("sprite=" + sprite.CurrentSprite.name + " color=" + sprite.color);
+        var sliced = t.GetComponent<tk2dSlicedSprite>();
+        if (sliced != null) parts.Add("size=" + sliced.dimensions);
         var renderer = t.GetComponent<SpriteRenderer>();
         if (renderer != null) parts.Add((renderer.sprite != null ? "sprite=" + renderer.sprite.name + " " : "") + "color=" + renderer.color);
         var anyRenderer = t.GetComponent<Renderer>();

@@ -42,10 +42,11 @@ public class CameraZoom : MonoBehaviour {
     }
 
     /// <summary>
-    /// One finger dragging the ground (not an object being moved) pans the view.
+    /// One finger dragging the ground (a tile or nothing, not an object) pans the view.
     /// </summary>
     private void OnDrag(Gesture gesture) {
-        if (IsoManager.instance.MovingConstruction || gesture.touchCount > 1)
+        if (IsoManager.instance.MovingConstruction || gesture.touchCount > 1
+            || gesture.pickObject != null && gesture.pickObject.GetComponent<CTile>() == null)
             return;
         swipe = -gesture.deltaPosition / dist;
         swipeSpeed = 1f;

@@ -136,7 +136,7 @@ public class IsoManager : MonoBehaviour
     /// <summary>
     /// Builds a cost grid over the whole array. A cell with no tile gets 0, a pond without a
     /// completed bridge1 or bridge2 gets 255, a tile with a building gets 4 and a free tile gets 1.
-    /// With OnlyRoad, non-road tiles without a completed bridge get 0, and a free road tile gets 5
+    /// With OnlyRoad, non-road tiles without a completed bridge get 0, and a free road tile gets 1, or 5
     /// when a walker's LastValidGridTile is on it.
     /// </summary>
     public byte[,] GridArrayPathFind(bool OnlyRoad = false)

@@ -157,7 +157,7 @@ public class ShopTests {
         Assert.Contains("there is no free pond", game.Run("show UI/dialogTutorial"));
         Assert.Null(Ghost);
         foreach (var tile in CTile.CTileList) tile.Locked = true;
-        game.Run("click UI/btStore", "wait 1", "click " + Cards + "rose", "wait 1");
+        game.Run("click UI/btStore", "wait 1", "click UI/dialogStore/Tabs/tabGardenPlants", "click " + Cards + "rose", "wait 1");
         Assert.Equal(new Vector2(4, 8), Ghost.Runtime.GridPosition.Data.GridPosition);
         game.Run("click " + Create + "btCancel", "wait 1");
         foreach (var tile in CTile.CTileList) tile.PathWay = new CObjectInfo {SpriteName = "s"};
