@@ -245,4 +245,52 @@ public class ShopTests {
         Assert.Contains("btStore active", shown);
         Assert.Contains("CursorPathway inactive", shown);
     }
+
+    [Fact]
+    public void PaintedTilesComeBackCountTowardCompletionAndCarryTheWalkers() {
+        var game = Enter();
+        game.Run("click UI/btBuyPathway", "wait 1", "tap IsoGrid/Tile_10_12", "tap IsoGrid/Tile_11_12", "click " + Toolbar + "btBack", "wait 1");
+        game.Run(Leave);
+        Assert.Equal(29 / 509f, Main.main.player.Garden.CompletedPercentage, 5);
+        game.Run(Play);
+        Assert.Equal("s_r", Ground(10, 12));
+        Assert.Contains(Tile(11, 12), global::Garden.garden.GardenPathWay);
+        var road = IsoManager.instance.GridArrayPathFind(true).Clone() as byte[,];
+        var all = IsoManager.instance.GridArrayPathFind();
+        Assert.Equal(new[] {1, 0, 0, 255, 4, 1}, new int[] {road[9, 11], road[14, 14], road[19, 19], all[19, 19], all[24, 8], all[14, 14]});
+    }
+
+    [Fact]
+    public void OnlyAFreeUnlockedTileWithoutThatPavingIsChargedElseTheTapSelects() {
+        var game = Enter(coin: 15);
+        Tile(12, 12).Locked = true;
+        string shown = game.Run("click UI/btBuyPathway", "wait 1", "tap IsoGrid/Tile_25_13", "tap IsoGrid/Tile_12_12", "tap IsoGrid/Tile_26_10", "tap IsoGrid/Tile_10_12", "tap IsoGrid/Tile_11_12");
+        Assert.Contains("Sound: sfx-wrong", shown);
+        Assert.Equal(5, Main.main.player.Coin);
+        Assert.Equal(new[] {false, false, true, false}, new[] {12, 26, 10, 11}.Select(x => Tile(x, x == 26 ? 10 : 12).PathWay != null));
+        Assert.Null(Ghost);
+        game.Run("click " + Toolbar + "btBack", "wait 1", "tap IsoGrid/Tile_26_10");
+        Assert.Equal("greenhouse", Ghost.name);
+    }
+
+    static string Ground(int x, int y) {
+        var g = Tile(x, y).transform.Find("MyGraphic");
+        return g.gameObject.activeSelf ? g.GetComponent<tk2dSprite>().CurrentSprite.name : "-";
+    }
+
+    [Fact]
+    public void GroundSpritesFollowTheSamePavingOnEachSideAndTilesSwitchLists() {
+        var game = Enter();
+        game.Run("click UI/btBuyPathway", "wait 1", "tap IsoGrid/Tile_4_8", "tap IsoGrid/Tile_5_8", "tap IsoGrid/Tile_4_9", "click " + Toolbar + "btBack", "wait 1",
+            "click UI/btStore", "wait 1", "click UI/dialogStore/Tabs/tabManMade");
+        interfaceGardenPlants.instance.ManMadeGroup.BuyCards.First(c => c.id == "pond").GetComponent<tk2dUIItem>().SimulateClick();
+        Assert.Contains("labelLeft active text=\"Pond\"", game.Run("wait 1", "tap IsoGrid/Tile_6_8", "show " + Toolbar + "labelLeft"));
+        Assert.Equal("s_rd s_l s_u p_", string.Join(" ", Ground(4, 8), Ground(5, 8), Ground(4, 9), Ground(6, 8)));
+        Assert.Contains(Tile(6, 8), global::Garden.garden.GardenPool);
+        game.Run("click " + Toolbar + "btBack", "wait 1", "click UI/btBuyPathway", "wait 1", "tap IsoGrid/Tile_6_8", "click " + Toolbar + "btDelete", "tap IsoGrid/Tile_4_8");
+        Assert.Equal("- s_rl s_ s_l", string.Join(" ", Ground(4, 8), Ground(5, 8), Ground(4, 9), Ground(6, 8)));
+        Assert.DoesNotContain(Tile(6, 8), global::Garden.garden.GardenPool);
+        Assert.Contains(Tile(6, 8), global::Garden.garden.GardenPathWay);
+        Assert.DoesNotContain(Tile(4, 8), global::Garden.garden.GardenPathWay);
+    }
 }
