@@ -167,8 +167,7 @@ public static class GardenShop {
     }
 
     static tk2dUIToggleButton Toggle(string name, GameObject parent, string message) {
-        var toggle = Button(name, parent, parent, message).gameObject.AddComponent<tk2dUIToggleButton>();
-        return toggle;
+        return Button(name, parent, parent, message).gameObject.AddComponent<tk2dUIToggleButton>();
     }
 
     static tk2dUIItem Button(string name, GameObject parent, GameObject target, string message) {
@@ -190,16 +189,25 @@ public static class GardenShop {
         EasyTouch.RaiseSimpleTap(new Gesture {pickObject = pick, position = screen, startPosition = screen});
     }
 
+    /// <summary>The finger goes from the object to the cell one tile at a time, a drag event each, a frame between.</summary>
     static void Drag(Host host, string[] w) {
         var pick = Pick(Host.Find(w[1]));
-        var target = CTile.getCTile(new Vector2(int.Parse(w[2]), int.Parse(w[3])));
-        if (target == null) throw new ArgumentException("no tile at " + w[2] + "," + w[3]);
+        var target = new Vector2(int.Parse(w[2]), int.Parse(w[3]));
+        if (CTile.getCTile(target) == null) throw new ArgumentException("no tile at " + w[2] + "," + w[3]);
         Vector2 from = Screen(pick.transform.position);
-        Vector2 to = Hover(target.transform.position);
-        var gesture = new Gesture {pickObject = pick, startPosition = from, position = to, deltaPosition = to - from};
+        var cell = Under(from).GridPosition;
+        var gesture = new Gesture {pickObject = pick, startPosition = from, position = from};
         EasyTouch.RaiseDragStart(gesture);
-        EasyTouch.RaiseDrag(gesture);
-        Engine.Step();
+        float steps = Mathf.Max(Mathf.Abs(target.x - cell.x), Mathf.Abs(target.y - cell.y));
+        for (int i = 1; i <= steps; i++) {
+            var tile = CTile.getCTile(new Vector2(Mathf.Round(cell.x + (target.x - cell.x) * i / steps), Mathf.Round(cell.y + (target.y - cell.y) * i / steps)));
+            if (tile == null) continue;
+            Vector2 to = Hover(tile.transform.position);
+            gesture.deltaPosition = to - gesture.position;
+            gesture.position = to;
+            EasyTouch.RaiseDrag(gesture);
+            Engine.Step();
+        }
         EasyTouch.RaiseTouchUp(gesture);
         EasyTouch.RaiseDragEnd(gesture);
     }
@@ -214,19 +222,25 @@ public static class GardenShop {
         return IsoManager.instance.isoCamera.GetComponent<Camera>().WorldToScreenPoint(world);
     }
 
+    /// <summary>The tile nearest the screen point.</summary>
+    static CTile Under(Vector2 screen) {
+        CTile under = null;
+        float nearest = float.MaxValue;
+        foreach (var tile in CTile.CTileList) {
+            float d = Vector2.Distance(Screen(tile.transform.position), screen);
+            if (d < nearest) { nearest = d; under = tile; }
+        }
+        return under;
+    }
+
     /// <summary>Puts the mouse over the point: the tile under it gets OnMouseOver, the one left OnMouseExit.</summary>
     static Vector3 Hover(Vector3 world) {
         var screen = Screen(world);
         Input.SetMousePosition(screen);
-        GameObject tile = null;
-        float nearest = float.MaxValue;
-        foreach (var cTile in CTile.CTileList) {
-            float d = Vector2.Distance(Screen(cTile.transform.position), screen);
-            if (d < nearest) { nearest = d; tile = cTile.gameObject; }
-        }
+        var tile = Under(screen).gameObject;
         if (hovered != null && hovered != tile) hovered.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
         hovered = tile;
-        if (tile != null) tile.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
+        tile.SendMessage("OnMouseOver", SendMessageOptions.DontRequireReceiver);
         return screen;
     }
 }
