@@ -1,7 +1,8 @@
 /*
  * A garden panel or button group that pops in and out. interfaceVisible is the one shown last;
  * Hide forgets it, and UpdateInterfaces, run every garden frame, forgets it once its object is
- * gone or inactive. Show and Hide do nothing when it already is in that state.
+ * gone or inactive. Show and Hide do nothing when it already is in that state; one turned on
+ * directly while hidden comes back at full size.
  */
 using DG.Tweening;
 using UnityEngine;
@@ -14,6 +15,18 @@ public class GardenInterface : MonoBehaviour {
 
     private void Awake() {
         shown = true;
+    }
+
+    /// <summary>
+    /// Turned on directly while hidden (not through Show): it is shown at full size.
+    /// </summary>
+    private void OnEnable() {
+        if (shown)
+            return;
+        shown = true;
+        if (scale != null)
+            scale.Kill();
+        transform.localScale = Vector3.one;
     }
 
     public void Show() {

@@ -94,6 +94,8 @@ public class ShopTests {
         Assert.Equal(BaseSprite.BuildingStatusType.PlacingPlant, Ghost.Status);
         Assert.True((Cell - new Vector2(10, 12)).magnitude < 1.5f);
         Assert.Equal(1, IsoManager.instance.GridObjectList.QtdeNaCena("rose"));
+        game.Run(Cancel, "wait 1", "tap rose", "wait 1");
+        Assert.Equal(Vector3.one, Host.Find("interfaceItemSelected").transform.localScale);
     }
 
     [Fact]
