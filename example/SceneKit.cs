@@ -23,6 +23,25 @@ public static class SceneKit {
         return Obj(name, parent, x, y).AddComponent<T>();
     }
 
+    /// <summary>The inspector's wiring: a click sends the message to the target.</summary>
+    public static void Wire(tk2dUIItem item, GameObject target, string message) {
+        item.sendMessageTarget = target;
+        item.SendMessageOnClickMethodName = message;
+    }
+
+    /// <summary>A tk2d button whose click sends the wired message to the target.</summary>
+    public static tk2dUIItem Button(string name, GameObject parent, GameObject target, string message, float x = 0, float y = 0) {
+        var item = Obj<tk2dUIItem>(name, parent, x, y);
+        Wire(item, target, message);
+        return item;
+    }
+
+    public static TMPro.TextMeshPro Label(string name, GameObject parent, string text = null, float x = 0, float y = 0) {
+        var label = Obj<TMPro.TextMeshPro>(name, parent, x, y);
+        if (text != null) label.text = text;
+        return label;
+    }
+
     public static GameObject Inactive(GameObject go) {
         go.SetActive(false);
         return go;

@@ -30,12 +30,6 @@ public static class EditorScene {
         return sprite.gameObject;
     }
 
-    /// <summary>The inspector's wiring: a click sends the message to the target.</summary>
-    static void Wire(tk2dUIItem item, GameObject target, string message) {
-        item.sendMessageTarget = target;
-        item.SendMessageOnClickMethodName = message;
-    }
-
     static void Build() {
         var editor = Obj<BoardEditor>("Editor");
         var go = editor.gameObject;

@@ -86,13 +86,6 @@ public static class GardenScene {
         return s;
     }
 
-    static tk2dUIItem Button(string name, GameObject parent, GameObject target, string method) {
-        var b = Obj<tk2dUIItem>(name, parent);
-        b.sendMessageTarget = target;
-        b.SendMessageOnClickMethodName = method;
-        return b;
-    }
-
     /// <summary>A plant or scenario object: sprite, tile snap, footprint, save list and progress bar.</summary>
     static GameObject Item(string name) {
         bool scenario = Scenario.Contains(name);

@@ -170,17 +170,6 @@ public static class GardenShop {
         return Button(name, parent, parent, message).gameObject.AddComponent<tk2dUIToggleButton>();
     }
 
-    static tk2dUIItem Button(string name, GameObject parent, GameObject target, string message) {
-        var item = Obj<tk2dUIItem>(name, parent);
-        item.sendMessageTarget = target;
-        item.SendMessageOnClickMethodName = message;
-        return item;
-    }
-
-    static TextMeshPro Label(string name, GameObject parent) {
-        return Obj<TextMeshPro>(name, parent);
-    }
-
     // The commands.
 
     static void Tap(Host host, string[] w) {

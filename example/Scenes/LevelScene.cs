@@ -228,12 +228,6 @@ public static class LevelScene {
         Inactive(arrow.gameObject);
     }
 
-    static TextMeshPro Label(string name, GameObject parent, string text, float x = 0, float y = 0) {
-        var label = Obj<TextMeshPro>(name, parent, x, y);
-        label.text = text;
-        return label;
-    }
-
     static tk2dSprite Sprite(string name, GameObject parent, string sprite, float x = 0, float y = 0) {
         var s = Obj<tk2dSprite>(name, parent, x, y);
         s.SetSprite(sprite);
@@ -244,18 +238,6 @@ public static class LevelScene {
         var counter = Obj<LabelIncreasing>(name, parent, 30);
         counter.label = counter.gameObject.AddComponent<TextMeshPro>();
         return counter;
-    }
-
-    /// <summary>The inspector's wiring: a click sends the message to the target.</summary>
-    static void Wire(tk2dUIItem item, GameObject target, string message) {
-        item.sendMessageTarget = target;
-        item.SendMessageOnClickMethodName = message;
-    }
-
-    static tk2dUIItem Button(string name, GameObject parent, GameObject target, string message, float x, float y) {
-        var item = Obj<tk2dUIItem>(name, parent, x, y);
-        Wire(item, target, message);
-        return item;
     }
 
     static tk2dUIToggleButton Toggle(string name, GameObject parent, GameObject target, string message, float x, float y) {

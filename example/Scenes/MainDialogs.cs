@@ -34,14 +34,6 @@ public static class MainDialogs {
         });
     }
 
-    /// <summary>A tk2d button whose click sends the wired message to the target.</summary>
-    public static tk2dUIItem Button(string name, GameObject parent, GameObject target, string method) {
-        var item = Obj<tk2dUIItem>(name, parent);
-        item.sendMessageTarget = target;
-        item.SendMessageOnClickMethodName = method;
-        return item;
-    }
-
     /// <summary>A button that can be switched off.</summary>
     public static tk2dUIHoverDisabledItem Switch(string name, GameObject parent, GameObject target, string method) {
         return Button(name, parent, target, method).gameObject.AddComponent<tk2dUIHoverDisabledItem>();
