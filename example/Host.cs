@@ -123,16 +123,29 @@ public class Host {
         Engine.Step();
     }
 
-    /// <summary>A hierarchy path from a root object of any loaded scene, inactive objects included.</summary>
+    /// <summary>
+    /// A hierarchy path from a root object of any loaded scene, inactive objects included.
+    /// "NAME#N" picks the Nth child of that name (from 1) where siblings share a name.
+    /// </summary>
     public static GameObject Find(string path) {
         string[] parts = path.Split(new[] {'/'}, 2);
         foreach (GameObject root in Engine.RootObjects()) {
             if (root.name != parts[0]) continue;
             if (parts.Length == 1) return root;
-            Transform t = root.transform.Find(parts[1]);
+            Transform t = parts[1].Contains("#") ? Walk(root.transform, parts[1]) : root.transform.Find(parts[1]);
             if (t != null) return t.gameObject;
         }
         throw new ArgumentException("no object at " + path);
+    }
+
+    static Transform Walk(Transform t, string path) {
+        foreach (string segment in path.Split('/')) {
+            string[] nameAndIndex = segment.Split('#');
+            int index = nameAndIndex.Length > 1 ? int.Parse(nameAndIndex[1]) : 1;
+            t = t.Cast<Transform>().Where(c => c.name == nameAndIndex[0]).Skip(index - 1).FirstOrDefault();
+            if (t == null) return null;
+        }
+        return t;
     }
 
     /// <summary>Calls the method a wired button would message, on whichever component of the object has it.</summary>

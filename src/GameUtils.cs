@@ -68,8 +68,9 @@ public static class GameUtils {
 
     private static void Appear(GameObject dialog, float duration) {
         dialog.transform.DOKill();
-        dialog.transform.localScale = Vector3.zero;
+        // Turned on before it shrinks, so what it lays out as it turns on is parented at full size.
         dialog.SetActive(true);
+        dialog.transform.localScale = Vector3.zero;
         dialog.transform.DOScale(Vector3.one, duration).SetEase(Ease.OutBack);
         MasterAudio.PlaySound("sfx_menu_in");
     }

@@ -91,8 +91,10 @@ public class EditorTests {
         var game = Editor();
         game.Run("click Editor/btSave", "wait 1");
         Assert.Equal(new[] {"base_yellow", "base_blue", "base_white"}, new[] {"1", "2", "3"}.Select(n => Sprite("Editor/dlgSave/Buttons/" + n)));
+        Assert.Equal(Vector3.one, Host.Find("Editor/dlgSave/Buttons/1").transform.lossyScale);
         game.Run("click Editor/dlgSave/Buttons/3", "wait 1", "click Editor/btLoad", "wait 1");
         Assert.Equal(new[] {"base_blue", "base_yellow"}, new[] {"2", "3"}.Select(n => Sprite("Editor/dlgLoad/Buttons/" + n)));
+        Assert.Equal(Vector3.one, Host.Find("Editor/dlgLoad/Buttons/3").transform.lossyScale);
     }
 
     [Fact]

@@ -169,7 +169,7 @@ public class ExtrasTests {
         string shown = game.Run(Send + "PlayItFree", Send + "Right", Send + "PlayItFree",
             "send crosspromotion SendEmail", "send crosspromotion Facebook", "send crosspromotion Twitter", "send crosspromotion Close", "wait 4");
         Assert.Matches("tuliplane\n[\\s\\S]*lanternpond\n[\\s\\S]*mailto:support@placeholderstudio.example\\?subject=Garden&body=\n"
-            + "[\\s\\S]*facebook.com/placeholderstudio/\n[\\s\\S]*twitter.com/placeholderstudio\n[\\s\\S]*Scene: mainmenu", shown);
+            + "[\\s\\S]*social.example/placeholderstudio/\n[\\s\\S]*posts.example/placeholderstudio\n[\\s\\S]*Scene: mainmenu", shown);
     }
 
     [Fact]

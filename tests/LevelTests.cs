@@ -18,9 +18,11 @@ public class LevelTests {
     static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
 
     [Fact]
-    public void LevelLoadsItsBoardAndDismissesTheStartOverlayOnlyAfterTheBlock() {
-        var game = Level(1);
-        Assert.Contains("Analytics: LevelStarted 1", game.Output);
+    public void PlayLoadsTheBoardAndDismissesTheStartOverlayOnlyAfterTheBlock() {
+        var game = new GameRun(Level(1).DataPath, "garden");
+        string loaded = game.Run("wait 6", "click UI/btPlay", "wait 3.75");
+        Assert.Contains("Scene: loadingscreen", loaded);
+        Assert.Contains("Analytics: LevelStarted 1", loaded);
         Assert.False(Host.Find("Level/btBackToEditor").activeSelf);
         Assert.Equal(36, Board.board.Tabs.Cast<BoardTab>().Count(t => t.Visible && t.Token != null));
         Assert.True(Board.board.isPlaying());

@@ -10,8 +10,10 @@ public class StartTests {
     [Fact]
     public void EmptyFolderBootsToMainMenuAndAsksForAPlayer() {
         var game = new GameRun();
-        string loading = game.Run(ToMenu, "show LoadingScreen");
+        string loading = game.Run("wait 2", "show LoadingScreen/labelHint", "wait 6", "show LoadingScreen");
         Assert.Contains("No Previous Game Found", game.Output);
+        Assert.Contains("labelHint active text=\"Tip: ", loading);
+        Assert.Contains("size=(300.0, 48.0)", loading);
         Assert.Contains("Sound: sfx_bat", loading);
         Assert.Contains("labelLoading active text=\"Click to continue", loading);
         Assert.DoesNotContain("Scene: mainmenu", loading);

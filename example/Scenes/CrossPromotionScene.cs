@@ -28,8 +28,8 @@ public static class CrossPromotionScene {
         var cross = Obj<crosspromotion>("crosspromotion");
         cross.CrossGroup = cross.gameObject.AddComponent<CanvasGroup>();
         cross.Email = "support@placeholderstudio.example";
-        cross.FacebookURL = "https://www.facebook.com/placeholderstudio/";
-        cross.TwitterURL = "https://twitter.com/placeholderstudio";
+        cross.FacebookURL = "https://social.example/placeholderstudio/";
+        cross.TwitterURL = "https://posts.example/placeholderstudio";
         cross.UpdateUrl = Environment.GetEnvironmentVariable("GARDEN_CROSSPROMOTION_URL")
             ?? Path.Combine(Application.streamingAssetsPath, "crosspromotion") + "/";
         Fill(cross);

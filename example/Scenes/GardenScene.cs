@@ -39,11 +39,12 @@ public static class GardenScene {
             Sprite("Sprite", g.gameObject, "gardener");
             return g.gameObject;
         });
-        Engine.RegisterPrefab("Prefabs/Garden/prefab_csprite", () => Reference("csprite"));
-        foreach (string name in NoPrefab) {
-            string n = name;
-            Engine.RegisterPrefab("Prefabs/Garden/prefab_" + n, () => Reference(n));
-        }
+        Engine.RegisterPrefab("Prefabs/Garden/prefab_csprite", () => {
+            var s = Obj<CSprite>("prefab_csprite");
+            s.referenceSprite = true;
+            s.MyPrefabName = "Garden/prefab_csprite";
+            return s.gameObject;
+        });
         Engine.RegisterPrefab("Prefabs/Garden/Interface/CardLevelUp", () => {
             var c = Obj<CardLevelUp>("CardLevelUp");
             c.sprite = Sprite("sprite", c.gameObject);
@@ -68,15 +69,6 @@ public static class GardenScene {
     static IEnumerable<string> Catalogue() {
         var xml = (TextAsset)Resources.Load("Buildings/plants");
         return XDocument.Parse(xml.text).Descendants("plant").Select(p => (string)p.Attribute("name")).ToList();
-    }
-
-    /// <summary>The generic sprite object of the cards with no prefab of their own (pavings, delete).</summary>
-    static GameObject Reference(string name) {
-        var s = Obj<CSprite>("prefab_" + name);
-        s.referenceSprite = true;
-        s.MyName = name == "csprite" ? "" : name;
-        s.MyPrefabName = "Garden/prefab_csprite";
-        return s.gameObject;
     }
 
     static tk2dSprite Sprite(string name, GameObject parent, string sprite = null) {
@@ -237,7 +229,8 @@ public static class GardenScene {
         garden.LabelCoin = Obj<TextMeshPro>("LabelCoin", gardenObject);
         foreach (string name in Catalogue()) {
             var card = Obj<BuyPlantCard>(name, gardenObject);
-            card.prefabObject = ((GameObject)Resources.Load("Prefabs/Garden/prefab_" + name)).GetComponent<CSprite>();
+            if (!NoPrefab.Contains(name))
+                card.prefabObject = ((GameObject)Resources.Load("Prefabs/Garden/prefab_" + name)).GetComponent<CSprite>();
             plants.BuyPlantCards.Add(card);
         }
 

@@ -8,13 +8,11 @@ using UnityEngine;
 /// One gesture as the handlers read it.
 public class Gesture
 {
-    public int fingerIndex;
     public int touchCount = 1;
     public Vector2 startPosition;
     public Vector2 position;
     public Vector2 deltaPosition;
     public float deltaPinch;
-    public float actionTime;
     /// The object under the touch (the host picks it).
     public GameObject pickObject;
 }
@@ -65,15 +63,6 @@ public class EasyTouch : MonoBehaviour
         pickableLayers = mask;
     }
 
-    public static LayerMask GetPickableLayer() {
-        return pickableLayers;
-    }
-
-    /// Host hook: whether a touch may pick this object under the pickable layers.
-    public static bool IsPickable(GameObject obj) {
-        return obj != null && (pickableLayers.value & (1 << obj.layer)) != 0;
-    }
-
     // Host hooks: each raises its event, then the message of the same name.
 
     public static void RaiseSimpleTap(Gesture gesture) { Raise(On_SimpleTap, "On_SimpleTap", gesture); }
@@ -85,8 +74,6 @@ public class EasyTouch : MonoBehaviour
     public static void RaiseDrag(Gesture gesture) { Raise(On_Drag, "On_Drag", gesture); }
 
     public static void RaiseDragEnd(Gesture gesture) { Raise(On_DragEnd, "On_DragEnd", gesture); }
-
-    public static void RaiseDrag2Fingers(Gesture gesture) { Raise(On_Drag2Fingers, "On_Drag2Fingers", gesture); }
 
     public static void RaisePinchIn(Gesture gesture) { Raise(On_PinchIn, "On_PinchIn", gesture); }
 

@@ -19,14 +19,5 @@ namespace GridFramework.Grids
             var local = new Vector3(gridPoint.x * spacing.x, gridPoint.y * spacing.y, gridPoint.z * spacing.z);
             return transform.TransformPoint(local);
         }
-
-        public Vector3 WorldToGrid(Vector3 worldPoint) {
-            Vector3 local = transform.InverseTransformPoint(worldPoint);
-            return new Vector3(Divide(local.x, spacing.x), Divide(local.y, spacing.y), Divide(local.z, spacing.z));
-        }
-
-        private static float Divide(float value, float size) {
-            return size == 0f ? 0f : value / size;
-        }
     }
 }

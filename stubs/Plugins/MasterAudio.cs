@@ -33,11 +33,6 @@ namespace DarkTonic.MasterAudio
             set { playlistMasterVolume = Mathf.Clamp01(value); }
         }
 
-        /// The playlist's own volume (as a fade leaves it), 0..1.
-        public static float PlaylistVolume {
-            get { return playlistVolume; }
-        }
-
         /// Plays a sound group: prints "Sound: <name>" now, or once the delay has passed.
         public static void PlaySound(string sType, float volumePercentage = 1f, float? pitch = null,
                 float delaySoundTime = 0f, string variationName = null) {

@@ -33,15 +33,6 @@ namespace PathologicalGames
             }
         }
 
-        public int Count {
-            get { return pools.Count; }
-        }
-
-        public bool ContainsKey(string poolName) {
-            SpawnPool pool;
-            return TryGetValue(poolName, out pool);
-        }
-
         public bool TryGetValue(string poolName, out SpawnPool pool) {
             if (pools.TryGetValue(poolName, out pool) && pool != null) return true;
             pool = null;
@@ -170,13 +161,6 @@ namespace PathologicalGames
             instance.gameObject.SetActive(false);
             instance.SetParent(transform, true);
             despawned[prefabOf[instance]].Add(instance);
-        }
-
-        /// Despawns after that many seconds, if still spawned then.
-        public void Despawn(Transform instance, float seconds) {
-            PluginClock.After(seconds, () => {
-                if (this != null && IsSpawned(instance)) Despawn(instance);
-            });
         }
 
         private void SendPoolMessage(Transform instance, string methodName) {

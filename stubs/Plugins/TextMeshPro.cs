@@ -8,19 +8,11 @@ using UnityEngine;
 
 namespace TMPro
 {
-    public enum TextAlignmentOptions
-    {
-        TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight,
-        Justified, Midline, Baseline, Capline
-    }
-
     public abstract class TMP_Text : MonoBehaviour
     {
         [SerializeField] protected string m_text = "";
         [SerializeField] protected Color m_fontColor = Color.white;
 
-        public float fontSize = 36f;
-        public TextAlignmentOptions alignment = TextAlignmentOptions.TopLeft;
         /// How many characters show (TextMesh Pro's default shows them all).
         public int maxVisibleCharacters = 99999;
 
@@ -34,25 +26,12 @@ namespace TMPro
             set { m_fontColor = value; }
         }
 
-        public float alpha {
-            get { return m_fontColor.a; }
-            set { m_fontColor = new Color(m_fontColor.r, m_fontColor.g, m_fontColor.b, value); }
-        }
-
-        public void SetText(string sourceText) {
-            text = sourceText;
-        }
-
         public void SetText(string sourceText, float arg0) {
             text = Format(sourceText, arg0);
         }
 
         public void SetText(string sourceText, float arg0, float arg1) {
             text = Format(sourceText, arg0, arg1);
-        }
-
-        public void SetText(string sourceText, float arg0, float arg1, float arg2) {
-            text = Format(sourceText, arg0, arg1, arg2);
         }
 
         /// Replaces {i} with argument i: "{0}" shows the number as it is (no exponent), "{0:2}" with
@@ -129,10 +108,6 @@ namespace TMPro
 
         public void ActivateInputField() {
             isFocused = true;
-        }
-
-        public void DeactivateInputField() {
-            isFocused = false;
         }
     }
 }

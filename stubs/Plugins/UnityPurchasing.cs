@@ -24,16 +24,15 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    public enum ProductType { Consumable, NonConsumable, Subscription }
+    public enum ProductType { NonConsumable = 1 }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
-    public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
+    public enum InitializationFailureReason { }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,
-        UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
+        PurchasingUnavailable, ProductUnavailable = 2
     }
 
     public static class AppleAppStore
@@ -88,7 +87,6 @@ namespace UnityEngine.Purchasing
         public string localizedTitle;
         public string localizedDescription;
         public string isoCurrencyCode;
-        public decimal localizedPrice;
     }
 
     public class Product
@@ -98,7 +96,6 @@ namespace UnityEngine.Purchasing
         public bool availableToPurchase { get; internal set; }
         public string transactionID { get; internal set; }
         public bool hasReceipt { get; internal set; }
-        public string receipt { get; internal set; }
     }
 
     public class ProductCollection
@@ -153,7 +150,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(string productId);
-        void InitiatePurchase(Product product);
     }
 
     public interface IStoreExtension

@@ -5,12 +5,10 @@ using System.Text;
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok = 0, NotInitialized = 1, AnalyticsDisabled = 2, TooManyItems = 3, SizeLimitReached = 4, TooManyRequests = 5, InvalidData = 6, UnsupportedPlatform = 7 }
+    public enum AnalyticsResult { Ok = 0 }
 
     public static class Analytics
     {
-
-        public static AnalyticsResult CustomEvent(string customEventName) { return CustomEvent(customEventName, null); }
 
         /// <summary>Prints "Analytics: name {k=v,...}".</summary>
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) {

@@ -11,41 +11,18 @@ namespace UnityEngine
         [SerializeField] float m_FieldOfView = 60f;
         [SerializeField] float m_Aspect = -1f;
         [SerializeField] Rect m_Rect = new Rect(0, 0, 1, 1);
-        [SerializeField] float m_Near = 0.3f, m_Far = 1000f, m_Depth;
 
-        public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
         public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
-        public float fieldOfView { get { return m_FieldOfView; } set { m_FieldOfView = value; } }
         public float aspect {
             get { return m_Aspect > 0 ? m_Aspect : (pixelHeight > 0 ? pixelWidth / (float)pixelHeight : 1f); }
             set { m_Aspect = value; }
         }
-        public void ResetAspect() { m_Aspect = -1f; }
-        public Rect rect { get { return m_Rect; } set { m_Rect = value; } }
         public Rect pixelRect {
             get { return new Rect(m_Rect.x * Screen.width, m_Rect.y * Screen.height, m_Rect.width * Screen.width, m_Rect.height * Screen.height); }
             set { m_Rect = new Rect(value.x / Screen.width, value.y / Screen.height, value.width / Screen.width, value.height / Screen.height); }
         }
         public int pixelWidth { get { return (int)Math.Round(m_Rect.width * Screen.width); } }
         public int pixelHeight { get { return (int)Math.Round(m_Rect.height * Screen.height); } }
-        public float nearClipPlane { get { return m_Near; } set { m_Near = value; } }
-        public float farClipPlane { get { return m_Far; } set { m_Far = value; } }
-        public float depth { get { return m_Depth; } set { m_Depth = value; } }
-
-        static Camera mainCache;
-
-        public static Camera main {
-            get {
-                var m = mainCache;
-                if (!ReferenceEquals(m, null) && !m.destroyed && m.enabled && m.go.activeInHierarchy && m.go.CompareTag("MainCamera")) return m;
-                mainCache = null;
-                foreach (var o in Engine.FindObjects(typeof(Camera), false)) {
-                    var c = (Camera)o;
-                    if (c.enabled && c.CompareTag("MainCamera")) return mainCache = c;
-                }
-                return null;
-            }
-        }
 
 
         public static Camera[] allCameras {

@@ -189,11 +189,6 @@ namespace UnityEngine
             entries.RemoveAll(e => e.dead);
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string name) {
-            foreach (var e in entries) if (!e.dead && ReferenceEquals(e.owner, owner) && (name == null || e.name == name)) return true;
-            return false;
-        }
-
         internal static void Process() {
             foreach (var e in entries.ToArray()) {
                 if (e.dead) continue;

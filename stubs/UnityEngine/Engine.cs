@@ -33,8 +33,6 @@ namespace UnityEngine
             prefabCache.Remove(path);
         }
 
-        public static bool HasPrefab(string path) { return prefabBuilders.ContainsKey(path); }
-
         internal static GameObject LoadPrefab(string path) {
             GameObject go;
             if (prefabCache.TryGetValue(path, out go) && go) return go;

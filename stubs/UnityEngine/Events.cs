@@ -1,40 +1,6 @@
-// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent listener lists.
-using System;
-using System.Collections.Generic;
+// Stand-in for UnityEngine.Events: the two-argument UnityAction delegate (SceneManager.sceneLoaded).
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-
-    [Serializable]
-    public abstract class UnityEventBase
-    {
-        public void RemoveAllListeners() { Clear(); }
-        protected abstract void Clear();
-        public abstract int ListenerCount { get; }
-    }
-
-    [Serializable]
-    public class UnityEvent : UnityEventBase
-    {
-        readonly List<UnityAction> calls = new List<UnityAction>();
-        public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        protected override void Clear() { calls.Clear(); }
-        public override int ListenerCount { get { return calls.Count; } }
-        public void Invoke() { foreach (var c in calls.ToArray()) c(); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        protected override void Clear() { calls.Clear(); }
-        public override int ListenerCount { get { return calls.Count; } }
-        public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) c(arg0); }
-    }
 }

@@ -27,10 +27,6 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name) {
-            foreach (var t in components) AddComponent(t);
-        }
-
         // used by the cloner: a bare object with the given transform type
         internal GameObject(string name, Type transformType) {
             this.name = name;
@@ -53,7 +49,6 @@ namespace UnityEngine
             }
         }
         public GameObject gameObject { get { return this; } }
-        public Scene scene { get { return sceneRef; } }
 
         public int layer { get; set; }
         public bool isStatic { get; set; }
@@ -63,10 +58,7 @@ namespace UnityEngine
             set { tagValue = string.IsNullOrEmpty(value) ? "Untagged" : value; }
         }
 
-        public bool CompareTag(string tag) { return tagValue == tag; }
-
         public bool activeSelf { get { return activeSelfFlag; } }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
         public bool activeInHierarchy {
             get {
@@ -136,25 +128,9 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type) {
-            foreach (var c in components) if (!c.destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>() {
             var list = new List<T>();
             foreach (var c in components) if (!c.destroyed && c is T) list.Add((T)(object)c);
-            return list.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results) {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
-
-        public Component[] GetComponents(Type type) {
-            var list = new List<Component>();
-            foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) list.Add(c);
             return list.ToArray();
         }
 
@@ -163,11 +139,6 @@ namespace UnityEngine
             foreach (var c in Walk(includeInactive)) if (c is T) return (T)(object)c;
             return default(T);
         }
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-        public Component GetComponentInChildren(Type type, bool includeInactive) {
-            foreach (var c in Walk(includeInactive)) if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) {
@@ -175,19 +146,7 @@ namespace UnityEngine
             foreach (var c in Walk(includeInactive)) if (c is T) list.Add((T)(object)c);
             return list.ToArray();
         }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) {
-            result.Clear();
-            result.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
-        public void GetComponentsInChildren<T>(List<T> result) { GetComponentsInChildren(false, result); }
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) {
-            var list = new List<Component>();
-            foreach (var c in Walk(includeInactive)) if (type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
-        }
 
-        public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
         public T GetComponentInParent<T>(bool includeInactive) {
             for (Transform t = tr; t != null; t = t.parentRef) {
                 if (!includeInactive && !t.go.activeInHierarchy) continue;
@@ -195,23 +154,6 @@ namespace UnityEngine
                 if (c != null && !(c is Object && (Object)(object)c == null)) return c;
             }
             return default(T);
-        }
-        public Component GetComponentInParent(Type type) {
-            for (Transform t = tr; t != null; t = t.parentRef) {
-                if (!t.go.activeInHierarchy) continue;
-                var c = t.go.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
-        }
-        public T[] GetComponentsInParent<T>() { return GetComponentsInParent<T>(false); }
-        public T[] GetComponentsInParent<T>(bool includeInactive) {
-            var list = new List<T>();
-            for (Transform t = tr; t != null; t = t.parentRef) {
-                if (!includeInactive && !t.go.activeInHierarchy) continue;
-                list.AddRange(t.go.GetComponents<T>());
-            }
-            return list.ToArray();
         }
 
         // depth-first components of this object and its children
@@ -223,7 +165,6 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) {
@@ -232,18 +173,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) {
-            bool received = false;
-            for (Transform t = tr; t != null; t = t.parentRef) received |= Messages.Send(t.go, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) {
             bool received = Broadcast(methodName, parameter);
             if (!received && options == SendMessageOptions.RequireReceiver)
@@ -275,21 +204,6 @@ namespace UnityEngine
             foreach (var go in Engine.LiveObjects())
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag) {
-            foreach (var go in Engine.LiveObjects())
-                if (go.tagValue == tag && go.activeInHierarchy) return go;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag) {
-            var list = new List<GameObject>();
-            foreach (var go in Engine.LiveObjects())
-                if (go.tagValue == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
         }
     }
 }

@@ -15,10 +15,8 @@ namespace UnityEngine
         static int frame;
 
         public static Vector3 mousePosition { get; private set; }
-        public static int touchCount { get { return 0; } }
         public static bool multiTouchEnabled { get; set; } = true;
         public static bool anyKey { get { return held.Count > 0; } }
-        public static bool anyKeyDown { get { return downNow.Count > 0; } }
 
         // ---- host side ----
         /// <summary>Holds (true) or releases (false) a key from the next frame on.</summary>
@@ -32,7 +30,6 @@ namespace UnityEngine
 
         /// <summary>GetMouseButtonDown next frame, GetMouseButtonUp the frame after.</summary>
         public static void ClickMouse(int button = 0) { PressKey(KeyCode.Mouse0 + button); }
-        public static void SetMouseButton(int button, bool down) { SetKey(KeyCode.Mouse0 + button, down); }
         public static void SetMousePosition(Vector3 position) { mousePosition = position; }
 
         internal static void BeginFrame(int frameCount) {
@@ -59,8 +56,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return downNow.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return upNow.Contains(key); }
-        public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
-        public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
         public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
 
         public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }

@@ -39,19 +39,6 @@ namespace UnityEngine
             Culture = System.Globalization.CultureInfo.InvariantCulture
         };
 
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-        public static string ToJson(object obj, bool prettyPrint) {
-            if (obj == null) return "";
-            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
-        }
-
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-        public static object FromJson(string json, Type type) {
-            if (string.IsNullOrEmpty(json)) return null;
-            if (typeof(Object).IsAssignableFrom(type)) throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
-            return JsonConvert.DeserializeObject(json, type, settings);
-        }
-
         public static void FromJsonOverwrite(string json, object objectToOverwrite) {
             if (string.IsNullOrEmpty(json) || objectToOverwrite == null) return;
             JsonConvert.PopulateObject(json, objectToOverwrite, settings);

@@ -6,11 +6,6 @@ using Newtonsoft.Json;
 
 namespace UnityEngine
 {
-    public class PlayerPrefsException : Exception
-    {
-        public PlayerPrefsException(string error) : base(error) { }
-    }
-
     public static class PlayerPrefs
     {
         class Entry { public string type; public string value; }
@@ -49,28 +44,16 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, "int", value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-        public static void SetFloat(string key, float value) { Set(key, "float", value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "string", value ?? ""); }
 
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) {
             var e = Get(key, "int");
             return e == null ? defaultValue : int.Parse(e.value, System.Globalization.CultureInfo.InvariantCulture);
         }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) {
-            var e = Get(key, "float");
-            return e == null ? defaultValue : float.Parse(e.value, System.Globalization.CultureInfo.InvariantCulture);
-        }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) {
             var e = Get(key, "string");
             return e == null ? defaultValue : e.value;
         }
-
-        public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
-        public static void DeleteAll() { Prefs.Clear(); Save(); }
 
         public static void Save() {
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(Prefs, Formatting.Indented));

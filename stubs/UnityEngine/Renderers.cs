@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine renderers and graphics assets: Renderer, SpriteRenderer, MeshRenderer, Sprite, Texture2D, Material, Shader, ParticleSystem, Animator.
+// Stand-in for UnityEngine renderers and graphics assets: Renderer, SpriteRenderer, MeshRenderer, Sprite, Texture2D, ParticleSystem, Animator.
 using System;
 using System.Collections.Generic;
 
@@ -7,20 +7,9 @@ namespace UnityEngine
     public class Renderer : Component
     {
         [SerializeField] bool m_Enabled = true;
-        [SerializeField] int m_SortingOrder;
-        [SerializeField] string m_SortingLayerName = "Default";
-        [SerializeField] Material m_Material;
         [SerializeField] Bounds m_LocalBounds = new Bounds(Vector3.zero, new Vector3(1f, 1f, 0f));
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-        public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value ?? "Default"; } }
-
-        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
-        public Material material {
-            get { if (m_Material == null) m_Material = new Material((Shader)null); return m_Material; }
-            set { m_Material = value; }
-        }
 
         /// <summary>Local bounds of what is drawn (the host or a sprite stand-in sets them).</summary>
         public virtual Bounds localBounds { get { return m_LocalBounds; } set { m_LocalBounds = value; } }
@@ -57,14 +46,9 @@ namespace UnityEngine
     {
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Color m_Color = Color.white;
-        [SerializeField] bool m_FlipX, m_FlipY;
-        [SerializeField] Vector2 m_Size = Vector2.one;
 
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Color color { get { return m_Color; } set { m_Color = value; } }
-        public bool flipX { get { return m_FlipX; } set { m_FlipX = value; } }
-        public bool flipY { get { return m_FlipY; } set { m_FlipY = value; } }
-        public Vector2 size { get { return m_Size; } set { m_Size = value; } }
 
         public override Bounds localBounds {
             get { return m_Sprite != null ? m_Sprite.bounds : base.localBounds; }
@@ -121,16 +105,10 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        [SerializeField] Texture2D m_Texture;
         [SerializeField] Rect m_Rect;
         [SerializeField] Vector2 m_Pivot;
         [SerializeField] float m_PixelsPerUnit = 100f;
 
-        public Texture2D texture { get { return m_Texture; } }
-        public Rect rect { get { return m_Rect; } }
-        public Rect textureRect { get { return m_Rect; } }
-        public Vector2 pivot { get { return m_Pivot; } }
-        public float pixelsPerUnit { get { return m_PixelsPerUnit; } }
         public Bounds bounds {
             get {
                 Vector2 size = m_Rect.size / m_PixelsPerUnit;
@@ -142,56 +120,21 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) {
             return new Sprite {
-                m_Texture = texture, m_Rect = rect, m_PixelsPerUnit = pixelsPerUnit,
+                m_Rect = rect, m_PixelsPerUnit = pixelsPerUnit,
                 m_Pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
                 name = texture != null ? texture.name : ""
             };
         }
     }
 
-    public class Shader : Object
-    {
-        public static Shader Find(string name) { return new Shader { name = name }; }
-    }
-
-    public class Material : Object
-    {
-        [SerializeField] Shader m_Shader;
-        readonly Dictionary<string, object> props = new Dictionary<string, object>();
-
-        public Material(Shader shader) { m_Shader = shader; }
-        public Material(Material source) {
-            m_Shader = source.m_Shader;
-            foreach (var kv in source.props) props[kv.Key] = kv.Value;
-            name = source.name;
-        }
-        Material() { }
-
-        public Shader shader { get { return m_Shader; } set { m_Shader = value; } }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public bool HasProperty(string name) { return props.ContainsKey(name) || name == "_Color"; }
-        public void SetColor(string name, Color value) { props[name] = value; }
-        public Color GetColor(string name) { object v; return props.TryGetValue(name, out v) && v is Color ? (Color)v : Color.white; }
-    }
-
     public class ParticleSystem : Component
     {
         [SerializeField] bool m_Playing;
-        [SerializeField] bool m_Paused;
-
-        public bool isPlaying { get { return m_Playing && !m_Paused; } }
-        public bool isPaused { get { return m_Paused; } }
-        public bool isStopped { get { return !m_Playing; } }
 
         public void Play() { Play(true); }
-        public void Play(bool withChildren) { Each(withChildren, p => { p.m_Playing = true; p.m_Paused = false; }); }
+        public void Play(bool withChildren) { Each(withChildren, p => { p.m_Playing = true; }); }
         public void Stop() { Stop(true); }
-        public void Stop(bool withChildren) { Each(withChildren, p => { p.m_Playing = false; p.m_Paused = false; }); }
-        public void Pause() { Pause(true); }
-        public void Pause(bool withChildren) { Each(withChildren, p => p.m_Paused = true); }
-        public void Clear() { }
-        public void Clear(bool withChildren) { }
-        public bool IsAlive() { return m_Playing; }
+        public void Stop(bool withChildren) { Each(withChildren, p => { p.m_Playing = false; }); }
         public bool IsAlive(bool withChildren) { return m_Playing; }
 
         void Each(bool withChildren, Action<ParticleSystem> a) {
@@ -204,21 +147,14 @@ namespace UnityEngine
     {
         internal int hash;
         internal float normalized;
-        public bool IsName(string name) { return Animator.StringToHash(name) == hash; }
-        public int shortNameHash { get { return hash; } }
         public int nameHash { get { return hash; } }
-        public int fullPathHash { get { return hash; } }
-        public float normalizedTime { get { return normalized; } }
-        public float length { get { return 1f; } }
     }
 
     public class Animator : Behaviour
     {
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
-        readonly HashSet<int> triggers = new HashSet<int>();
         int state;
 
-        public float speed { get; set; } = 1f;
         /// <summary>Name of the state last played (for the host to show).</summary>
         public string CurrentStateName { get; private set; }
 
@@ -237,25 +173,7 @@ namespace UnityEngine
         public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
         public void Play(int stateNameHash, int layer, float normalizedTime) { CurrentStateName = null; state = stateNameHash; }
 
-        public void SetTrigger(string name) { triggers.Add(StringToHash(name)); }
-        public void SetTrigger(int id) { triggers.Add(id); }
-        public void ResetTrigger(string name) { triggers.Remove(StringToHash(name)); }
-        public void ResetTrigger(int id) { triggers.Remove(id); }
-        /// <summary>Whether a trigger was set and not reset (no state machine runs to consume it).</summary>
-        public bool IsTriggerSet(string name) { return triggers.Contains(StringToHash(name)); }
-
-        public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }
-        public void SetBool(int id, bool value) { parameters[id] = value; }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-        public bool GetBool(int id) { object v; return parameters.TryGetValue(id, out v) && v is bool && (bool)v; }
         public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { parameters[id] = value; }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
-        public int GetInteger(int id) { object v; return parameters.TryGetValue(id, out v) && v is int ? (int)v : 0; }
-        public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
-        public void SetFloat(int id, float value) { parameters[id] = value; }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
-        public float GetFloat(int id) { object v; return parameters.TryGetValue(id, out v) && v is float ? (float)v : 0f; }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { hash = state, normalized = 1f }; }
     }

@@ -23,18 +23,11 @@ namespace UnityEngine
             }
         }
         public byte[] bytes { get { return (byte[])data.Clone(); } }
-        public long dataSize { get { return data.Length; } }
         public override string ToString() { return text; }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-        public static ScriptableObject CreateInstance(Type type) {
-            var o = (ScriptableObject)Activator.CreateInstance(type, true);
-            UnitySerializer.FillNullSerializedFields(o);
-            return o;
-        }
     }
 
     public static class Resources

@@ -18,21 +18,7 @@ namespace UnityEngine.SceneManagement
         }
 
         public string name { get { var d = Data; return d == null ? null : d.name; } }
-        public int buildIndex { get { var d = Data; return d == null ? -1 : d.buildIndex; } }
-        public bool isLoaded { get { var d = Data; return d != null && d.loaded; } }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
-        public bool IsValid() { return Data != null; }
 
-        public GameObject[] GetRootGameObjects() {
-            var list = new List<GameObject>();
-            if (handle == 0) return list.ToArray();
-            foreach (var go in Engine.LiveObjects())
-                if (go.TransformRef.parent == null && go.sceneRef.handle == handle) list.Add(go);
-            return list.ToArray();
-        }
-
-        public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
-        public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
         public override bool Equals(object o) { return o is Scene && ((Scene)o).handle == handle; }
         public override int GetHashCode() { return handle; }
     }
@@ -78,26 +64,7 @@ namespace UnityEngine.SceneManagement
         internal static Scene DontDestroyScene { get { return ddol; } }
         internal static Scene SceneForNewObjects { get { return isBuilding ? building : active; } }
 
-        public static int sceneCount {
-            get { int n = 0; foreach (var kv in scenes) if (kv.Key != ddol.handle && kv.Value.loaded) n++; return n; }
-        }
-
         public static Scene GetActiveScene() { return active; }
-
-        public static bool SetActiveScene(Scene scene) {
-            if (!scene.isLoaded || scene == ddol) return false;
-            active = scene;
-            return true;
-        }
-
-        public static Scene GetSceneByName(string name) {
-            foreach (var kv in scenes) if (kv.Value.loaded && kv.Value.name == name && kv.Key != ddol.handle) return new Scene(kv.Key);
-            return default(Scene);
-        }
-
-        static string NameOf(int buildIndex) {
-            return buildIndex >= 0 && buildIndex < builders.Count ? builders[buildIndex].Key : null;
-        }
 
         static int IndexOf(string name) {
             for (int i = 0; i < builders.Count; i++) if (builders[i].Key == name) return i;
@@ -113,24 +80,11 @@ namespace UnityEngine.SceneManagement
         }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(sceneBuildIndex, LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) {
-            string n = NameOf(sceneBuildIndex);
-            if (n == null) { Debug.LogError("Cannot load scene: Invalid scene index " + sceneBuildIndex); return; }
-            LoadScene(n, mode);
-        }
         public static void LoadScene(string sceneName, LoadSceneMode mode) {
             if (!Check(sceneName)) return;
             requests.Add(new Request { name = builders[IndexOf(sceneName)].Key, mode = mode });
         }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) {
-            string n = NameOf(sceneBuildIndex);
-            if (n == null) { Debug.LogError("Cannot load scene: Invalid scene index " + sceneBuildIndex); return null; }
-            return LoadSceneAsync(n, mode);
-        }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) {
             if (!Check(sceneName)) return null;
             var op = new AsyncOperation();

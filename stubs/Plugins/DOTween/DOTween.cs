@@ -17,18 +17,6 @@ namespace DG.Tweening
             return new ValueTweener<int>(getter, setter, endValue, duration, ValueOps.Int);
         }
 
-        public static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration) {
-            return new ValueTweener<Vector2>(getter, setter, endValue, duration, ValueOps.Vector2);
-        }
-
-        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) {
-            return new ValueTweener<Vector3>(getter, setter, endValue, duration, ValueOps.Vector3);
-        }
-
-        public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration) {
-            return new ValueTweener<Color>(getter, setter, endValue, duration, ValueOps.Color);
-        }
-
         /// Tweens only the alpha of a colour.
         public static Tweener ToAlpha(DOGetter<Color> getter, DOSetter<Color> setter, float endValue, float duration) {
             return new ValueTweener<float>(() => getter().a, a => {
@@ -102,11 +90,6 @@ namespace DG.Tweening
             return Vector3Tween(target, () => target.localScale, v => target.localScale = v, endValue, duration, false);
         }
 
-        /// Tweens the Euler angles; Fast takes the shortest way round on each axis.
-        public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) {
-            return RotateTween(target, () => target.eulerAngles, v => target.rotation = Quaternion.Euler(v), endValue, duration, mode);
-        }
-
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) {
             return RotateTween(target, () => target.localEulerAngles, v => target.localRotation = Quaternion.Euler(v), endValue, duration, mode);
         }
@@ -148,28 +131,8 @@ namespace DG.Tweening
             return Target(DOTween.ToAlpha(() => target.color, c => target.color = c, endValue, duration), target);
         }
 
-        public static Tweener DOColor(this SpriteRenderer target, Color endValue, float duration) {
-            return Target(DOTween.To(() => target.color, c => target.color = c, endValue, duration), target);
-        }
-
         public static Tweener DOFade(this Image target, float endValue, float duration) {
             return Target(DOTween.ToAlpha(() => target.color, c => target.color = c, endValue, duration), target);
-        }
-
-        public static Tweener DOFade(this tk2dBaseSprite target, float endValue, float duration) {
-            return Target(DOTween.ToAlpha(() => target.color, c => target.color = c, endValue, duration), target);
-        }
-
-        public static Tweener DOColor(this tk2dBaseSprite target, Color endValue, float duration) {
-            return Target(DOTween.To(() => target.color, c => target.color = c, endValue, duration), target);
-        }
-
-        public static Tweener DOFade(this TMPro.TMP_Text target, float endValue, float duration) {
-            return Target(DOTween.ToAlpha(() => target.color, c => target.color = c, endValue, duration), target);
-        }
-
-        public static Tweener DOColor(this TMPro.TMP_Text target, Color endValue, float duration) {
-            return Target(DOTween.To(() => target.color, c => target.color = c, endValue, duration), target);
         }
 
         // Kill by target

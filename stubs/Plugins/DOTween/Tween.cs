@@ -17,7 +17,7 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo, Incremental }
 
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum RotateMode { Fast }
 
     public enum Ease
     {
@@ -52,7 +52,7 @@ namespace DG.Tweening
         internal bool started;
         internal bool completed;
         internal bool killed;
-        internal TweenCallback onComplete, onUpdate, onStart, onKill;
+        internal TweenCallback onComplete;
 
         internal Tween() {
             TweenScheduler.Add(this);
@@ -65,20 +65,8 @@ namespace DG.Tweening
         /// of whole changes already added by Incremental loops.
         internal abstract void Apply(float eased, int increments);
 
-        public bool IsActive() {
-            return !killed;
-        }
-
         public bool IsPlaying() {
             return !killed && playing && !completed;
-        }
-
-        public bool IsComplete() {
-            return completed;
-        }
-
-        public void Pause() {
-            playing = false;
         }
 
         public void Play() {
@@ -92,7 +80,6 @@ namespace DG.Tweening
             if (complete) Complete();
             if (killed) return;
             killed = true;
-            Invoke(onKill);
         }
 
         /// Sends the tween to its end value and calls OnComplete (ignored for infinite loops).
@@ -117,7 +104,6 @@ namespace DG.Tweening
                 Fail(e);
                 return false;
             }
-            Invoke(onStart);
             return !killed;
         }
 
@@ -131,7 +117,6 @@ namespace DG.Tweening
         internal void KillQuietly() {
             if (killed) return;
             killed = true;
-            Invoke(onKill);
         }
 
         /// One frame of dt seconds.
@@ -176,7 +161,6 @@ namespace DG.Tweening
                 Fail(e);
                 return;
             }
-            Invoke(onUpdate);
             if (finished && !killed) {
                 completed = true;
                 Invoke(onComplete);
@@ -253,11 +237,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween {
-            t.autoKill = autoKillOnCompletion;
-            return t;
-        }
-
         public static T SetTarget<T>(this T t, object target) where T : Tween {
             t.target = target;
             return t;
@@ -265,21 +244,6 @@ namespace DG.Tweening
 
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween {
             t.onComplete = action;
-            return t;
-        }
-
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween {
-            t.onUpdate = action;
-            return t;
-        }
-
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween {
-            t.onStart = action;
-            return t;
-        }
-
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween {
-            t.onKill = action;
             return t;
         }
     }

@@ -27,25 +27,11 @@ namespace DG.Tweening.Core
             Add = (a, b) => a + b, Sub = (a, b) => a - b, Scale = (a, f) => (int)Math.Round(a * f), Snap = a => a
         };
 
-        public static readonly ValueOps<Vector2> Vector2 = new ValueOps<Vector2> {
-            Add = (a, b) => new UnityEngine.Vector2(a.x + b.x, a.y + b.y),
-            Sub = (a, b) => new UnityEngine.Vector2(a.x - b.x, a.y - b.y),
-            Scale = (a, f) => new UnityEngine.Vector2(a.x * f, a.y * f),
-            Snap = a => new UnityEngine.Vector2((float)Math.Round(a.x), (float)Math.Round(a.y))
-        };
-
         public static readonly ValueOps<Vector3> Vector3 = new ValueOps<Vector3> {
             Add = (a, b) => new UnityEngine.Vector3(a.x + b.x, a.y + b.y, a.z + b.z),
             Sub = (a, b) => new UnityEngine.Vector3(a.x - b.x, a.y - b.y, a.z - b.z),
             Scale = (a, f) => new UnityEngine.Vector3(a.x * f, a.y * f, a.z * f),
             Snap = a => new UnityEngine.Vector3((float)Math.Round(a.x), (float)Math.Round(a.y), (float)Math.Round(a.z))
-        };
-
-        public static readonly ValueOps<Color> Color = new ValueOps<Color> {
-            Add = (a, b) => new UnityEngine.Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a),
-            Sub = (a, b) => new UnityEngine.Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a),
-            Scale = (a, f) => new UnityEngine.Color(a.r * f, a.g * f, a.b * f, a.a * f),
-            Snap = a => a
         };
     }
 

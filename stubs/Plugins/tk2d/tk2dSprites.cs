@@ -12,7 +12,6 @@ public class tk2dSpriteDefinition
 {
     public string name;
     public Vector3[] boundsData = new Vector3[2];
-    public Vector3[] untrimmedBoundsData = new Vector3[2];
 }
 
 /// A sprite collection: the names of the sprites it holds, by id.
@@ -34,19 +33,9 @@ public class tk2dBaseSprite : MonoBehaviour
     [SerializeField] private int _sortingOrder;
     [SerializeField] private tk2dSpriteCollectionData collection;
 
-    public tk2dSpriteCollectionData Collection {
-        get { return collection; }
-        set { collection = value; }
-    }
-
     /// The sprite shown now (a fresh definition carrying its name).
     public tk2dSpriteDefinition CurrentSprite {
         get { return new tk2dSpriteDefinition { name = spriteName }; }
-    }
-
-    public int spriteId {
-        get { return _spriteId; }
-        set { SetSprite(value); }
     }
 
     public Color color {
@@ -64,11 +53,6 @@ public class tk2dBaseSprite : MonoBehaviour
         set { if (value != FlipX) _scale = new Vector3(-_scale.x, _scale.y, _scale.z); }
     }
 
-    public bool FlipY {
-        get { return _scale.y < 0f; }
-        set { if (value != FlipY) _scale = new Vector3(_scale.x, -_scale.y, _scale.z); }
-    }
-
     public int SortingOrder {
         get { return _sortingOrder; }
         set { _sortingOrder = value; }
@@ -79,23 +63,6 @@ public class tk2dBaseSprite : MonoBehaviour
         spriteName = name ?? "";
         _spriteId = collection != null ? collection.GetSpriteIdByName(spriteName) : -1;
         return collection == null || _spriteId >= 0;
-    }
-
-    public bool SetSprite(tk2dSpriteCollectionData newCollection, string name) {
-        collection = newCollection;
-        return SetSprite(name);
-    }
-
-    /// Shows the sprite of that id in the collection.
-    public void SetSprite(int newSpriteId) {
-        _spriteId = newSpriteId;
-        if (collection != null && newSpriteId >= 0 && newSpriteId < collection.spriteNames.Count)
-            spriteName = collection.spriteNames[newSpriteId];
-    }
-
-    public void SetSprite(tk2dSpriteCollectionData newCollection, int newSpriteId) {
-        collection = newCollection;
-        SetSprite(newSpriteId);
     }
 }
 
@@ -119,16 +86,6 @@ public class tk2dClippedSprite : tk2dBaseSprite
     [SerializeField] private Vector2 _clipBottomLeft = new Vector2(0f, 0f);
     [SerializeField] private Vector2 _clipTopRight = new Vector2(1f, 1f);
 
-    public Vector2 clipBottomLeft {
-        get { return _clipBottomLeft; }
-        set { _clipBottomLeft = value; }
-    }
-
-    public Vector2 clipTopRight {
-        get { return _clipTopRight; }
-        set { _clipTopRight = value; }
-    }
-
     /// The shown part, in 0..1 of the sprite: x, y from bottom left, then width and height.
     public Rect ClipRect {
         get { return new Rect(_clipBottomLeft.x, _clipBottomLeft.y, _clipTopRight.x - _clipBottomLeft.x, _clipTopRight.y - _clipBottomLeft.y); }
@@ -144,15 +101,9 @@ public class tk2dTextMesh : MonoBehaviour
 {
     [SerializeField] private string _text = "";
 
-    public int maxVisibleCharacters = int.MaxValue;
-
     public string text {
         get { return _text; }
         set { _text = value ?? ""; }
-    }
-
-    public void SetText(string value) {
-        text = value;
     }
 }
 
@@ -160,7 +111,7 @@ public class tk2dTextMesh : MonoBehaviour
 [Serializable]
 public class tk2dSpriteAnimationClip
 {
-    public enum WrapMode { Loop, Once }
+    public enum WrapMode { Once = 1 }
 
     public string name = "default";
     public float fps = 30f;
@@ -181,14 +132,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
     [NonSerialized] private tk2dSpriteAnimationClip currentClip;
     [NonSerialized] private float clipTime;
     [NonSerialized] private bool playing;
-
-    public tk2dSpriteAnimationClip CurrentClip {
-        get { return currentClip; }
-    }
-
-    public bool Playing {
-        get { return playing; }
-    }
 
     private void Start() {
         if (playAutomatically) Play();

@@ -64,7 +64,6 @@ public class tk2dUIItem : MonoBehaviour
 public class tk2dUIHoverItem : MonoBehaviour
 {
     public GameObject outStateGO;
-    public GameObject overStateGO;
 }
 
 /// A control driven by a tk2dUIItem (its own when none is assigned).
@@ -157,10 +156,6 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
 
     [NonSerialized] private bool updating;
     [NonSerialized] private bool hooked;
-
-    public tk2dUIToggleButton[] ToggleBtns {
-        get { return toggleBtns; }
-    }
 
     public tk2dUIToggleButton SelectedToggleButton {
         get { return selectedIndex >= 0 && selectedIndex < toggleBtns.Length ? toggleBtns[selectedIndex] : null; }
@@ -268,8 +263,6 @@ public class tk2dUIScrollableArea : MonoBehaviour
     [SerializeField] private float visibleAreaLength;
     [SerializeField] private float value;
 
-    public event Action<tk2dUIScrollableArea> OnScroll;
-
     public float ContentLength {
         get { return contentLength; }
         set {
@@ -283,17 +276,6 @@ public class tk2dUIScrollableArea : MonoBehaviour
         set {
             visibleAreaLength = value;
             PlaceContent();
-        }
-    }
-
-    public float Value {
-        get { return value; }
-        set {
-            float v = Mathf.Clamp01(value);
-            if (v == this.value) return;
-            this.value = v;
-            PlaceContent();
-            if (OnScroll != null) OnScroll(this);
         }
     }
 
