@@ -150,7 +150,7 @@ public class LevelTests {
         game.Run("spawn SpecialToken 0,0 SetDestino token_special_1", "spawn TokenMatch 0,0", "invoke LevelInterface/HintArrow Show Left 0,0", "wait 1.5");
         Assert.True(!token.Blocked && token.gameObject.activeSelf);
         Assert.True(LevelInterface.instance.HintArrow.gameObject.activeSelf);
-        Assert.Contains("= LevelObjective(Clone)", game.Run("invoke LevelInterface/topBar/LevelObjectives GetSpecialObjective token_special_1", "send BoardItems/TokenMatch(Clone) Stop"));
+        Assert.Contains("= LevelObjective(Clone)", game.Run("invoke LevelInterface/topBar/LevelObjectives GetSpecialObjective token_special_1"));
         game.Run("wait 5");
         Assert.DoesNotContain(PathologicalGames.PoolManager.Pools["BoardItems"].Spawned, t => t.GetComponent<Token>() == null && t.GetComponent<BoardTab>() == null);
         Assert.False(LevelInterface.instance.HintArrow.gameObject.activeSelf);

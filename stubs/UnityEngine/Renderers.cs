@@ -130,12 +130,19 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         [SerializeField] bool m_Playing;
+        [SerializeField] float m_Started;
+        /// <summary>How long a play lasts before its particles are gone (Unity's default is 5 s).</summary>
+        [SerializeField] float m_Duration = 5f;
 
         public void Play() { Play(true); }
-        public void Play(bool withChildren) { Each(withChildren, p => { p.m_Playing = true; }); }
+        public void Play(bool withChildren) { Each(withChildren, p => { p.m_Playing = true; p.m_Started = (float)Time.timeD; }); }
         public void Stop() { Stop(true); }
         public void Stop(bool withChildren) { Each(withChildren, p => { p.m_Playing = false; }); }
-        public bool IsAlive(bool withChildren) { return m_Playing; }
+        public bool IsAlive(bool withChildren) {
+            bool alive = false;
+            Each(withChildren, p => alive |= p.m_Playing && (float)Time.timeD - p.m_Started < p.m_Duration);
+            return alive;
+        }
 
         void Each(bool withChildren, Action<ParticleSystem> a) {
             if (!withChildren) { a(this); return; }
