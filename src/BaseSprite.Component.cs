@@ -48,7 +48,12 @@ public partial class BaseSprite : MonoBehaviour {
 
     public bool Moving {
         get { return Runtime._moving; }
-        set { Runtime._moving = value; }
+        set {
+            // A move ends when the finger lifts.
+            if (Runtime._moving && !value)
+                EndMove();
+            Runtime._moving = value;
+        }
     }
 
     protected void Awake() {

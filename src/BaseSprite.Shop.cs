@@ -1,7 +1,8 @@
 /*
  * The shop's part of BaseSprite: snapping the object to the hovered tile (a new object waiting to
- * be bought becomes the selection there, a placed one takes its tiles along) and marking it
- * blocked where its footprint does not fit, when it may be selected and show its removal panel,
+ * be bought becomes the selection there, a placed one takes its tiles along, remembering where it
+ * stood) and marking it blocked where its footprint does not fit, putting a moved object that ends
+ * blocked back where it stood, when it may be selected and show its removal panel,
  * buying and cancelling, and removal: paid in coins, shown on its progress bar for TimeToRemove
  * seconds with its status None, then its tiles are free and the removal XP comes.
  */
@@ -11,8 +12,11 @@ using UnityEngine;
 public partial class BaseSprite {
     public void SnapToGridHoverPosition() {
         var tile = IsoManager.instance.tileHoverObject;
-        if (placed)
+        if (placed) {
+            if (Runtime.GridPositionBeforeMoving == null)
+                Runtime.GridPositionBeforeMoving = Runtime.GridPosition.GridCTile;
             FreeTiles();
+        }
         Runtime.GridPosition.GridCTile = tile;
         transform.position = Runtime.GridPosition.Data.TransformPosition();
         Runtime.Blocked = !TileUtils.Fits(this, tile);
@@ -20,6 +24,20 @@ public partial class BaseSprite {
             Place(false);
         if (Status == SpriteStatus.BuildMode)
             Select();
+    }
+
+    /// <summary>
+    /// Ends a move: one left where it does not fit goes back to the cell it stood on before the
+    /// move and takes its tiles again.
+    /// </summary>
+    private void EndMove() {
+        if (Runtime.Blocked && Runtime.GridPositionBeforeMoving != null) {
+            Runtime.GridPosition.GridCTile = Runtime.GridPositionBeforeMoving;
+            transform.position = Runtime.GridPosition.Data.TransformPosition();
+            Runtime.Blocked = false;
+            Place(false);
+        }
+        Runtime.GridPositionBeforeMoving = null;
     }
 
     public bool IsBlocked() {

@@ -25,6 +25,8 @@ public class IsoManagerInterface : MonoBehaviour
         if (IsoManager.instance.SelectedBuilding != SelectedBuilding)
         {
             SelectedBuilding = IsoManager.instance.SelectedBuilding;
+            // Off first, so the panel's OnEnable shows the newly selected object.
+            interfaceBaseObject.SetActive(false);
             interfaceBaseObject.SetActive(SelectedBuilding != null && SelectedBuilding.PodeMostrarInterfaceRemover());
             if (SelectedBuilding != null && SelectedBuilding.Status == BaseSprite.BuildingStatusType.PlacingPlant)
                 interfaceCreateObject.GetComponent<GardenInterface>().Show();

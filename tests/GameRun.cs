@@ -54,29 +54,38 @@ public class GameRun {
 /// constructor has run, put back before each boot (collections emptied and refilled).
 /// </summary>
 static class StaticState {
-    static List<Tuple<FieldInfo, object>> initial;
+    static List<Tuple<FieldInfo, object, object>> initial;
 
     public static void Restore() {
         if (initial == null) {
-            initial = new List<Tuple<FieldInfo, object>>();
+            initial = new List<Tuple<FieldInfo, object, object>>();
             foreach (Type type in typeof(Main).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition)) {
                 RuntimeHelpers.RunClassConstructor(type.TypeHandle);
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
                     if (f.IsLiteral) continue;
                     object value = f.GetValue(null);
-                    initial.Add(Tuple.Create(f, value is IList ? (object)((IList)value).Cast<object>().ToList() : value));
+                    Take(f, null, value);
+                    // A plain object of the game's own (CSprite.CSpriteList) keeps its lists too.
+                    if (value != null && value.GetType().Assembly == type.Assembly && !(value is UnityEngine.Object))
+                        foreach (FieldInfo g in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                            if (g.GetValue(value) is IList) Take(g, value, g.GetValue(value));
                 }
             }
             return;
         }
         foreach (var entry in initial) {
             FieldInfo f = entry.Item1;
-            if (entry.Item2 is List<object> items && f.GetValue(null) is IList list) {
+            object owner = entry.Item3;
+            if (entry.Item2 is List<object> items && f.GetValue(owner) is IList list) {
                 list.Clear();
                 foreach (object item in items) list.Add(item);
             } else if (!f.IsInitOnly) {
-                f.SetValue(null, entry.Item2);
+                f.SetValue(owner, entry.Item2);
             }
         }
+    }
+
+    static void Take(FieldInfo f, object owner, object value) {
+        initial.Add(Tuple.Create(f, value is IList ? (object)((IList)value).Cast<object>().ToList() : value, owner));
     }
 }

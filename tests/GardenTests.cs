@@ -138,10 +138,18 @@ public class GardenTests {
 
     [Fact]
     public void HintsComeInOrderOnceEachAndAutoHideArrowsGoWithTheDialog() {
-        var game = Enter(Saved(p => p.Coin = 100, true));
+        var game = Enter(Saved(p => {
+            p.Coin = 100;
+            p.Garden.ListScenarioItem.Add(new ScenarioItem {prefab_name = "Garden/prefab_oak", _CTileSnap = new CTileSnapData {GridPosition = new Vector2(10, 10)}});
+            p.Garden.ListBoughtItems.Add(Bought("rose", 15, 15, false));
+            p.Garden.ListBoughtItems[0]._baseData.TimeWillComplete = GameEconomy.CurrentTime.AddSeconds(45);
+        }, true));
         string[] persons = {"Princess", "Jack", "Princess", "Princess", "Princess", "Jack"};
         for (int i = 0; i < 6; i++) {
-            string shown = game.Run("wait 3", "show UI/dialogTutorial");
+            // Hint 5 waits for the first plant to finish (the rose, 45 s after the save); the oak is none.
+            if (i == 4)
+                Assert.Contains("dialogTutorial inactive", game.Run("wait 3", "show UI/dialogTutorial"));
+            string shown = game.Run(i == 4 ? "wait 20" : "wait 3", "show UI/dialogTutorial");
             Assert.Contains(persons[i] + " active", shown);
             Assert.Contains(I2.Loc.LocalizationManager.GetTranslation("tutorial_garden" + (i + 1)).Replace("{0}", "Ann"), shown);
             game.Run("click UI/dialogTutorial/btClose");

@@ -2,7 +2,7 @@
  * The "garden" scene: the 509 tiles, IsoManager with its camera and wrappers, UIScript with its
  * buttons, panels and dialogs, Garden with one shop card per catalogue plant, GardenTutorial and
  * its arrows, camera bounds, pinch input and the pool of rising numbers; the garden's prefabs
- * (tile hover, footprint tile, gardener, plants, scenario items, level-up card); and the pinch
+ * (tile hover, footprint tile, gardener, plants, scenario items, the generic sprite object, level-up card); and the pinch
  * and swipe commands. GardenShop adds the shop's parts at the end.
  */
 using System.Collections.Generic;
@@ -43,6 +43,7 @@ public static class GardenScene {
             var s = Obj<CSprite>("prefab_csprite");
             s.referenceSprite = true;
             s.MyPrefabName = "Garden/prefab_csprite";
+            Placeable(s, "2");
             return s.gameObject;
         });
         Engine.RegisterPrefab("Prefabs/Garden/Interface/CardLevelUp", () => {
@@ -86,23 +87,31 @@ public static class GardenScene {
         s.MyName = name;
         s.MyPrefabName = "Garden/prefab_" + name;
         Sprite("Sprite", go, name).gameObject.AddComponent<PulseSpriteColor>().enabled = false;
-        go.AddComponent<CTileSnap>();
-        Obj("03Grid", go);
-        var grid = go.AddComponent<BaseGrid>();
-        string footprint;
-        grid.Grid = grid.GridPathFinding = Footprints.TryGetValue(name, out footprint) ? footprint : "2";
-        grid.GenerateGrid();
         go.AddComponent<CSpriteSave>().SaveType = scenario ? CSpriteSaveType.ScenarioItem : CSpriteSaveType.BoughtItem;
-        var bar = Inactive(Obj("ProgressBar", go)).AddComponent<CBuildProgressBar>();
-        bar.BaseSprite = s;
-        Fill(bar);
+        string footprint;
+        Placeable(s, Footprints.TryGetValue(name, out footprint) ? footprint : "2");
         if (scenario) {
+            // Scenario objects are the garden's own, not plants: CSprite leaves this category out of CSpriteList.
+            s.Data.Category = "levelobjects";
             s.Status = BaseSprite.BuildingStatusType.Loaded;
             s.SaveData.BuldingCompleted = true;
             s.Information.CanBuyAnother = false;
             s.Information.CanMove = s.Information.CanFlip = name != "greenhouse";
         }
         return go;
+    }
+
+    /// <summary>What every placeable object has: tile snap, footprint and progress bar.</summary>
+    static void Placeable(CSprite s, string footprint) {
+        var go = s.gameObject;
+        go.AddComponent<CTileSnap>();
+        Obj("03Grid", go);
+        var grid = go.AddComponent<BaseGrid>();
+        grid.Grid = grid.GridPathFinding = footprint;
+        grid.GenerateGrid();
+        var bar = Inactive(Obj("ProgressBar", go)).AddComponent<CBuildProgressBar>();
+        bar.BaseSprite = s;
+        Fill(bar);
     }
 
     static void Build() {
