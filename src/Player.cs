@@ -211,7 +211,10 @@ public class Player {
                 return true;
             }
 
-            if (vaiFazerNaoTiverDinheiro != null) vaiFazerNaoTiverDinheiro.Invoke();
+            if (vaiFazerNaoTiverDinheiro != null) {
+                vaiFazerNaoTiverDinheiro.Invoke();
+            }
+
             DarkTonic.MasterAudio.MasterAudio.PlaySound("sfx-wrong");
             return false;
         }
@@ -225,7 +228,10 @@ public class Player {
                 return true;
             }
 
-            if (vaiFazerNaoTiverDinheiro != null) vaiFazerNaoTiverDinheiro.Invoke();
+            if (vaiFazerNaoTiverDinheiro != null) {
+                vaiFazerNaoTiverDinheiro.Invoke();
+            }
+
             DarkTonic.MasterAudio.MasterAudio.PlaySound("sfx-wrong");
             return false;
         }
