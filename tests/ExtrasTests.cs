@@ -150,9 +150,19 @@ public class ExtrasTests {
     public void APaidPurchaseUnlocksSavesAndClosesTheDialog() {
         var game = ToFrame();
         Main.main.SaveData.playerList.Add(new Player("Ann"));
-        game.Run("click frameRemoveAds/btRemoveAds", "wait 1");
-        StandinStore.Paid = true;
-        Assert.Contains("Purchase Completed - Game Unlocked", game.Run("send " + Ads + " Buy", "wait 2"));
+        game.Run("send frameRemoveAds Show", "wait 2.1", "click frameRemoveAds/btRemoveAds", "wait 1");
+        Assert.True(Active(Ads) && Dialogs.Modals.Count == 1);
+        // The stand-in store never takes payment, so the test plays the store: it hands the game's
+        // listener a purchased product, as a store does once a payment goes through.
+        var product = new Product {
+            definition = new ProductDefinition { id = "qg3_removeads", storeSpecificId = "qg3_removeads", type = ProductType.NonConsumable },
+            transactionID = "test-1"
+        };
+        var result = MyIAPManager.instance.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+        Assert.Equal(PurchaseProcessingResult.Complete, result);
+        Assert.Contains("Purchase Completed - Game Unlocked", game.Output);
+        Assert.Contains("Purchase OK: test-1", game.Output);
+        game.Run("wait 2");
         Assert.True(!Active(Ads) && Dialogs.Modals.Count == 0);
         var again = new GameRun(game.DataPath);
         Assert.True(Main.main.SaveData.UnlockedGame);

@@ -1,8 +1,9 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing) as a billing stand-in that answers unpaid:
 // initialisation succeeds at once with the configured products; a purchase fails
 // (OnPurchaseFailed, PurchasingUnavailable) and a restore reports false, each answered half a
-// second later as a store would. StandinStore.Paid, a test-only switch (nothing else sets it),
-// makes the next purchase succeed through ProcessPurchase. Own code written from the game's calls.
+// second later as a store would. Nothing here takes payment or calls ProcessPurchase; a purchased
+// product and its PurchaseEventArgs can be built from outside and handed to a listener as a store
+// would. Own code written from the game's calls.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,19 +12,6 @@ using StandinPlugins;
 
 namespace UnityEngine.Purchasing
 {
-    /// Test-only switch: when true, the next purchase succeeds (and the switch turns off).
-    public static class StandinStore
-    {
-        public static bool Paid;
-
-        /// Seconds the store takes to answer a purchase or a restore.
-        internal const float AnswerDelay = 0.5f;
-
-        static StandinStore() {
-            Engine.OnReset += () => Paid = false;
-        }
-    }
-
     public enum ProductType { NonConsumable = 1 }
 
     public enum PurchaseProcessingResult { Complete }
@@ -91,11 +79,10 @@ namespace UnityEngine.Purchasing
 
     public class Product
     {
-        public ProductDefinition definition { get; internal set; }
+        public ProductDefinition definition { get; set; }
         public ProductMetadata metadata { get; internal set; }
         public bool availableToPurchase { get; internal set; }
-        public string transactionID { get; internal set; }
-        public bool hasReceipt { get; internal set; }
+        public string transactionID { get; set; }
     }
 
     public class ProductCollection
@@ -135,7 +122,7 @@ namespace UnityEngine.Purchasing
 
     public class PurchaseEventArgs
     {
-        public Product purchasedProduct { get; internal set; }
+        public Product purchasedProduct { get; set; }
     }
 
     public interface IStoreListener
@@ -178,9 +165,11 @@ namespace UnityEngine.Purchasing
     /// The store the stand-in talks to: it has no way to take payment.
     internal sealed class StandinStoreController : IStoreController, IExtensionProvider, IAppleExtensions
     {
+        /// Seconds the store takes to answer a purchase or a restore.
+        private const float AnswerDelay = 0.5f;
+
         private readonly IStoreListener listener;
         private readonly ProductCollection collection;
-        private int transactions;
 
         internal StandinStoreController(IStoreListener listener, List<ProductDefinition> definitions) {
             this.listener = listener;
@@ -213,18 +202,9 @@ namespace UnityEngine.Purchasing
 
         public void InitiatePurchase(Product product) {
             bool known = collection.WithID(product.definition.id) != null;
-            bool paid = StandinStore.Paid && known;
-            StandinStore.Paid = false;
-            PluginClock.After(StandinStore.AnswerDelay, () => {
-                if (paid) {
-                    transactions++;
-                    product.transactionID = "standin-" + transactions;
-                    product.hasReceipt = true;
-                    listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
-                } else {
-                    listener.OnPurchaseFailed(product, known
-                        ? PurchaseFailureReason.PurchasingUnavailable : PurchaseFailureReason.ProductUnavailable);
-                }
+            PluginClock.After(AnswerDelay, () => {
+                listener.OnPurchaseFailed(product, known
+                    ? PurchaseFailureReason.PurchasingUnavailable : PurchaseFailureReason.ProductUnavailable);
             });
         }
 
@@ -233,7 +213,7 @@ namespace UnityEngine.Purchasing
         }
 
         public void RestoreTransactions(Action<bool> callback) {
-            PluginClock.After(StandinStore.AnswerDelay, () => callback(false));
+            PluginClock.After(AnswerDelay, () => callback(false));
         }
     }
 }
