@@ -1,6 +1,6 @@
 // Stand-in for Master Audio (DarkTonic.MasterAudio): there is no sound here, so each sound the
-// game plays prints "Sound: <name>" (after its delay, if it has one); the master, playlist and
-// playlist-fade volumes are kept so settings can be read back. Own code.
+// game plays prints "Sound: <name>" (after its delay, if it has one); the master and playlist
+// volumes are kept so settings can be read back. Own code.
 using System;
 using UnityEngine;
 using StandinPlugins;
@@ -11,13 +11,11 @@ namespace DarkTonic.MasterAudio
     {
         private static float masterVolume = 1f;
         private static float playlistMasterVolume = 1f;
-        private static float playlistVolume = 1f;
 
         static MasterAudio() {
             Engine.OnReset += () => {
                 masterVolume = 1f;
                 playlistMasterVolume = 1f;
-                playlistVolume = 1f;
             };
         }
 
@@ -43,22 +41,8 @@ namespace DarkTonic.MasterAudio
         public static void StopAllOfSound(string sType) {
         }
 
-        /// Fades the playlist controller's volume to the target over the time given.
+        /// There is no music here to fade.
         public static void FadePlaylistToVolume(string playlistControllerName, float targetVolume, float fadeTime) {
-            float start = playlistVolume;
-            float target = Mathf.Clamp01(targetVolume);
-            if (fadeTime <= 0f) {
-                playlistVolume = target;
-                return;
-            }
-            float elapsed = 0f;
-            Action step = null;
-            step = () => {
-                elapsed += Time.deltaTime;
-                playlistVolume = Mathf.Lerp(start, target, elapsed / fadeTime);
-                if (elapsed < fadeTime) PluginClock.After(0f, step);
-            };
-            PluginClock.After(0f, step);
         }
 
         private static void Print(string name) {

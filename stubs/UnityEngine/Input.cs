@@ -62,25 +62,11 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return downNow.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return upNow.Contains(KeyCode.Mouse0 + button); }
 
-        // Unity's key names: "a", "escape", "left shift", "[1]", "mouse 0"...
+        // Unity's key names the game asks for are letters ("n"), which match their KeyCode names.
         static KeyCode KeyFromName(string name) {
-            string n = (name ?? "").Trim().ToLowerInvariant();
-            if (n.Length == 1 && n[0] >= '0' && n[0] <= '9') return KeyCode.Alpha0 + (n[0] - '0');
-            if (n.StartsWith("[") && n.EndsWith("]") && n.Length == 3 && char.IsDigit(n[1])) return KeyCode.Keypad0 + (n[1] - '0');
-            if (n.StartsWith("mouse ")) return KeyCode.Mouse0 + int.Parse(n.Substring(6));
-            switch (n) {
-                case "up": return KeyCode.UpArrow;
-                case "down": return KeyCode.DownArrow;
-                case "left": return KeyCode.LeftArrow;
-                case "right": return KeyCode.RightArrow;
-                case "enter": return KeyCode.Return;
-                case "left ctrl": return KeyCode.LeftControl;
-                case "right ctrl": return KeyCode.RightControl;
-                case "left cmd": return KeyCode.LeftCommand;
-                case "right cmd": return KeyCode.RightCommand;
-            }
+            string n = (name ?? "").Trim();
             KeyCode k;
-            if (Enum.TryParse(n.Replace(" ", ""), true, out k)) return k;
+            if (Enum.TryParse(n, true, out k)) return k;
             throw new ArgumentException("Input Key named: " + name + " is unknown");
         }
     }

@@ -152,18 +152,13 @@ namespace UnityEngine
 
     public struct AnimatorStateInfo
     {
-        internal int hash;
-        internal float normalized;
-        public int nameHash { get { return hash; } }
+        /// <summary>Nothing plays a state here, so the hash is always 0.</summary>
+        public int nameHash { get { return 0; } }
     }
 
     public class Animator : Behaviour
     {
         readonly Dictionary<int, object> parameters = new Dictionary<int, object>();
-        int state;
-
-        /// <summary>Name of the state last played (for the host to show).</summary>
-        public string CurrentStateName { get; private set; }
 
         public static int StringToHash(string name) {
             unchecked {
@@ -173,15 +168,8 @@ namespace UnityEngine
             }
         }
 
-        public void Play(string stateName) { Play(stateName, -1, 0f); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime) { CurrentStateName = stateName; state = StringToHash(stateName); }
-        public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
-        public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
-        public void Play(int stateNameHash, int layer, float normalizedTime) { CurrentStateName = null; state = stateNameHash; }
-
         public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { hash = state, normalized = 1f }; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
     }
 }

@@ -69,10 +69,6 @@ namespace DG.Tweening
             return !killed && playing && !completed;
         }
 
-        public void Play() {
-            playing = true;
-        }
-
         /// Kills the tween; with complete, first sends it to its end and calls OnComplete
         /// (a tween with infinite loops has no end and is only killed).
         public void Kill(bool complete = false) {

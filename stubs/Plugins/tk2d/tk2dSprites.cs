@@ -1,10 +1,9 @@
 // Stand-in for 2D Toolkit (tk2d) sprites: sprites keep the name SetSprite gave them, since the art
-// is missing (CurrentSprite.name, spriteId from the collection's name list when there is one),
-// with colour, scale, flips and sorting order; sliced sprites keep their dimensions and clipped
-// sprites their clip rectangle; collections are name lists; the animator plays a clip of frames
-// at its fps and reports completion. Own code written from how the game calls them.
+// is missing (CurrentSprite.name), with colour, scale, flips and sorting order; sliced sprites keep
+// their dimensions and clipped sprites their clip rectangle; collections are only referenced; the
+// animator plays a clip of frames at its fps and reports completion. Own code written from how the
+// game calls them.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// What a sprite shows: its name, and bounds (centre, size) that are zero without art.
@@ -14,24 +13,17 @@ public class tk2dSpriteDefinition
     public Vector3[] boundsData = new Vector3[2];
 }
 
-/// A sprite collection: the names of the sprites it holds, by id.
+/// A sprite collection: the game only holds references to it.
 public class tk2dSpriteCollectionData : MonoBehaviour
 {
-    public List<string> spriteNames = new List<string>();
-
-    public int GetSpriteIdByName(string name) {
-        return spriteNames.IndexOf(name);
-    }
 }
 
 public class tk2dBaseSprite : MonoBehaviour
 {
     [SerializeField] private string spriteName = "";
-    [SerializeField] private int _spriteId = -1;
     [SerializeField] private Color _color = Color.white;
     [SerializeField] private Vector3 _scale = new Vector3(1f, 1f, 1f);
     [SerializeField] private int _sortingOrder;
-    [SerializeField] private tk2dSpriteCollectionData collection;
 
     /// The sprite shown now (a fresh definition carrying its name).
     public tk2dSpriteDefinition CurrentSprite {
@@ -58,11 +50,9 @@ public class tk2dBaseSprite : MonoBehaviour
         set { _sortingOrder = value; }
     }
 
-    /// Shows the sprite of that name; true when the collection (if any) holds it.
-    public bool SetSprite(string name) {
+    /// Shows the sprite of that name.
+    public void SetSprite(string name) {
         spriteName = name ?? "";
-        _spriteId = collection != null ? collection.GetSpriteIdByName(spriteName) : -1;
-        return collection == null || _spriteId >= 0;
     }
 }
 
@@ -107,7 +97,7 @@ public class tk2dTextMesh : MonoBehaviour
     }
 }
 
-/// A clip: frameCount frames shown at fps; Once clips end and report, Loop clips go on.
+/// A clip: frameCount frames shown at fps; a Once clip ends after its last frame and reports.
 [Serializable]
 public class tk2dSpriteAnimationClip
 {
@@ -119,12 +109,10 @@ public class tk2dSpriteAnimationClip
     public WrapMode wrapMode = WrapMode.Once;
 }
 
-/// Plays its default clip (or a named one from its clip list) frame by frame in Update.
+/// Plays its default clip frame by frame in Update.
 public class tk2dSpriteAnimator : MonoBehaviour
 {
     public tk2dSpriteAnimationClip DefaultClip = new tk2dSpriteAnimationClip();
-    public List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
-    public bool playAutomatically;
 
     /// Called when a Once clip has shown its last frame.
     public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
@@ -133,32 +121,14 @@ public class tk2dSpriteAnimator : MonoBehaviour
     [NonSerialized] private float clipTime;
     [NonSerialized] private bool playing;
 
-    private void Start() {
-        if (playAutomatically) Play();
-    }
-
     public void Play() {
         Play(DefaultClip ?? new tk2dSpriteAnimationClip());
-    }
-
-    public void Play(string name) {
-        var clip = clips.Find(c => c != null && c.name == name);
-        if (clip == null && DefaultClip != null && DefaultClip.name == name) clip = DefaultClip;
-        if (clip == null) {
-            Debug.LogError("tk2dSpriteAnimator: no clip named " + name);
-            return;
-        }
-        Play(clip);
     }
 
     public void Play(tk2dSpriteAnimationClip clip) {
         currentClip = clip;
         clipTime = 0f;
         playing = true;
-    }
-
-    public void Stop() {
-        playing = false;
     }
 
     private void Update() {
