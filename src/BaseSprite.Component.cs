@@ -3,7 +3,7 @@
  * data), the save, runtime and information records from BaseSprite.cs, and the gardener building
  * it. Awake links its tile snap, footprint, sprite, pulse and progress bar. Update builds it by the
  * game clock until TimeWillComplete, then marks it completed and gives its XP. Place takes the
- * tiles under its footprint. Moving, blocking, buying and removing belong to the shop (issue 6).
+ * tiles under its footprint. Moving, blocking, buying and removing are in BaseSprite.Shop.cs.
  */
 using System;
 using DarkTonic.MasterAudio;

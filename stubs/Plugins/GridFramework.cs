@@ -1,6 +1,6 @@
 // Stand-in for Grid Framework (GridFramework.Grids): a rectangular grid laid in its object's local
-// space, one cell Spacing wide; GridToWorld and WorldToGrid convert between grid coordinates and
-// world positions through the object's transform. Own code.
+// space, one cell Spacing wide; GridToWorld turns grid coordinates into a world position through
+// the object's transform. Own code.
 using UnityEngine;
 
 namespace GridFramework.Grids
