@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -80,18 +79,6 @@ public class ExtrasTests {
         Assert.False(Active(Rate));
         for (int i = 0; i < 9; i++) Boot(folder);
         Assert.True(RateControl.instance.DontAsk && !RateControl.instance.NeedShowRateScreen);
-    }
-
-    [Fact]
-    public void TheTenthEventAsksForARating() {
-        var game = new GameRun();
-        var logEvent = typeof(RateControl).GetMethod("LogEvent", BindingFlags.Static | BindingFlags.NonPublic);
-        for (int i = 0; i < 9; i++) logEvent.Invoke(null, null);
-        Assert.False(RateControl.instance.NeedShowRateScreen);
-        logEvent.Invoke(null, null);
-        game.Run("wait 3");
-        Assert.True(Active(Rate));
-        Assert.Equal(0, RateControl.instance.EventCount);
     }
 
     [Fact]

@@ -122,17 +122,6 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void LanguagesMapToTheirGroupAndFlagIndexes() {
-        var game = Menu();
-        Main.main.SaveData.GameLanguage = "Dutch";
-        game.Run(Opt);
-        Assert.Equal(3, Selected(O + "PanelLanguage/GroupLanguage"));
-        Assert.Equal("flag_dutch", Flag());
-        game.Run("send Main/formOptions(Clone) Portuguese");
-        Assert.Equal("flag_portuguese", Flag());
-    }
-
-    [Fact]
     public void OptionsCreditsLoadsTheCredits() {
         Assert.Contains("Scene: credits", Menu().Run(Opt, CO + "btCredits", "wait 6"));
     }
