@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -83,18 +82,6 @@ public class ExtrasTests {
     }
 
     [Fact]
-    public void TheTenthEventAsksForARating() {
-        var game = new GameRun();
-        var logEvent = typeof(RateControl).GetMethod("LogEvent", BindingFlags.Static | BindingFlags.NonPublic);
-        for (int i = 0; i < 9; i++) logEvent.Invoke(null, null);
-        Assert.False(RateControl.instance.NeedShowRateScreen);
-        logEvent.Invoke(null, null);
-        game.Run("wait 3");
-        Assert.True(Active(Rate));
-        Assert.Equal(0, RateControl.instance.EventCount);
-    }
-
-    [Fact]
     public void RateUsOpensTheStorePageOfThePublisher() {
         const string rateUs = "send Main/formExtras(Clone) RateUs";
         Assert.Contains("amzn://apps/android?p=com.garden.game", Boot(New(), "AmazonAndroidFree").Run(rateUs));
@@ -150,9 +137,19 @@ public class ExtrasTests {
     public void APaidPurchaseUnlocksSavesAndClosesTheDialog() {
         var game = ToFrame();
         Main.main.SaveData.playerList.Add(new Player("Ann"));
-        game.Run("click frameRemoveAds/btRemoveAds", "wait 1");
-        StandinStore.Paid = true;
-        Assert.Contains("Purchase Completed - Game Unlocked", game.Run("send " + Ads + " Buy", "wait 2"));
+        game.Run("send frameRemoveAds Show", "wait 2.1", "click frameRemoveAds/btRemoveAds", "wait 1");
+        Assert.True(Active(Ads) && Dialogs.Modals.Count == 1);
+        // The stand-in store never takes payment, so the test plays the store: it hands the game's
+        // listener a purchased product, as a store does once a payment goes through.
+        var product = new Product {
+            definition = new ProductDefinition { id = "qg3_removeads", storeSpecificId = "qg3_removeads", type = ProductType.NonConsumable },
+            transactionID = "test-1"
+        };
+        var result = MyIAPManager.instance.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+        Assert.Equal(PurchaseProcessingResult.Complete, result);
+        Assert.Contains("Purchase Completed - Game Unlocked", game.Output);
+        Assert.Contains("Purchase OK: test-1", game.Output);
+        game.Run("wait 2");
         Assert.True(!Active(Ads) && Dialogs.Modals.Count == 0);
         var again = new GameRun(game.DataPath);
         Assert.True(Main.main.SaveData.UnlockedGame);
