@@ -4,8 +4,10 @@
  */
 using System;
 
-public static class Program {
-    public static int Main(string[] args) {
+public static class Program
+{
+    public static int Main(string[] args)
+    {
         var host = new Host();
         host.Boot(args);
         host.RunCommands(Console.In);

@@ -4,10 +4,12 @@
  */
 using UnityEngine;
 
-public class ArrowTutorial : MonoBehaviour {
+public class ArrowTutorial : MonoBehaviour
+{
     public bool AutoHide;
 
-    public void DisableNow() {
+    public void DisableNow()
+    {
         gameObject.SetActive(false);
         transform.localScale = Vector3.one;
     }

@@ -4,5 +4,6 @@
  */
 using UnityEngine;
 
-public class AutoShuffle : MonoBehaviour {
+public class AutoShuffle : MonoBehaviour
+{
 }

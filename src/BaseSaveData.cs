@@ -9,7 +9,8 @@ using System;
 using System.Collections.Generic;
 
 [Serializable]
-public class BaseSaveData {
+public class BaseSaveData
+{
     public List<Player> playerList = new List<Player>();
     public int ActivePlayerIndex = 0;
 
@@ -33,15 +34,18 @@ public class BaseSaveData {
     /// <summary>
     /// True when a player with exactly this name is in the list.
     /// </summary>
-    public bool TemPlayer(string name) {
-        foreach (var p in playerList) {
+    public bool TemPlayer(string name)
+    {
+        foreach (var p in playerList)
+        {
             if (p.Name == name)
                 return true;
         }
         return false;
     }
 
-    public void Backup() {
+    public void Backup()
+    {
         backupFullScreen = FullScreen;
         backupMusicVolume = MusicVolume;
         backupSfxVolume = SfxVolume;
@@ -56,7 +60,8 @@ public class BaseSaveData {
     /// Puts back what Backup kept, applies screen, volumes and cursor through Main and sets the
     /// localization language again when one was saved.
     /// </summary>
-    public void Restore() {
+    public void Restore()
+    {
         FullScreen = backupFullScreen;
         MusicVolume = backupMusicVolume;
         SfxVolume = backupSfxVolume;
@@ -67,7 +72,8 @@ public class BaseSaveData {
         if (player != null)
             player.ShowHelp = backupShowHelp;
 
-        if (Main.main != null) {
+        if (Main.main != null)
+        {
             Main.main.SetFullScreen(FullScreen);
             Main.main.SetMusicVolume(MusicVolume);
             Main.main.SetSFXVolume(SfxVolume);
@@ -78,7 +84,8 @@ public class BaseSaveData {
             I2.Loc.LocalizationManager.CurrentLanguage = GameLanguage;
     }
 
-    private Player ActivePlayer() {
+    private Player ActivePlayer()
+    {
         if (ActivePlayerIndex < 0 || ActivePlayerIndex >= playerList.Count)
             return null;
         return playerList[ActivePlayerIndex];

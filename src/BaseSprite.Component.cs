@@ -9,8 +9,10 @@ using System;
 using DarkTonic.MasterAudio;
 using UnityEngine;
 
-public partial class BaseSprite : MonoBehaviour {
-    public enum BuildingStatusType {
+public partial class BaseSprite : MonoBehaviour
+{
+    public enum BuildingStatusType
+    {
         None,
         BuildMode,
         Placed,
@@ -37,18 +39,22 @@ public partial class BaseSprite : MonoBehaviour {
     /// The shop id the object is counted under (GridObjectList), matched against BuyCard.id: its
     /// name.
     /// </summary>
-    public string Id {
+    public string Id
+    {
         get { return MyName; }
     }
 
-    public SpriteStatus Status {
+    public SpriteStatus Status
+    {
         get { return SaveData._status; }
         set { SaveData._status = value; }
     }
 
-    public bool Moving {
+    public bool Moving
+    {
         get { return Runtime._moving; }
-        set {
+        set
+        {
             // A move ends when the finger lifts.
             if (Runtime._moving && !value)
                 EndMove();
@@ -56,7 +62,8 @@ public partial class BaseSprite : MonoBehaviour {
         }
     }
 
-    protected void Awake() {
+    protected void Awake()
+    {
         Runtime.GridPosition = GetComponent<CTileSnap>();
         Runtime.GridObjects = GetComponent<BaseGrid>();
         Transform sprite = transform.Find("Sprite");
@@ -71,7 +78,8 @@ public partial class BaseSprite : MonoBehaviour {
     /// TimeWillComplete it is completed once and its XPonBuy rises from it. The selection made
     /// by a tap may be undone by taps from the next frame on.
     /// </summary>
-    public virtual void Update() {
+    public virtual void Update()
+    {
         Runtime.CanUnSelect = true;
         if (!placed || SaveData.BuldingCompleted || progressBar == null)
             return;
@@ -89,15 +97,18 @@ public partial class BaseSprite : MonoBehaviour {
     /// Takes every tile under the footprint (its offsets swapped on the diagonal when flipped).
     /// With a gardener it is a new purchase: it becomes Placed and its building time starts now.
     /// </summary>
-    public void Place(bool withGardener) {
-        foreach (DragObjectMobile part in Runtime.GridObjects.GridObjectsInfo) {
+    public void Place(bool withGardener)
+    {
+        foreach (DragObjectMobile part in Runtime.GridObjects.GridObjectsInfo)
+        {
             Vector2 offset = SaveData.Flipped < 0 ? new Vector2(part.GridPosition.y, part.GridPosition.x) : part.GridPosition;
             part.GridObject = IsoManager.instance.GetCTile(Runtime.GridPosition.Data.GridPosition + offset);
             if (part.GridObject != null)
                 part.GridObject.GameObjectBuilt = this;
         }
         placed = true;
-        if (withGardener) {
+        if (withGardener)
+        {
             Status = SpriteStatus.Placed;
             SaveData.TimeStarted = GameEconomy.CurrentTime;
             SaveData.TimeWillComplete = GameEconomy.CurrentTime.AddSeconds(Information.TimeToBuild);
@@ -108,7 +119,8 @@ public partial class BaseSprite : MonoBehaviour {
     /// flip 1 turns the object over (Flipped 1 or -1), flip 0 keeps it; updateSprite shows the
     /// state on its sprite, by its flip sprites or by mirroring.
     /// </summary>
-    public void Flip(int flip, bool updateSprite) {
+    public void Flip(int flip, bool updateSprite)
+    {
         if (flip != 0)
             SaveData.Flipped = -SaveData.Flipped;
         tk2dSprite sprite = Runtime.myTK2DFrontSprite;
@@ -124,7 +136,8 @@ public partial class BaseSprite : MonoBehaviour {
     /// Becomes IsoManager's selection: a placed object turns Selected, a ghost waiting for its
     /// spot turns PlacingPlant (IsoManagerInterface shows the matching panel), and it pulses.
     /// </summary>
-    public void Select() {
+    public void Select()
+    {
         IsoManager.instance.SelectedBuilding = this;
         if (Status == SpriteStatus.Placed)
             Status = SpriteStatus.Selected;
@@ -137,7 +150,8 @@ public partial class BaseSprite : MonoBehaviour {
     /// <summary>
     /// Safe to call twice; IsoManager's selection is left to the caller.
     /// </summary>
-    public void UnSelect() {
+    public void UnSelect()
+    {
         if (Status == SpriteStatus.Selected)
             Status = SpriteStatus.Placed;
         if (Runtime.PulseSprite != null)
@@ -145,7 +159,8 @@ public partial class BaseSprite : MonoBehaviour {
         UIScript.garden.UnSelect();
     }
 
-    public void PlayFluffSFX() {
+    public void PlayFluffSFX()
+    {
         MasterAudio.PlaySound(Information.SFXSelected == string.Empty ? "sfx_fluff" : Information.SFXSelected);
     }
 }

@@ -9,10 +9,13 @@
 using System.Collections;
 using UnityEngine;
 
-public partial class BaseSprite {
-    public void SnapToGridHoverPosition() {
+public partial class BaseSprite
+{
+    public void SnapToGridHoverPosition()
+    {
         var tile = IsoManager.instance.tileHoverObject;
-        if (placed) {
+        if (placed)
+        {
             if (Runtime.GridPositionBeforeMoving == null)
                 Runtime.GridPositionBeforeMoving = Runtime.GridPosition.GridCTile;
             FreeTiles();
@@ -30,8 +33,10 @@ public partial class BaseSprite {
     /// Ends a move: one left where it does not fit goes back to the cell it stood on before the
     /// move and takes its tiles again.
     /// </summary>
-    private void EndMove() {
-        if (Runtime.Blocked && Runtime.GridPositionBeforeMoving != null) {
+    private void EndMove()
+    {
+        if (Runtime.Blocked && Runtime.GridPositionBeforeMoving != null)
+        {
             Runtime.GridPosition.GridCTile = Runtime.GridPositionBeforeMoving;
             transform.position = Runtime.GridPosition.Data.TransformPosition();
             Runtime.Blocked = false;
@@ -40,23 +45,28 @@ public partial class BaseSprite {
         Runtime.GridPositionBeforeMoving = null;
     }
 
-    public bool IsBlocked() {
+    public bool IsBlocked()
+    {
         return Runtime.Blocked;
     }
 
-    public bool CanSelectNow() {
+    public bool CanSelectNow()
+    {
         return Information.Selectable && Status == SpriteStatus.Placed;
     }
 
-    internal virtual bool PodeMostrarInterfaceRemover() {
+    internal virtual bool PodeMostrarInterfaceRemover()
+    {
         return Status == SpriteStatus.Selected;
     }
 
-    public virtual bool Buy() {
+    public virtual bool Buy()
+    {
         return false;
     }
 
-    internal virtual void BuyCancel() {
+    internal virtual void BuyCancel()
+    {
         PleaseRemove(true);
     }
 
@@ -64,21 +74,27 @@ public partial class BaseSprite {
     /// With cancel the object (a ghost or an unpaid purchase) goes at once and free. Otherwise the
     /// removal price is paid first; without the coins nothing happens.
     /// </summary>
-    public void PleaseRemove(bool cancel) {
-        if (cancel) {
+    public void PleaseRemove(bool cancel)
+    {
+        if (cancel)
+        {
             FreeTiles();
             Destroy(gameObject);
-        } else if (Main.main.player.EfetuaOperacaoSeTiverDinheiro(Information.PriceCoinRemove, 0, null, null)) {
+        }
+        else if (Main.main.player.EfetuaOperacaoSeTiverDinheiro(Information.PriceCoinRemove, 0, null, null))
+        {
             Status = SpriteStatus.None;
             StartCoroutine(Removing());
         }
     }
 
-    private IEnumerator Removing() {
+    private IEnumerator Removing()
+    {
         var bar = GetComponentInChildren<CBuildProgressBar>(true);
         bar.gameObject.SetActive(true);
         bar.Remove();
-        for (var time = 0f; time < Information.TimeToRemove; time += Time.deltaTime) {
+        for (var time = 0f; time < Information.TimeToRemove; time += Time.deltaTime)
+        {
             bar.UpdatePosition(time / Information.TimeToRemove, Information.TimeToRemove - time);
             yield return null;
         }
@@ -88,7 +104,8 @@ public partial class BaseSprite {
         Destroy(gameObject);
     }
 
-    private void FreeTiles() {
+    private void FreeTiles()
+    {
         foreach (var tile in IsoManager.instance.gridTileScripts)
             if (tile != null && tile.GameObjectBuilt == this)
                 tile.GameObjectBuilt = null;

@@ -10,7 +10,8 @@ using System.Collections.Generic;
 using PathologicalGames;
 using UnityEngine;
 
-public class Board : MonoBehaviour {
+public class Board : MonoBehaviour
+{
     public static Board board;
 
     public BoardInfo Info = new BoardInfo();
@@ -30,12 +31,15 @@ public class Board : MonoBehaviour {
     /// </summary>
     public float LastMovimentTickCount;
 
-    private void Awake() {
+    private void Awake()
+    {
         board = this;
     }
 
-    private void Update() {
-        if (Status == BoardStatus.bsPlaying && GameUtils.ModalDialogs.Count == 0) {
+    private void Update()
+    {
+        if (Status == BoardStatus.bsPlaying && GameUtils.ModalDialogs.Count == 0)
+        {
             Statistics.TimePlaying += Time.deltaTime;
             LastMovimentTickCount += Time.deltaTime;
         }
@@ -46,11 +50,13 @@ public class Board : MonoBehaviour {
     /// Each visible tab without a token gets one, its sprite picked at random among the level's
     /// available tokens. A board that did not load (no tabs) deals nothing.
     /// </summary>
-    public void StartBoard() {
+    public void StartBoard()
+    {
         Statistics = new BoardStatistics();
         if (Tabs == null)
             return;
-        foreach (var tab in Tabs) {
+        foreach (var tab in Tabs)
+        {
             if (!tab.Visible || tab.Token != null)
                 continue;
             var token = PoolManager.Pools["BoardItems"].Spawn("Token", tab.transform.position, Quaternion.identity, tab.transform).GetComponent<Token>();
@@ -59,33 +65,39 @@ public class Board : MonoBehaviour {
         }
     }
 
-    public void StartGame() {
+    public void StartGame()
+    {
         Status = BoardStatus.bsPlaying;
         LastMovimentTickCount = 0f;
     }
 
-    public bool isPlaying() {
+    public bool isPlaying()
+    {
         return Status == BoardStatus.bsPlaying;
     }
 
     /// <summary>
     /// Ends the level as completed: every objective reaches its count and the results open.
     /// </summary>
-    public void Skip() {
+    public void Skip()
+    {
         foreach (var objective in Objectives.All())
             objective.QtdeCompleted = objective.Qtde;
         Status = BoardStatus.bsStopped;
         GameUtils.ShowDialog(LevelInterface.instance.formLevelCompleted);
     }
 
-    public void HideAllTokenStillVisible() {
-        foreach (var token in Tokens()) {
+    public void HideAllTokenStillVisible()
+    {
+        foreach (var token in Tokens())
+        {
             if (token.gameObject.activeSelf)
                 token.FadeInOutEffect.FadeOut();
         }
     }
 
-    public void FadeIn() {
+    public void FadeIn()
+    {
         foreach (var token in Tokens())
             token.FadeInOutEffect.FadeIn(true);
     }
@@ -93,15 +105,19 @@ public class Board : MonoBehaviour {
     /// <summary>
     /// The board's background is its tabs: a visible tab shows the tab sprite, a hidden one none.
     /// </summary>
-    public void LoadBackground() {
+    public void LoadBackground()
+    {
         foreach (var tab in Tabs)
             tab.GetComponent<tk2dSprite>().SetSprite(tab.Visible ? "tab" : string.Empty);
     }
 
-    private List<Token> Tokens() {
+    private List<Token> Tokens()
+    {
         var tokens = new List<Token>();
-        if (Tabs != null) {
-            foreach (var tab in Tabs) {
+        if (Tabs != null)
+        {
+            foreach (var tab in Tabs)
+            {
                 if (tab.Token != null)
                     tokens.Add(tab.Token);
             }

@@ -5,6 +5,7 @@
 using System;
 
 [Serializable]
-public class BoardConfiguration {
+public class BoardConfiguration
+{
     public float TabSize = 60f;
 }

@@ -9,7 +9,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public class BoardEditor : MonoBehaviour {
+public class BoardEditor : MonoBehaviour
+{
     public static BoardEditor instance;
     public static bool Running = false;
 
@@ -18,25 +19,30 @@ public class BoardEditor : MonoBehaviour {
     /// </summary>
     public tk2dSprite[] Tokens;
 
-    private void Awake() {
+    private void Awake()
+    {
         instance = this;
         Running = true;
     }
 
-    private void Start() {
+    private void Start()
+    {
         // Opens on the board's level when it was saved, else on an empty grid of the board's size.
-        if (!BoardSaveLoad.Load(Board.board.Info.Level)) {
+        if (!BoardSaveLoad.Load(Board.board.Info.Level))
+        {
             new BoardSaveLoad { Info = Board.board.Info, BoardTabs = new List<BoardTabSave>() }.FinishLoading();
             LoadAvailableTokens();
         }
     }
 
-    public void SaveOk() {
+    public void SaveOk()
+    {
         new BoardSaveLoad(Board.board).Save();
         Debug.Log("Level saved: " + Board.board.Info.Level);
     }
 
-    public void UpdateBoardObjectives() {
+    public void UpdateBoardObjectives()
+    {
         var tokens = Board.board.Info.AvailableTokens;
         var objectives = Board.board.Objectives;
         var goals = new[] { objectives.Token1, objectives.Token2, objectives.Token3, objectives.Token4, objectives.Token5 };
@@ -44,16 +50,19 @@ public class BoardEditor : MonoBehaviour {
             goals[i].spriteID = i < tokens.Count ? tokens[i] : string.Empty;
     }
 
-    public void LoadAvailableTokens() {
+    public void LoadAvailableTokens()
+    {
         var tokens = Board.board.Info.AvailableTokens;
-        for (var i = 0; i < Tokens.Length; i++) {
+        for (var i = 0; i < Tokens.Length; i++)
+        {
             Tokens[i].gameObject.SetActive(i < tokens.Count);
             if (i < tokens.Count)
                 Tokens[i].SetSprite(tokens[i]);
         }
     }
 
-    public void TestPlay() {
+    public void TestPlay()
+    {
         Main.main.player.Level = Board.board.Info.Level;
         SceneManager.LoadScene("level");
     }

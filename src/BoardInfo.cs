@@ -6,7 +6,8 @@ using System;
 using System.Collections.Generic;
 
 [Serializable]
-public class BoardInfo {
+public class BoardInfo
+{
     public int Level = 1;
     public int TotalColunas;
     public int TotalLinhas;

@@ -7,7 +7,8 @@ using System;
 using Newtonsoft.Json;
 
 [Serializable]
-public class BoardObjective {
+public class BoardObjective
+{
     public int Qtde;
     public int QtdeCompleted;
     public string spriteID = string.Empty;
@@ -16,7 +17,8 @@ public class BoardObjective {
     [NonSerialized]
     public LevelObjective LevelObjective;
 
-    public int Gold() {
+    public int Gold()
+    {
         return Qtde;
     }
 }

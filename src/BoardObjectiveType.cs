@@ -1,7 +1,8 @@
 /*
  * Which of the board's objectives an editor widget shows.
  */
-public enum BoardObjectiveType {
+public enum BoardObjectiveType
+{
     Token1,
     Token2,
     Token3,

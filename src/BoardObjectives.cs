@@ -5,7 +5,8 @@
 using System;
 
 [Serializable]
-public class BoardObjectives {
+public class BoardObjectives
+{
     public BoardObjective Token1 = new BoardObjective();
     public BoardObjective Token2 = new BoardObjective();
     public BoardObjective Token3 = new BoardObjective();
@@ -15,12 +16,14 @@ public class BoardObjectives {
     public BoardObjective Butterfly = new BoardObjective();
     public BoardObjective Gem = new BoardObjective();
 
-    public void Start() {
+    public void Start()
+    {
         foreach (var objective in All())
             objective.QtdeCompleted = 0;
     }
 
-    public BoardObjective[] All() {
-        return new[] {Token1, Token2, Token3, Token4, Token5, SpecialToken1, Butterfly, Gem};
+    public BoardObjective[] All()
+    {
+        return new[] { Token1, Token2, Token3, Token4, Token5, SpecialToken1, Butterfly, Gem };
     }
 }

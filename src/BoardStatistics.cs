@@ -5,7 +5,8 @@
 using System;
 
 [Serializable]
-public class BoardStatistics {
+public class BoardStatistics
+{
     public float TimePlaying;
     public int Movements;
     public int RewardsCoin;

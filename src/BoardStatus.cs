@@ -2,7 +2,8 @@
  * The state of the puzzle board: stopped until the game starts, then playing until the level
  * ends.
  */
-public enum BoardStatus {
+public enum BoardStatus
+{
     bsStopped,
     bsPlaying
 }

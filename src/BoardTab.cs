@@ -4,13 +4,15 @@
  */
 using UnityEngine;
 
-public class BoardTab : MonoBehaviour {
+public class BoardTab : MonoBehaviour
+{
     public bool Visible;
     public Token Token;
     public int Coluna;
     public int Linha;
 
-    public void Init(Board board, int coluna, int linha) {
+    public void Init(Board board, int coluna, int linha)
+    {
         Coluna = coluna;
         Linha = linha;
         Visible = false;

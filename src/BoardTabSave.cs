@@ -5,19 +5,23 @@
 using System;
 
 [Serializable]
-public class BoardTabSave {
+public class BoardTabSave
+{
     public int Coluna;
     public int Linha;
 
-    public BoardTabSave() {
+    public BoardTabSave()
+    {
     }
 
-    public BoardTabSave(BoardTab tab) {
+    public BoardTabSave(BoardTab tab)
+    {
         Coluna = tab.Coluna;
         Linha = tab.Linha;
     }
 
-    public void Load(BoardTab tab) {
+    public void Load(BoardTab tab)
+    {
         tab.Visible = true;
     }
 }

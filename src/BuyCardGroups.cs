@@ -6,17 +6,21 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class BuyCardGroups : MonoBehaviour {
+public class BuyCardGroups : MonoBehaviour
+{
     public const float CardWidth = 210f;
 
     public List<BuyCard> BuyCards = new List<BuyCard>();
 
-    private void OnEnable() {
+    private void OnEnable()
+    {
         UpdateCards();
     }
 
-    public void UpdateCards() {
-        for (var i = 0; i < BuyCards.Count; i++) {
+    public void UpdateCards()
+    {
+        for (var i = 0; i < BuyCards.Count; i++)
+        {
             BuyCards[i].transform.localPosition = new Vector3(i * CardWidth, 0f, 0f);
         }
         gameObject.GetComponentInParent<tk2dUIScrollableArea>(true).ContentLength = BuyCards.Count * CardWidth;

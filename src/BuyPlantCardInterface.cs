@@ -6,7 +6,8 @@ using System;
 using TMPro;
 
 [Serializable]
-public class BuyPlantCardInterface {
+public class BuyPlantCardInterface
+{
     public TextMeshPro labelTitle;
     public TextMeshPro labelTitle2;
     public TextMeshPro labelName;

@@ -9,20 +9,25 @@
 using System;
 using Newtonsoft.Json;
 
-public class CObjectInfo {
+public class CObjectInfo
+{
     public string SpriteName = string.Empty;
     public bool SingleTexture = false;
 
     [JsonIgnore]
     public CTile GridTile;
 
-    public void ChangeTile(CTile tile, bool updateNeighbours) {
+    public void ChangeTile(CTile tile, bool updateNeighbours)
+    {
         Garden.garden.GardenPathWay.Remove(tile);
         Garden.garden.GardenPool.Remove(tile);
-        if (interfacePathWay.instance.Deleting || !tile.PathWayDiferenteDesta(SpriteName)) {
+        if (interfacePathWay.instance.Deleting || !tile.PathWayDiferenteDesta(SpriteName))
+        {
             tile.PathWay = null;
             tile.spriteNoChao.gameObject.SetActive(false);
-        } else {
+        }
+        else
+        {
             tile.PathWay = new CObjectInfo { SpriteName = SpriteName, SingleTexture = SingleTexture, GridTile = tile };
             if (SpriteName == "s")
                 Garden.garden.GardenPathWay.Add(tile);
@@ -32,13 +37,15 @@ public class CObjectInfo {
         UpdateTileAndNeightbouds(tile, updateNeighbours);
     }
 
-    public void UpdateTileAndNeightbouds(CTile tile, bool neighboursToo) {
+    public void UpdateTileAndNeightbouds(CTile tile, bool neighboursToo)
+    {
         var up = IsoManager.instance.GetCTile((int)tile.GridPosition.x, (int)tile.GridPosition.y - 1);
         var right = IsoManager.instance.GetCTile((int)tile.GridPosition.x + 1, (int)tile.GridPosition.y);
         var down = IsoManager.instance.GetCTile((int)tile.GridPosition.x, (int)tile.GridPosition.y + 1);
         var left = IsoManager.instance.GetCTile((int)tile.GridPosition.x - 1, (int)tile.GridPosition.y);
         var paving = tile.PathWay;
-        if (paving != null) {
+        if (paving != null)
+        {
             var name = paving.SpriteName;
             if (!paving.SingleTexture)
                 name += "_" + Side(up, "u") + Side(right, "r") + Side(down, "d") + Side(left, "l");
@@ -47,11 +54,12 @@ public class CObjectInfo {
         }
         if (!neighboursToo)
             return;
-        foreach (var neighbour in new[] {up, right, down, left})
+        foreach (var neighbour in new[] { up, right, down, left })
             if (neighbour != null && neighbour.PathWay != null)
                 neighbour.PathWay.UpdateTileAndNeightbouds(neighbour, false);
 
-        string Side(CTile neighbour, string letter) {
+        string Side(CTile neighbour, string letter)
+        {
             return neighbour != null && !neighbour.PathWayDiferenteDesta(paving.SpriteName) ? letter : string.Empty;
         }
     }

@@ -1,7 +1,8 @@
 /*
  * Which garden save list a CSpriteSave joins: the player's bought items or the garden's scenario.
  */
-public enum CSpriteSaveType {
+public enum CSpriteSaveType
+{
     ScenarioItem,
     BoughtItem
 }

@@ -7,7 +7,8 @@
  */
 using UnityEngine;
 
-public class CameraZoom : MonoBehaviour {
+public class CameraZoom : MonoBehaviour
+{
     public static CameraZoom cameraZoom;
 
     public float dist;
@@ -24,27 +25,32 @@ public class CameraZoom : MonoBehaviour {
     private Camera cam;
     private Vector2 swipe;
 
-    private void Awake() {
+    private void Awake()
+    {
         cameraZoom = this;
         cam = GetComponent<Camera>();
     }
 
-    private void Start() {
+    private void Start()
+    {
         dist = Main.main.player.CameraZoom;
     }
 
-    private void OnEnable() {
+    private void OnEnable()
+    {
         EasyTouch.On_Drag += OnDrag;
     }
 
-    private void OnDisable() {
+    private void OnDisable()
+    {
         EasyTouch.On_Drag -= OnDrag;
     }
 
     /// <summary>
     /// One finger dragging the ground (a tile or nothing, not an object) pans the view.
     /// </summary>
-    private void OnDrag(Gesture gesture) {
+    private void OnDrag(Gesture gesture)
+    {
         if (IsoManager.instance.MovingConstruction || gesture.touchCount > 1
             || gesture.pickObject != null && gesture.pickObject.GetComponent<CTile>() == null)
             return;
@@ -52,12 +58,14 @@ public class CameraZoom : MonoBehaviour {
         swipeSpeed = 1f;
     }
 
-    private void Update() {
+    private void Update()
+    {
         dist = Mathf.Clamp(dist + zoomSpeed * Time.deltaTime * 0.1f, MinDist, MaxDist);
         zoomSpeed *= 0.9f;
         cam.orthographicSize = BaseSize / dist;
         Main.main.player.CameraZoom = dist;
-        if (swipeSpeed > 0) {
+        if (swipeSpeed > 0)
+        {
             transform.Translate(swipe.x * swipeSpeed, swipe.y * swipeSpeed, 0);
             swipeSpeed = Mathf.Max(0, swipeSpeed - Time.deltaTime * 8);
         }
@@ -66,7 +74,8 @@ public class CameraZoom : MonoBehaviour {
         Vector3 off = cam.WorldToViewportPoint(CTileToPointTo.transform.position) - new Vector3(0.5f, 0.5f, 0);
         bool both = !NeedMoveX && !NeedMoveY;
         float dx = both || NeedMoveX ? off.x : 0, dy = both || NeedMoveY ? off.y : 0;
-        if (Mathf.Abs(dx) < 0.02f && Mathf.Abs(dy) < 0.02f) {
+        if (Mathf.Abs(dx) < 0.02f && Mathf.Abs(dy) < 0.02f)
+        {
             CTileToPointTo = null;
             NeedMoveX = NeedMoveY = false;
             return;

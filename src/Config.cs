@@ -6,7 +6,8 @@
 using System;
 
 [Serializable]
-public class Config {
+public class Config
+{
     public Publisher Publisher = Publisher.Default;
     public GameLanguage GameLanguage = GameLanguage.AutoDetect;
     public bool ExternalTranslation = false;

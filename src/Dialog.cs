@@ -7,12 +7,15 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 
-public class Dialog : MonoBehaviour {
+public class Dialog : MonoBehaviour
+{
     public float FadeInTime = 0.5f;
     public float FadeOutTime = 0.3f;
 
-    public CanvasGroup Group {
-        get {
+    public CanvasGroup Group
+    {
+        get
+        {
             var group = GetComponent<CanvasGroup>();
             if (group == null)
                 group = gameObject.AddComponent<CanvasGroup>();
@@ -20,7 +23,8 @@ public class Dialog : MonoBehaviour {
         }
     }
 
-    public void Show(float delay, ShowDialogEffect effect, Action onComplete) {
+    public void Show(float delay, ShowDialogEffect effect, Action onComplete)
+    {
         var group = Group;
         group.DOKill();
         gameObject.SetActive(true);
@@ -28,10 +32,12 @@ public class Dialog : MonoBehaviour {
         if (transform.parent != null)
             transform.SetSiblingIndex(transform.parent.childCount - 1);
 
-        switch (effect) {
+        switch (effect)
+        {
             case ShowDialogEffect.Fade:
                 group.alpha = 0f;
-                group.DOFade(1f, FadeInTime).SetDelay(delay).OnComplete(() => {
+                group.DOFade(1f, FadeInTime).SetDelay(delay).OnComplete(() =>
+                {
                     if (onComplete != null)
                         onComplete();
                 });
@@ -39,7 +45,8 @@ public class Dialog : MonoBehaviour {
         }
     }
 
-    public void Close() {
+    public void Close()
+    {
         var group = Group;
         group.DOKill();
         group.DOFade(0f, FadeOutTime).OnComplete(() => { gameObject.SetActive(false); });

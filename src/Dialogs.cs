@@ -6,10 +6,12 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public static class Dialogs {
+public static class Dialogs
+{
     public static List<Dialog> Modals = new List<Dialog>();
 
-    public static void ShowDialog(Dialog dialog, float delay = 0f, ShowDialogEffect effect = ShowDialogEffect.Fade, Action onComplete = null) {
+    public static void ShowDialog(Dialog dialog, float delay = 0f, ShowDialogEffect effect = ShowDialogEffect.Fade, Action onComplete = null)
+    {
         if (dialog == null)
             return;
         Modals.Remove(dialog);
@@ -17,14 +19,16 @@ public static class Dialogs {
         dialog.Show(delay, effect, onComplete);
     }
 
-    public static void CloseDialog(Dialog dialog) {
+    public static void CloseDialog(Dialog dialog)
+    {
         if (dialog == null)
             return;
         Modals.Remove(dialog);
         dialog.Close();
     }
 
-    public static void CloseDialog(GameObject dialog) {
+    public static void CloseDialog(GameObject dialog)
+    {
         if (dialog == null)
             return;
         CloseDialog(dialog.GetComponent<Dialog>());

@@ -5,10 +5,12 @@
  */
 using System;
 
-public static class GameEconomy {
+public static class GameEconomy
+{
     public static DateTime CurrentTime = DateTime.Now;
 
-    public static int XPToLevelUp(int level) {
+    public static int XPToLevelUp(int level)
+    {
         if (level < 1)
             level = 1;
         return 100 * level;

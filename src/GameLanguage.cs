@@ -2,7 +2,8 @@
  * The language a build is set to in Config. AutoDetect lets the player's saved choice or the
  * system language decide; each other value names an I2 language column.
  */
-public enum GameLanguage {
+public enum GameLanguage
+{
     AutoDetect,
     English,
     French,

@@ -13,7 +13,8 @@ using DarkTonic.MasterAudio;
 using DG.Tweening;
 using UnityEngine;
 
-public static class GameUtils {
+public static class GameUtils
+{
     /// <summary>
     /// Open dialogs, oldest first; the newest is ModalDialogs[Count - 1].
     /// </summary>
@@ -29,7 +30,8 @@ public static class GameUtils {
     /// </summary>
     private const float FrontStep = 10f;
 
-    public static void ShowDialog(GameObject dialog, float delay = 0f, float duration = 0.5f, bool bringToFront = true) {
+    public static void ShowDialog(GameObject dialog, float delay = 0f, float duration = 0.5f, bool bringToFront = true)
+    {
         if (dialog == null)
             return;
 
@@ -39,13 +41,16 @@ public static class GameUtils {
         if (saved != null)
             saved.BackToOriginalPosition();
 
-        if (bringToFront && ModalDialogs.Count > 0) {
+        if (bringToFront && ModalDialogs.Count > 0)
+        {
             var nearest = float.MaxValue;
-            foreach (var open in ModalDialogs) {
+            foreach (var open in ModalDialogs)
+            {
                 if (open != null && open.transform.position.z < nearest)
                     nearest = open.transform.position.z;
             }
-            if (nearest != float.MaxValue && dialog.transform.position.z >= nearest) {
+            if (nearest != float.MaxValue && dialog.transform.position.z >= nearest)
+            {
                 var p = dialog.transform.position;
                 dialog.transform.position = new Vector3(p.x, p.y, nearest - FrontStep);
             }
@@ -59,14 +64,16 @@ public static class GameUtils {
             Appear(dialog, duration);
     }
 
-    private static IEnumerator ShowAfter(GameObject dialog, float delay, float duration) {
+    private static IEnumerator ShowAfter(GameObject dialog, float delay, float duration)
+    {
         yield return new WaitForSeconds(delay);
         // A dialog closed while it waited stays closed.
         if (dialog != null && ModalDialogs.Contains(dialog))
             Appear(dialog, duration);
     }
 
-    private static void Appear(GameObject dialog, float duration) {
+    private static void Appear(GameObject dialog, float duration)
+    {
         dialog.transform.DOKill();
         // Turned on before it shrinks, so what it lays out as it turns on is parented at full size.
         dialog.SetActive(true);
@@ -75,15 +82,18 @@ public static class GameUtils {
         MasterAudio.PlaySound("sfx_menu_in");
     }
 
-    public static void CloseDialog(GameObject dialog, float delay = 0f) {
+    public static void CloseDialog(GameObject dialog, float delay = 0f)
+    {
         if (dialog == null)
             return;
 
         ModalDialogs.Remove(dialog);
 
         dialog.transform.DOKill();
-        if (dialog.activeSelf) {
-            dialog.transform.DOScale(Vector3.zero, 0.3f).SetEase(Ease.InBack).SetDelay(delay).OnComplete(() => {
+        if (dialog.activeSelf)
+        {
+            dialog.transform.DOScale(Vector3.zero, 0.3f).SetEase(Ease.InBack).SetDelay(delay).OnComplete(() =>
+            {
                 dialog.SetActive(false);
                 dialog.transform.localScale = Vector3.one;
             });
@@ -97,8 +107,10 @@ public static class GameUtils {
     /// <summary>
     /// Closes every open dialog, newest first.
     /// </summary>
-    public static void HideAllDialogs() {
-        for (var i = ModalDialogs.Count - 1; i >= 0; i--) {
+    public static void HideAllDialogs()
+    {
+        for (var i = ModalDialogs.Count - 1; i >= 0; i--)
+        {
             if (i < ModalDialogs.Count)
                 CloseDialog(ModalDialogs[i], 0f);
         }
@@ -108,10 +120,12 @@ public static class GameUtils {
     /// Before a scene change: drops dialogs already destroyed with their scene and closes the rest
     /// at once, without their tween.
     /// </summary>
-    public static void CheckAndCloseModals() {
+    public static void CheckAndCloseModals()
+    {
         var open = ModalDialogs.ToList();
         ModalDialogs.Clear();
-        foreach (var dialog in open) {
+        foreach (var dialog in open)
+        {
             if (dialog == null)
                 continue;
             dialog.transform.DOKill();
@@ -122,15 +136,18 @@ public static class GameUtils {
         }
     }
 
-    public static Vector3 Translate(Vector3 position, float x, float y, float z) {
+    public static Vector3 Translate(Vector3 position, float x, float y, float z)
+    {
         return new Vector3(position.x + x, position.y + y, position.z + z);
     }
 
     /// <summary>
     /// Shuffles in place with Unity's Random, so Random.InitState makes it repeatable.
     /// </summary>
-    public static void Shuffle<T>(List<T> list) {
-        for (var i = list.Count - 1; i > 0; i--) {
+    public static void Shuffle<T>(List<T> list)
+    {
+        for (var i = list.Count - 1; i > 0; i--)
+        {
             var j = UnityEngine.Random.Range(0, i + 1);
             var tmp = list[i];
             list[i] = list[j];
@@ -141,7 +158,8 @@ public static class GameUtils {
     /// <summary>
     /// Stable sort in place by the key, ascending (for a bool key, false first).
     /// </summary>
-    public static void Sort<T, TKey>(List<T> list, Func<T, TKey> key) {
+    public static void Sort<T, TKey>(List<T> list, Func<T, TKey> key)
+    {
         var sorted = list.OrderBy(key).ToList();
         list.Clear();
         list.AddRange(sorted);
@@ -150,8 +168,10 @@ public static class GameUtils {
     /// <summary>
     /// True when the text equals one of the values: "a".In("a", "b").
     /// </summary>
-    public static bool In(this string text, params string[] values) {
-        foreach (var value in values) {
+    public static bool In(this string text, params string[] values)
+    {
+        foreach (var value in values)
+        {
             if (text == value)
                 return true;
         }

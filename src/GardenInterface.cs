@@ -7,20 +7,23 @@
 using DG.Tweening;
 using UnityEngine;
 
-public class GardenInterface : MonoBehaviour {
+public class GardenInterface : MonoBehaviour
+{
     public static GardenInterface interfaceVisible;
 
     private bool shown;
     private Tween scale;
 
-    private void Awake() {
+    private void Awake()
+    {
         shown = true;
     }
 
     /// <summary>
     /// Turned on directly while hidden (not through Show): it is shown at full size.
     /// </summary>
-    private void OnEnable() {
+    private void OnEnable()
+    {
         if (shown)
             return;
         shown = true;
@@ -29,7 +32,8 @@ public class GardenInterface : MonoBehaviour {
         transform.localScale = Vector3.one;
     }
 
-    public void Show() {
+    public void Show()
+    {
         interfaceVisible = this;
         if (shown && gameObject.activeSelf)
             return;
@@ -43,7 +47,8 @@ public class GardenInterface : MonoBehaviour {
     /// <summary>
     /// Shrinks away after the delay and then is deactivated.
     /// </summary>
-    public void Hide(float delay = 0.5f) {
+    public void Hide(float delay = 0.5f)
+    {
         if (interfaceVisible == this)
             interfaceVisible = null;
         if (!shown)
@@ -54,7 +59,8 @@ public class GardenInterface : MonoBehaviour {
         scale = transform.DOScale(Vector3.zero, 0.3f).SetDelay(delay).OnComplete(() => gameObject.SetActive(false));
     }
 
-    public static void UpdateInterfaces() {
+    public static void UpdateInterfaces()
+    {
         if (interfaceVisible != null && !interfaceVisible.gameObject.activeInHierarchy)
             interfaceVisible = null;
     }

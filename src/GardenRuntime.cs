@@ -9,7 +9,8 @@ using System.Linq;
 using UnityEngine;
 
 [Serializable]
-public class GardenRuntime {
+public class GardenRuntime
+{
     /// <summary>
     /// Objects out of build mode whose building is completed (CSprite.CSpriteList).
     /// </summary>
@@ -17,11 +18,14 @@ public class GardenRuntime {
 
     public int TotalWalker { get; private set; }
 
-    public void ControlGardenSpawn() {
+    public void ControlGardenSpawn()
+    {
         if (!Garden.garden.GardenPathWay.Exists(t => t.TemRoad() && t.isEmpty()))
             return;
-        foreach (Gardener gardener in Garden.garden.GardenerList) {
-            if (gardener.LivrePraTrabalhar() && !gardener.Walking) {
+        foreach (Gardener gardener in Garden.garden.GardenerList)
+        {
+            if (gardener.LivrePraTrabalhar() && !gardener.Walking)
+            {
                 // One off the roads (after a job) walks back to them over any tiles.
                 Vector2 road = IsoManager.instance.GetRandomRoad().GridPosition;
                 if (!gardener.WalkTo(road, true))
@@ -30,7 +34,8 @@ public class GardenRuntime {
         }
     }
 
-    public void Update() {
+    public void Update()
+    {
         Plants = CSprite.CSpriteList.CountNotBuildMode();
         TotalWalker = MovePathGrid.CoisasAndando.Count(w => w.Walking);
     }

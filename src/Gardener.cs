@@ -5,21 +5,24 @@
  */
 using UnityEngine;
 
-public class Gardener : MovePathGrid {
+public class Gardener : MovePathGrid
+{
     public delegate void OperacaoGardenerVaiFazer(Gardener gardener);
 
     public delegate void OperacaoGardenerVaiFazerNaoTiver();
 
     public BaseSprite ObjetoAcaoAtual;
 
-    public bool LivrePraTrabalhar() {
+    public bool LivrePraTrabalhar()
+    {
         return ObjetoAcaoAtual == null || ObjetoAcaoAtual.SaveData.BuldingCompleted;
     }
 
     /// <summary>
     /// Walks to the cell over every tile, roads or not.
     /// </summary>
-    public void MoveTo(Vector2 gridPosition) {
+    public void MoveTo(Vector2 gridPosition)
+    {
         WalkTo(gridPosition, false);
     }
 }

@@ -4,12 +4,14 @@
  */
 using UnityEngine;
 
-public class Glow : MonoBehaviour {
+public class Glow : MonoBehaviour
+{
     public float Speed = 1f;
 
     private float time;
 
-    private void Update() {
+    private void Update()
+    {
         time += Time.deltaTime;
         tk2dBaseSprite sprite = GetComponent<tk2dBaseSprite>();
         sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, Mathf.Abs(Mathf.Sin(time * Speed * Mathf.PI)));

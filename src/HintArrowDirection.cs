@@ -1,7 +1,8 @@
 /*
  * The way a HintArrow points and bounces.
  */
-public enum HintArrowDirection {
+public enum HintArrowDirection
+{
     Left,
     Right,
     Up,

@@ -10,7 +10,8 @@ using System;
 using DarkTonic.MasterAudio;
 using UnityEngine;
 
-public class MainBase : MonoBehaviour {
+public class MainBase : MonoBehaviour
+{
     [Header("Config")]
     public Config Config = new Config();
     public GameVersion GameVersion = new GameVersion();
@@ -32,8 +33,10 @@ public class MainBase : MonoBehaviour {
     /// <summary>
     /// The save data lives on Main; the base reaches it through the instance it is.
     /// </summary>
-    protected BaseSaveData BaseData {
-        get {
+    protected BaseSaveData BaseData
+    {
+        get
+        {
             var main = this as Main;
             return main != null ? main.SaveData : null;
         }
@@ -42,8 +45,10 @@ public class MainBase : MonoBehaviour {
     /// <summary>
     /// The player at SaveData.ActivePlayerIndex, or null when that index is outside the list.
     /// </summary>
-    public Player player {
-        get {
+    public Player player
+    {
+        get
+        {
             var data = BaseData;
             if (data == null || data.playerList == null)
                 return null;
@@ -53,11 +58,13 @@ public class MainBase : MonoBehaviour {
         }
     }
 
-    public string SaveFolder {
+    public string SaveFolder
+    {
         get { return Application.persistentDataPath; }
     }
 
-    public virtual void Awake() {
+    public virtual void Awake()
+    {
         DontDestroyOnLoad(gameObject);
         Version = GameVersion.GameVersionAsTextWithBetaLabel();
 
@@ -66,16 +73,20 @@ public class MainBase : MonoBehaviour {
         ApplySettings();
     }
 
-    public virtual void Load() {
+    public virtual void Load()
+    {
     }
 
-    public virtual void Save() {
+    public virtual void Save()
+    {
     }
 
-    public virtual void LoadPrefabs() {
+    public virtual void LoadPrefabs()
+    {
     }
 
-    public virtual void Update() {
+    public virtual void Update()
+    {
         // Left running below zero on purpose: callers tell "just ended" (0 to -1) from "free".
         BlockedUITickCount -= Time.deltaTime;
     }
@@ -83,12 +94,14 @@ public class MainBase : MonoBehaviour {
     /// <summary>
     /// Blocks the UI for at least this many seconds; a longer block already running is kept.
     /// </summary>
-    public void SetBlockedUITickCount(float seconds) {
+    public void SetBlockedUITickCount(float seconds)
+    {
         if (seconds > BlockedUITickCount)
             BlockedUITickCount = seconds;
     }
 
-    public void ApplySettings() {
+    public void ApplySettings()
+    {
         var data = BaseData;
         if (data == null)
             return;
@@ -98,25 +111,29 @@ public class MainBase : MonoBehaviour {
         SetCustomCursor(data.CustomCursor);
     }
 
-    public void SetFullScreen(bool fullScreen) {
+    public void SetFullScreen(bool fullScreen)
+    {
         if (BaseData != null)
             BaseData.FullScreen = fullScreen;
         Screen.fullScreen = fullScreen;
     }
 
-    public void SetMusicVolume(float volume) {
+    public void SetMusicVolume(float volume)
+    {
         if (BaseData != null)
             BaseData.MusicVolume = volume;
         MasterAudio.PlaylistMasterVolume = volume;
     }
 
-    public void SetSFXVolume(float volume) {
+    public void SetSFXVolume(float volume)
+    {
         if (BaseData != null)
             BaseData.SfxVolume = volume;
         MasterAudio.MasterVolumeLevel = volume;
     }
 
-    public void SetCustomCursor(bool customCursor) {
+    public void SetCustomCursor(bool customCursor)
+    {
         if (BaseData != null)
             BaseData.CustomCursor = customCursor;
         if (customCursor && CursorTexture != null)
@@ -130,15 +147,19 @@ public class MainBase : MonoBehaviour {
     /// else the system's (English when the game has no such language). The choice is stored back
     /// into the save and made I2's current language.
     /// </summary>
-    public void ConfiguraGameLanguage() {
+    public void ConfiguraGameLanguage()
+    {
         var data = BaseData;
         var language = data != null ? data.GameLanguage : string.Empty;
 
-        if (string.IsNullOrEmpty(language)) {
-            if (Config.GameLanguage != GameLanguage.AutoDetect) {
+        if (string.IsNullOrEmpty(language))
+        {
+            if (Config.GameLanguage != GameLanguage.AutoDetect)
+            {
                 language = Config.GameLanguage.ToString();
             }
-            else {
+            else
+            {
                 GameLanguage system;
                 if (Enum.TryParse(Application.systemLanguage.ToString(), out system) && system != GameLanguage.AutoDetect)
                     language = system.ToString();
@@ -156,7 +177,8 @@ public class MainBase : MonoBehaviour {
     /// A fresh save is locked: ads run and the remove-ads dialog comes after a few garden visits.
     /// Only a purchase sets UnlockedGame.
     /// </summary>
-    public void StartUnlockedInfo() {
+    public void StartUnlockedInfo()
+    {
         var data = BaseData;
         if (data == null)
             return;
@@ -168,11 +190,13 @@ public class MainBase : MonoBehaviour {
     /// <summary>
     /// Called by the loading screen as the game starts; counts a start for the rate prompt.
     /// </summary>
-    public void FinishLoading() {
+    public void FinishLoading()
+    {
         RateControl.LogStart();
     }
 
-    public bool IsCheatEnabled() {
+    public bool IsCheatEnabled()
+    {
         return Config.CheatMode;
     }
 }

@@ -7,35 +7,42 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class MovePathGrid : MonoBehaviour {
+public class MovePathGrid : MonoBehaviour
+{
     public static List<MovePathGrid> CoisasAndando = new List<MovePathGrid>();
 
     public Vector2 LastValidGridTile;
     public float Speed = 256f;
     public List<Vector2> Path = new List<Vector2>();
 
-    public bool Walking {
+    public bool Walking
+    {
         get { return Path.Count > 0; }
     }
 
-    protected void OnEnable() {
+    protected void OnEnable()
+    {
         CoisasAndando.Add(this);
     }
 
-    protected void OnDisable() {
+    protected void OnDisable()
+    {
         CoisasAndando.Remove(this);
     }
 
-    protected void Start() {
+    protected void Start()
+    {
         transform.position = CellPosition(LastValidGridTile);
     }
 
-    protected void Update() {
+    protected void Update()
+    {
         if (Path.Count == 0)
             return;
         Vector3 target = CellPosition(Path[0]);
         transform.position = Vector3.MoveTowards(transform.position, target, Speed * Time.deltaTime);
-        if ((transform.position - target).sqrMagnitude < 0.01f) {
+        if ((transform.position - target).sqrMagnitude < 0.01f)
+        {
             LastValidGridTile = Path[0];
             Path.RemoveAt(0);
         }
@@ -44,20 +51,23 @@ public class MovePathGrid : MonoBehaviour {
     /// <summary>
     /// False, standing still, when no open way leads there.
     /// </summary>
-    public bool WalkTo(Vector2 cell, bool onlyRoad) {
+    public bool WalkTo(Vector2 cell, bool onlyRoad)
+    {
         Path = FindPath(IsoManager.instance.GridArrayPathFind(onlyRoad), LastValidGridTile, cell);
         return Path.Count > 0;
     }
 
-    public static Vector3 CellPosition(Vector2 cell) {
-        return new CTileSnapData {GridPosition = cell}.TransformPosition();
+    public static Vector3 CellPosition(Vector2 cell)
+    {
+        return new CTileSnapData { GridPosition = cell }.TransformPosition();
     }
 
     /// <summary>
     /// The cells after from up to to (grid positions, one-based) along the cheapest way through
     /// the four neighbours, each cell costing its value; empty when there is none.
     /// </summary>
-    public static List<Vector2> FindPath(byte[,] cost, Vector2 from, Vector2 to) {
+    public static List<Vector2> FindPath(byte[,] cost, Vector2 from, Vector2 to)
+    {
         int w = cost.GetLength(0), h = cost.GetLength(1);
         int start = ((int)from.x - 1) * h + (int)from.y - 1, end = ((int)to.x - 1) * h + (int)to.y - 1;
         var best = new int[w * h];
@@ -68,16 +78,19 @@ public class MovePathGrid : MonoBehaviour {
         var open = new PriorityQueue<int, int>();
         open.Enqueue(start, 0);
         int cell, spent;
-        while (open.TryDequeue(out cell, out spent) && cell != end) {
+        while (open.TryDequeue(out cell, out spent) && cell != end)
+        {
             if (spent > best[cell])
                 continue;
             int x = cell / h, y = cell % h;
-            for (int k = 0; k < 4; k++) {
+            for (int k = 0; k < 4; k++)
+            {
                 int nx = x + (k == 0 ? 1 : k == 1 ? -1 : 0), ny = y + (k == 2 ? 1 : k == 3 ? -1 : 0);
                 if (nx < 0 || ny < 0 || nx >= w || ny >= h || cost[nx, ny] == 0 || cost[nx, ny] == 255)
                     continue;
                 int next = nx * h + ny;
-                if (spent + cost[nx, ny] < best[next]) {
+                if (spent + cost[nx, ny] < best[next])
+                {
                     best[next] = spent + cost[nx, ny];
                     previous[next] = cell;
                     open.Enqueue(next, best[next]);

@@ -1,7 +1,8 @@
 /*
  * Which field of the current player a PlayerLabel shows.
  */
-public enum PlayerLabelInfo {
+public enum PlayerLabelInfo
+{
     Level,
     LevelFormatted,
     Score,

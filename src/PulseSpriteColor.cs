@@ -4,18 +4,21 @@
  */
 using UnityEngine;
 
-public class PulseSpriteColor : MonoBehaviour {
+public class PulseSpriteColor : MonoBehaviour
+{
     public Color PulseColor = new Color(0.6f, 1f, 0.6f, 1f);
     public float Speed = 1f;
 
     private float time;
 
-    private void Update() {
+    private void Update()
+    {
         time += Time.deltaTime;
         GetComponent<tk2dBaseSprite>().color = Color.Lerp(Color.white, PulseColor, Mathf.Abs(Mathf.Sin(time * Speed * Mathf.PI)));
     }
 
-    private void OnDisable() {
+    private void OnDisable()
+    {
         GetComponent<tk2dBaseSprite>().color = Color.white;
     }
 }

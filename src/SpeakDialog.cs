@@ -7,12 +7,15 @@ using DG.Tweening;
 using TMPro;
 using UnityEngine;
 
-public class SpeakDialog : MonoBehaviour {
+public class SpeakDialog : MonoBehaviour
+{
     public float CharactersPerSecond = 60f;
 
-    public string text {
+    public string text
+    {
         get { return GetComponent<TextMeshPro>().text; }
-        set {
+        set
+        {
             TextMeshPro label = GetComponent<TextMeshPro>();
             label.text = value;
             label.maxVisibleCharacters = 0;
@@ -20,11 +23,13 @@ public class SpeakDialog : MonoBehaviour {
         }
     }
 
-    public void Close() {
+    public void Close()
+    {
         TypeTo(0, 0.3f);
     }
 
-    private void TypeTo(int characters, float duration) {
+    private void TypeTo(int characters, float duration)
+    {
         TextMeshPro label = GetComponent<TextMeshPro>();
         DOTween.Kill(this);
         DOTween.To(() => label.maxVisibleCharacters, x => label.maxVisibleCharacters = x, characters, duration).SetTarget(this);

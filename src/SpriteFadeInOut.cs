@@ -9,7 +9,8 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 
-public class SpriteFadeInOut : MonoBehaviour {
+public class SpriteFadeInOut : MonoBehaviour
+{
     public static List<SpriteFadeInOut> All = new List<SpriteFadeInOut>();
 
     public tk2dBaseSprite _sprite;
@@ -17,35 +18,42 @@ public class SpriteFadeInOut : MonoBehaviour {
 
     private Tween fade;
 
-    private void Awake() {
+    private void Awake()
+    {
         if (_sprite == null)
             _sprite = GetComponent<tk2dBaseSprite>();
     }
 
-    private void OnEnable() {
+    private void OnEnable()
+    {
         All.Add(this);
     }
 
-    private void OnDisable() {
+    private void OnDisable()
+    {
         All.Remove(this);
     }
 
-    public void FadeIn() {
+    public void FadeIn()
+    {
         FadeIn(false, null);
     }
 
-    public void FadeIn(Action onComplete) {
+    public void FadeIn(Action onComplete)
+    {
         FadeIn(false, onComplete);
     }
 
     /// <summary>
     /// With fromTransparent the sprite starts at alpha 0 before fading in.
     /// </summary>
-    public void FadeIn(bool fromTransparent) {
+    public void FadeIn(bool fromTransparent)
+    {
         FadeIn(fromTransparent, null);
     }
 
-    private void FadeIn(bool fromTransparent, Action onComplete) {
+    private void FadeIn(bool fromTransparent, Action onComplete)
+    {
         if (_sprite == null)
             _sprite = GetComponent<tk2dBaseSprite>();
         gameObject.SetActive(true);
@@ -54,21 +62,25 @@ public class SpriteFadeInOut : MonoBehaviour {
         FadeTo(1f, onComplete);
     }
 
-    public void FadeOut() {
+    public void FadeOut()
+    {
         if (_sprite == null)
             _sprite = GetComponent<tk2dBaseSprite>();
         FadeTo(0f, null);
     }
 
-    public static void FadeOutAll() {
+    public static void FadeOutAll()
+    {
         foreach (var f in All.ToArray())
             f.FadeOut();
     }
 
-    private void FadeTo(float alpha, Action onComplete) {
+    private void FadeTo(float alpha, Action onComplete)
+    {
         if (fade != null)
             fade.Kill();
-        fade = DOTween.ToAlpha(() => _sprite.color, x => _sprite.color = x, alpha, FadeTime).OnComplete(() => {
+        fade = DOTween.ToAlpha(() => _sprite.color, x => _sprite.color = x, alpha, FadeTime).OnComplete(() =>
+        {
             fade = null;
             if (onComplete != null)
                 onComplete();

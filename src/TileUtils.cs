@@ -8,13 +8,18 @@
  */
 using UnityEngine;
 
-public static class TileUtils {
-    public static CTile GetNearestFromCenterWhereFit(BaseSprite build, CTile tile) {
+public static class TileUtils
+{
+    public static CTile GetNearestFromCenterWhereFit(BaseSprite build, CTile tile)
+    {
         var iso = IsoManager.instance;
         var center = tile != null ? tile.GridPosition : new Vector2((int)(iso.gridSize.x / 2), (int)(iso.gridSize.y / 2));
-        for (var ring = 0; ring <= iso.gridSize.x + iso.gridSize.y; ring++) {
-            for (var x = -ring; x <= ring; x++) {
-                for (var y = -ring; y <= ring; y++) {
+        for (var ring = 0; ring <= iso.gridSize.x + iso.gridSize.y; ring++)
+        {
+            for (var x = -ring; x <= ring; x++)
+            {
+                for (var y = -ring; y <= ring; y++)
+                {
                     if (Mathf.Abs(x) != ring && Mathf.Abs(y) != ring) continue;
                     var candidate = iso.GetCTile((int)center.x + x, (int)center.y + y);
                     if (candidate != null && Fits(build, candidate)) return candidate;
@@ -27,9 +32,11 @@ public static class TileUtils {
     /// <summary>
     /// Whether the object's whole footprint, anchored on the tile, lies on tiles it may take.
     /// </summary>
-    public static bool Fits(BaseSprite build, CTile tile) {
+    public static bool Fits(BaseSprite build, CTile tile)
+    {
         var bridge = build.MyName == "bridge1" || build.MyName == "bridge2";
-        foreach (var piece in build.GetComponent<BaseGrid>().GridObjectsInfo) {
+        foreach (var piece in build.GetComponent<BaseGrid>().GridObjectsInfo)
+        {
             var offset = build.SaveData.Flipped < 0 ? new Vector2(piece.GridPosition.y, piece.GridPosition.x) : piece.GridPosition;
             var under = CTile.getCTile(tile.GridPosition + offset);
             if (under == null || under.Locked || under.GameObjectBuilt != null && under.GameObjectBuilt != build) return false;
@@ -38,13 +45,16 @@ public static class TileUtils {
         return true;
     }
 
-    public static bool triggerHoverOnCTile(Vector2 screenPosition, CTile currentTile) {
+    public static bool triggerHoverOnCTile(Vector2 screenPosition, CTile currentTile)
+    {
         var camera = IsoManager.instance.isoCamera.GetComponent<Camera>();
         CTile hovered = null;
         var nearest = float.MaxValue;
-        foreach (var cTile in CTile.CTileList) {
+        foreach (var cTile in CTile.CTileList)
+        {
             var distance = Vector2.Distance(camera.WorldToScreenPoint(cTile.transform.position), screenPosition);
-            if (distance < nearest) {
+            if (distance < nearest)
+            {
                 nearest = distance;
                 hovered = cTile;
             }

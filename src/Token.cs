@@ -4,11 +4,13 @@
  */
 using UnityEngine;
 
-public class Token : MonoBehaviour {
+public class Token : MonoBehaviour
+{
     public bool Blocked;
     public SpriteFadeInOut FadeInOutEffect;
 
-    private void OnSpawned() {
+    private void OnSpawned()
+    {
         Blocked = false;
         FadeInOutEffect._sprite.color = Color.white;
     }

@@ -1,7 +1,8 @@
 /*
  * The character who speaks a tutorial hint in the Tutorial dialog.
  */
-public enum TutorialPerson {
+public enum TutorialPerson
+{
     Jack,
     Princess
 }

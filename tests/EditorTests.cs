@@ -3,18 +3,21 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class EditorTests {
+public class EditorTests
+{
     // A 3x2 board with two visible tabs, two tokens and two goals: four blue, two gems.
     const string Level2 = "{\"BoardTabs\":[{\"Coluna\":0,\"Linha\":0},{\"Coluna\":2,\"Linha\":1}],\"Configuration\":{}," +
         "\"Info\":{\"Level\":2,\"TotalColunas\":3,\"TotalLinhas\":2,\"AvailableTokens\":[\"token_red\",\"token_blue\"]}," +
         "\"Objetives\":{\"Token2\":{\"Qtde\":4},\"Gem\":{\"Qtde\":2}}}";
-    static readonly string[] Load2 = {"click Editor/btLoad", "wait 1", "click Editor/dlgLoad/Buttons/2", "wait 1"};
+    static readonly string[] Load2 = { "click Editor/btLoad", "wait 1", "click Editor/dlgLoad/Buttons/2", "wait 1" };
     const string Goals = "Editor/dlgObjectives/";
 
     /// <summary>The editor opened on a data folder whose levels/ holds Level2 as 2.txt.</summary>
-    static GameRun Editor(bool player = false) {
+    static GameRun Editor(bool player = false)
+    {
         string path = GameRun.NewDataFolder();
-        if (player) {
+        if (player)
+        {
             new GameRun(path);
             Main.main.SaveData.playerList.Add(new Player("Ann"));
             Main.main.Save();
@@ -29,7 +32,8 @@ public class EditorTests {
     static int Count(string goal) => Host.Find(Goals + goal).GetComponent<EditorBoardObjective>().Objective.Qtde;
 
     [Fact]
-    public void EditorRunsOnAnEditorBoardThatReadsThePersistentLevels() {
+    public void EditorRunsOnAnEditorBoardThatReadsThePersistentLevels()
+    {
         var game = Editor();
         Assert.True(BoardEditor.Running);
         Assert.Same(BoardEditor.instance, Board.board.Editor);
@@ -41,9 +45,10 @@ public class EditorTests {
     }
 
     [Fact]
-    public void ObjectivesShowTheirCountsAndStepWithPlusAndMinus() {
+    public void ObjectivesShowTheirCountsAndStepWithPlusAndMinus()
+    {
         var game = Editor();
-        string shown = game.Run(Load2.Concat(new[] {"click Editor/btObjectives", "wait 1", "show " + Goals + "Token2"}).ToArray());
+        string shown = game.Run(Load2.Concat(new[] { "click Editor/btObjectives", "wait 1", "show " + Goals + "Token2" }).ToArray());
         Assert.Contains("Token2 active sprite=token_blue", shown);
         Assert.Contains("label active text=\"x 4\"", shown);
         game.Run("click " + Goals + "Token2/btPlus", "hold LeftShift", "click " + Goals + "Token2/btPlus");
@@ -54,29 +59,32 @@ public class EditorTests {
     }
 
     [Fact]
-    public void MinusNeverGoesBelowZero() {
+    public void MinusNeverGoesBelowZero()
+    {
         var game = Editor();
-        game.Run(Load2.Concat(new[] {"click Editor/btObjectives", "wait 1", "hold LeftShift", "click " + Goals + "Gem/btMinus"}).ToArray());
+        game.Run(Load2.Concat(new[] { "click Editor/btObjectives", "wait 1", "hold LeftShift", "click " + Goals + "Gem/btMinus" }).ToArray());
         Assert.Equal(0, Count("Gem"));
         game.Run("release LeftShift", "click " + Goals + "Gem/btMinus");
         Assert.Equal(0, Count("Gem"));
     }
 
     [Fact]
-    public void UnusedGoalsHideAndTheRestStackInOneColumn() {
+    public void UnusedGoalsHideAndTheRestStackInOneColumn()
+    {
         var game = Editor();
-        game.Run(Load2.Concat(new[] {"click Editor/btObjectives", "wait 1"}).ToArray());
-        string[] shown = {"Token1", "Token2", "Gem"};
-        foreach (var goal in new[] {"Token1", "Token2", "Token3", "Token4", "Token5", "SpecialToken1", "Butterfly", "Gem"})
+        game.Run(Load2.Concat(new[] { "click Editor/btObjectives", "wait 1" }).ToArray());
+        string[] shown = { "Token1", "Token2", "Gem" };
+        foreach (var goal in new[] { "Token1", "Token2", "Token3", "Token4", "Token5", "SpecialToken1", "Butterfly", "Gem" })
             Assert.Equal(shown.Contains(goal) ? Vector3.one : Vector3.zero, Host.Find(Goals + goal).transform.localScale);
-        Assert.Equal(new[] {-50f, -87f, -124f}, shown.Select(g => Host.Find(Goals + g).transform.localPosition.y));
+        Assert.Equal(new[] { -50f, -87f, -124f }, shown.Select(g => Host.Find(Goals + g).transform.localPosition.y));
         // A token goal at zero still shows its token, without a count.
         Assert.Equal("token_red", Sprite(Goals + "Token1"));
         Assert.Equal("", Host.Find(Goals + "Token1/label").GetComponent<TMPro.TextMeshPro>().text);
     }
 
     [Fact]
-    public void SaveWritesTheBoardUnderTheChosenSlot() {
+    public void SaveWritesTheBoardUnderTheChosenSlot()
+    {
         var game = Editor();
         game.Run("click Editor/btSave", "wait 1");
         Assert.Equal(150, Host.Find("Editor/dlgSave/Buttons").transform.childCount);
@@ -87,28 +95,31 @@ public class EditorTests {
     }
 
     [Fact]
-    public void SlotsAreBlueForAFileAndYellowForTheCurrentLevel() {
+    public void SlotsAreBlueForAFileAndYellowForTheCurrentLevel()
+    {
         var game = Editor();
         game.Run("click Editor/btSave", "wait 1");
-        Assert.Equal(new[] {"base_yellow", "base_blue", "base_white"}, new[] {"1", "2", "3"}.Select(n => Sprite("Editor/dlgSave/Buttons/" + n)));
+        Assert.Equal(new[] { "base_yellow", "base_blue", "base_white" }, new[] { "1", "2", "3" }.Select(n => Sprite("Editor/dlgSave/Buttons/" + n)));
         Assert.Equal(Vector3.one, Host.Find("Editor/dlgSave/Buttons/1").transform.lossyScale);
         game.Run("click Editor/dlgSave/Buttons/3", "wait 1", "click Editor/btLoad", "wait 1");
-        Assert.Equal(new[] {"base_blue", "base_yellow"}, new[] {"2", "3"}.Select(n => Sprite("Editor/dlgLoad/Buttons/" + n)));
+        Assert.Equal(new[] { "base_blue", "base_yellow" }, new[] { "2", "3" }.Select(n => Sprite("Editor/dlgLoad/Buttons/" + n)));
         Assert.Equal(Vector3.one, Host.Find("Editor/dlgLoad/Buttons/3").transform.lossyScale);
     }
 
     [Fact]
-    public void LoadTakesTheBoardAndItsTokensIntoTheEditor() {
+    public void LoadTakesTheBoardAndItsTokensIntoTheEditor()
+    {
         var game = Editor();
         game.Run(Load2);
-        Assert.Equal(new[] {"token_red", "token_blue"}, new[] {"Token1", "Token2"}.Select(t => Sprite("Editor/Tokens/" + t)));
+        Assert.Equal(new[] { "token_red", "token_blue" }, new[] { "Token1", "Token2" }.Select(t => Sprite("Editor/Tokens/" + t)));
         Assert.False(Host.Find("Editor/Tokens/Token3").activeSelf);
         Assert.Equal(2, Board.board.Tabs.Cast<BoardTab>().Count(t => t.Visible));
         Assert.Contains("dialogs:  |", game.Run("dialogs"));
     }
 
     [Fact]
-    public void ASavedBoardLoadsBackWithItsTabsAndObjectives() {
+    public void ASavedBoardLoadsBackWithItsTabsAndObjectives()
+    {
         var game = Editor();
         game.Run(Load2.Concat(new[] {"click Editor/btObjectives", "wait 1", "click " + Goals + "Gem/btPlus", "click " + Goals + "btClose",
             "wait 1", "click Editor/btSave", "wait 1", "click Editor/dlgSave/Buttons/4", "wait 1"}).Concat(Load2).ToArray());
@@ -120,17 +131,19 @@ public class EditorTests {
     }
 
     [Fact]
-    public void AMissingLevelLeavesTheBoardAsItWas() {
+    public void AMissingLevelLeavesTheBoardAsItWas()
+    {
         var game = Editor();
-        game.Run(Load2.Concat(new[] {"call BoardSaveLoad.Load 3"}).ToArray());
+        game.Run(Load2.Concat(new[] { "call BoardSaveLoad.Load 3" }).ToArray());
         Assert.Equal(2, Board.board.Info.Level);
         Assert.Equal(3, Board.board.Tabs.GetLength(0));
     }
 
     [Fact]
-    public void PlayTestsTheBoardAndComesBackToTheEditor() {
+    public void PlayTestsTheBoardAndComesBackToTheEditor()
+    {
         var game = Editor(true);
-        string shown = game.Run(Load2.Concat(new[] {"click Editor/btPlay", "wait 1"}).ToArray());
+        string shown = game.Run(Load2.Concat(new[] { "click Editor/btPlay", "wait 1" }).ToArray());
         Assert.Equal(2, Main.main.player.Level);
         Assert.Contains("Scene: level", shown);
         Assert.Equal(2, Board.board.Tabs.Cast<BoardTab>().Count(t => t.Visible && t.Token != null));

@@ -6,17 +6,19 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-public class ExtrasTests {
+public class ExtrasTests
+{
     const string Rate = "Main/Canvas/formRate", Ads = "Main/Canvas/formRemoveAds(Clone)", Wait = Ads + "/PleaseWait/labelPleaseWait",
         Games = "crosspromotion/Games", Send = "send " + Games + " ";
-    static readonly string[] ToMenu = {"wait 8", "mouse", "wait 4"};
+    static readonly string[] ToMenu = { "wait 8", "mouse", "wait 4" };
 
     static string New() => GameRun.NewDataFolder();
     static bool Active(string path) => Host.Find(path).activeInHierarchy;
     static string Text(string path) => Host.Find(path).GetComponent<TMP_Text>().text;
     static GameRun Boot(string folder, string publisher = "GoogleAndroidFree") => new GameRun(folder, "--publisher", publisher);
 
-    static GameRun ToCross(string folder, string publisher = "GoogleAndroidFree") {
+    static GameRun ToCross(string folder, string publisher = "GoogleAndroidFree")
+    {
         var game = Boot(folder, publisher);
         game.Run("wait 8", "mouse", "wait 3");
         return game;
@@ -25,7 +27,8 @@ public class ExtrasTests {
     static string[] Avatars() => crosspromotion_games.instance.Avatars.Select(a => a.Game.Name).ToArray();
 
     [Fact]
-    public void CreditsShowVersionScrollAndLeaveAfterThePause() {
+    public void CreditsShowVersionScrollAndLeaveAfterThePause()
+    {
         var game = new GameRun();
         game.Run(ToMenu);
         game.Run("send MainMenu Credits", "wait 3");
@@ -40,14 +43,16 @@ public class ExtrasTests {
     }
 
     [Fact]
-    public void AClickLeavesTheCredits() {
+    public void AClickLeavesTheCredits()
+    {
         var game = new GameRun();
         game.Run(ToMenu);
         Assert.Matches("Scene: credits[\\s\\S]*mouse[\\s\\S]*Scene: mainmenu", game.Run("send MainMenu Credits", "wait 4", "mouse", "wait 4"));
     }
 
     [Fact]
-    public void TheThirdStartAsksForARatingAndRateNowStopsAsking() {
+    public void TheThirdStartAsksForARatingAndRateNowStopsAsking()
+    {
         string folder = New();
         Boot(folder);
         Boot(folder);
@@ -63,13 +68,15 @@ public class ExtrasTests {
     }
 
     [Fact]
-    public void RemindLaterAsksAgainAfterEightStartsNoThanksNever() {
+    public void RemindLaterAsksAgainAfterEightStartsNoThanksNever()
+    {
         string folder = New();
         Boot(folder);
         Boot(folder);
         Boot(folder).Run("wait 3", "send " + Rate + " RemindLater", "wait 2");
         Assert.False(Active(Rate));
-        for (int i = 0; i < 7; i++) {
+        for (int i = 0; i < 7; i++)
+        {
             Boot(folder);
             Assert.False(RateControl.instance.NeedShowRateScreen);
         }
@@ -82,15 +89,19 @@ public class ExtrasTests {
     }
 
     [Fact]
-    public void RateUsOpensTheStorePageOfThePublisher() {
+    public void RateUsOpensTheStorePageOfThePublisher()
+    {
         const string rateUs = "send Main/formExtras(Clone) RateUs";
         Assert.Contains("amzn://apps/android?p=com.garden.game", Boot(New(), "AmazonAndroidFree").Run(rateUs));
         Assert.Contains("viewContentsUserReviews?type=Purple+Software&id=100000001", Boot(New(), "iOSFree").Run(rateUs));
         string os = SystemInfo.operatingSystem;
         SystemInfo.operatingSystem = "iPhone OS 12.4";
-        try {
+        try
+        {
             Assert.Contains("itms-apps://itunes.apple.com/app/id100000002", Boot(New(), "iOSFull").Run(rateUs));
-        } finally {
+        }
+        finally
+        {
             SystemInfo.operatingSystem = os;
         }
         Assert.DoesNotContain("OpenURL", Boot(New(), "WindowsStore").Run(rateUs));
@@ -98,7 +109,8 @@ public class ExtrasTests {
     }
 
     [Fact]
-    public void AnUnpaidPurchaseFailsAndTheOfferComesBack() {
+    public void AnUnpaidPurchaseFailsAndTheOfferComesBack()
+    {
         var game = new GameRun();
         game.Run(ToMenu);
         game.Run("send MainMenu RemoveAds", "wait 1", "send " + Ads + " Buy", "wait 0.2");
@@ -114,14 +126,16 @@ public class ExtrasTests {
         Assert.Equal(5, Main.main.SaveData.ShowRemoveAdsCount);
     }
 
-    static GameRun ToFrame(params string[] args) {
+    static GameRun ToFrame(params string[] args)
+    {
         var game = new GameRun(args);
         Engine.Build(() => MainExtras.BuildFrameRemoveAds(null));
         return game;
     }
 
     [Fact]
-    public void TheFrameSlidesInAndOpensTheDialogWhereARestoreFindsNothing() {
+    public void TheFrameSlidesInAndOpensTheDialogWhereARestoreFindsNothing()
+    {
         var game = ToFrame("--publisher", "iOSFree");
         game.Run("send frameRemoveAds Show", "wait 2.1");
         Assert.Equal(31f, Host.Find("frameRemoveAds").transform.localPosition.y, 1);
@@ -134,14 +148,16 @@ public class ExtrasTests {
     }
 
     [Fact]
-    public void APaidPurchaseUnlocksSavesAndClosesTheDialog() {
+    public void APaidPurchaseUnlocksSavesAndClosesTheDialog()
+    {
         var game = ToFrame();
         Main.main.SaveData.playerList.Add(new Player("Ann"));
         game.Run("send frameRemoveAds Show", "wait 2.1", "click frameRemoveAds/btRemoveAds", "wait 1");
         Assert.True(Active(Ads) && Dialogs.Modals.Count == 1);
         // The stand-in store never takes payment, so the test plays the store: it hands the game's
         // listener a purchased product, as a store does once a payment goes through.
-        var product = new Product {
+        var product = new Product
+        {
             definition = new ProductDefinition { id = "qg3_removeads", storeSpecificId = "qg3_removeads", type = ProductType.NonConsumable },
             transactionID = "test-1"
         };
@@ -157,10 +173,11 @@ public class ExtrasTests {
     }
 
     [Fact]
-    public void CrossPromotionShowsPublishersGamesAndOpensLinks() {
+    public void CrossPromotionShowsPublishersGamesAndOpensLinks()
+    {
         var game = ToCross(New());
         Assert.Contains("Fade In Banner - Tulip Lane", game.Output);
-        Assert.Equal(new[] {"Lantern Pond", "Tulip Lane"}, Avatars());
+        Assert.Equal(new[] { "Lantern Pond", "Tulip Lane" }, Avatars());
         Assert.True(Active(Games + "/GamesArea/Tulip Lane/NewGame"));
         Assert.Equal("30% OFF", Text(Games + "/GamesArea/Lantern Pond/Discount/OffPorcentage"));
         string shown = game.Run(Send + "PlayItFree", Send + "Right", Send + "PlayItFree",
@@ -170,10 +187,11 @@ public class ExtrasTests {
     }
 
     [Fact]
-    public void IOSGamesCycleAroundBothEnds() {
+    public void IOSGamesCycleAroundBothEnds()
+    {
         var game = ToCross(New(), "iOSFree");
         var games = crosspromotion_games.instance;
-        Assert.Equal(new[] {"Moss Quest", "Tulip Lane"}, Avatars());
+        Assert.Equal(new[] { "Moss Quest", "Tulip Lane" }, Avatars());
         Assert.Equal(1, games.CurrentAvatarPos);
         game.Run(Send + "Right");
         Assert.Equal("Moss Quest", games.CurrentAvatar.Game.Name);
@@ -187,23 +205,27 @@ public class ExtrasTests {
     }
 
     [Fact]
-    public void AnUpdateFromALocalFolderReplacesTheList() {
+    public void AnUpdateFromALocalFolderReplacesTheList()
+    {
         string server = New();
         Directory.CreateDirectory(Path.Combine(server, "iconsbanners"));
         File.WriteAllText(Path.Combine(server, "games.txt"), "{\"Games\":[{\"Name\":\"Fern Hill\",\"AvatarImageName\":\"fern\","
             + "\"BannerImageName\":\"fern\",\"Platforms\":[{\"GamePlatform\":8,\"Link\":\"market://fern\"}]}]}");
         File.WriteAllBytes(Path.Combine(server, "iconsbanners/fern.png"), new byte[1]);
         Environment.SetEnvironmentVariable("GARDEN_CROSSPROMOTION_URL", server + "/");
-        try {
+        try
+        {
             string folder = New();
             Assert.Contains("CrossPromotion - Update Completed", ToCross(folder).Output);
             var game = ToCross(folder);
-            Assert.Equal(new[] {"Fern Hill"}, Avatars());
+            Assert.Equal(new[] { "Fern Hill" }, Avatars());
             Assert.Contains("OpenURL: market://fern", game.Run(Send + "PlayItFree"));
             game = ToCross(folder, "iOSFree");
             Assert.Empty(Avatars());
             Assert.Contains("Scene: mainmenu", game.Run(Send + "PlayItFree", "wait 4"));
-        } finally {
+        }
+        finally
+        {
             Environment.SetEnvironmentVariable("GARDEN_CROSSPROMOTION_URL", null);
         }
     }

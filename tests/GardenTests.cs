@@ -4,13 +4,15 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public class GardenTests {
-    static readonly string[] Play = {"wait 8", "mouse", "wait 4", "send MainMenu Play", "wait 8"};
+public class GardenTests
+{
+    static readonly string[] Play = { "wait 8", "mouse", "wait 4", "send MainMenu Play", "wait 8" };
     const string T = "click UI/TopInterface/bt";
-    static readonly string[] Leave = {T + "MainMenu", "wait 8"};
+    static readonly string[] Leave = { T + "MainMenu", "wait 8" };
 
     // Ann's save, the first hints seen unless hints.
-    static string Saved(Action<Player> setup, bool hints = false) {
+    static string Saved(Action<Player> setup, bool hints = false)
+    {
         var game = new GameRun();
         var p = new Player("Ann");
         p.Messages.tutorial_garden1 = p.Messages.tutorial_garden2 = p.Messages.tutorial_garden3 = !hints;
@@ -21,29 +23,38 @@ public class GardenTests {
         return game.DataPath;
     }
 
-    static GameRun Enter(string folder) {
+    static GameRun Enter(string folder)
+    {
         var game = new GameRun(folder);
         game.Run(Play);
         return game;
     }
 
-    static BoughtItem Bought(string name, int x, int y, bool done) {
-        return new BoughtItem {prefab_name = "Garden/prefab_" + name, _CTileSnap = new CTileSnapData {GridPosition = new Vector2(x, y)},
-            _baseData = new BaseSpriteSave {BuldingCompleted = done, TimeWillComplete = GameEconomy.CurrentTime.AddSeconds(30)}};
+    static BoughtItem Bought(string name, int x, int y, bool done)
+    {
+        return new BoughtItem
+        {
+            prefab_name = "Garden/prefab_" + name,
+            _CTileSnap = new CTileSnapData { GridPosition = new Vector2(x, y) },
+            _baseData = new BaseSpriteSave { BuldingCompleted = done, TimeWillComplete = GameEconomy.CurrentTime.AddSeconds(30) }
+        };
     }
 
     static IsoManager Iso => IsoManager.instance;
 
-    static CTile Tile(Vector2 c) {
+    static CTile Tile(Vector2 c)
+    {
         return Iso.GetCTile(c);
     }
 
-    static BaseSprite Built(int x, int y) {
+    static BaseSprite Built(int x, int y)
+    {
         return Tile(new Vector2(x, y)).GameObjectBuilt;
     }
 
     [Fact]
-    public void PlayEntersTheBaseGardenWhenTheSlotHasNoScenarioItems() {
+    public void PlayEntersTheBaseGardenWhenTheSlotHasNoScenarioItems()
+    {
         var game = Enter(Saved(p => p.Garden.ListBoughtItems.Add(Bought("rose", 10, 5, true))));
         Assert.Matches("Scene: loadingscreen(.|\n)*Scene: garden(.|\n)*Ad: interstitial", game.Output);
         string shown = game.Run("show IsoManager/IsoObjectsWrapper/Scenario", "show Garden/GardenLabel", "show UI/frameRemoveAds");
@@ -51,19 +62,21 @@ public class GardenTests {
         Assert.Null(Built(10, 5));
         Assert.Equal("greenhouse", Built(26, 10).MyName);
         Assert.Equal(5, Garden.garden.GardenerList.Count(g => g != null));
-        Assert.Equal(new[] {12, 4}, new[] {Garden.garden.GardenPathWay.Count, Garden.garden.GardenPool.Count});
+        Assert.Equal(new[] { 12, 4 }, new[] { Garden.garden.GardenPathWay.Count, Garden.garden.GardenPool.Count });
         var rose = GardenPlants.instance.getPlantCard("rose").prefabObject;
-        Assert.Equal(new[] {80, 16, 1}, new[] {rose.Data.PriceCoin, rose.Information.XPonBuy, rose.Data.UnlockInfo.XPLevelToUnlock});
+        Assert.Equal(new[] { 80, 16, 1 }, new[] { rose.Data.PriceCoin, rose.Information.XPonBuy, rose.Data.UnlockInfo.XPLevelToUnlock });
         Assert.Equal(10, GardenPlants.instance.BuyPlantCards.Count);
     }
 
     [Fact]
-    public void LeavingSavesTheSlotAndEnteringRebuildsItOnTheSameTiles() {
-        var game = Enter(Saved(p => {
-            p.Garden.ListScenarioItem.Add(new ScenarioItem {prefab_name = "Garden/prefab_greenhouse", _CTileSnap = new CTileSnapData {GridPosition = new Vector2(25, 9)}});
+    public void LeavingSavesTheSlotAndEnteringRebuildsItOnTheSameTiles()
+    {
+        var game = Enter(Saved(p =>
+        {
+            p.Garden.ListScenarioItem.Add(new ScenarioItem { prefab_name = "Garden/prefab_greenhouse", _CTileSnap = new CTileSnapData { GridPosition = new Vector2(25, 9) } });
             p.Garden.ListBoughtItems.Add(Bought("rose", 10, 5, true));
             p.Garden.ListBoughtItems.Add(Bought("boxwood", 12, 5, false));
-            p.Garden.ListCTile.Add(new CTileSaveData {Position = new Vector2(10, 6), pathWay = new CObjectInfo {SpriteName = "s"}, spriteNoChaoName = "s"});
+            p.Garden.ListCTile.Add(new CTileSaveData { Position = new Vector2(10, 6), pathWay = new CObjectInfo { SpriteName = "s" }, spriteNoChaoName = "s" });
         }));
         Assert.Equal("rose", Built(10, 5).MyName);
         Assert.False(Built(12, 5).SaveData.BuldingCompleted);
@@ -75,7 +88,7 @@ public class GardenTests {
 
         game = new GameRun(game.DataPath);
         var slot = Main.main.player.Garden;
-        Assert.Equal(new[] {"Garden/prefab_rose", "Garden/prefab_boxwood"}, slot.ListBoughtItems.Select(b => b.prefab_name));
+        Assert.Equal(new[] { "Garden/prefab_rose", "Garden/prefab_boxwood" }, slot.ListBoughtItems.Select(b => b.prefab_name));
         Assert.Equal("Garden/prefab_greenhouse", slot.ListScenarioItem.Single().prefab_name);
         Assert.Equal(new Vector2(10, 6), slot.ListCTile.Single().Position);
         Assert.Equal(12 / 509f, slot.CompletedPercentage, 5);
@@ -87,7 +100,8 @@ public class GardenTests {
     }
 
     [Fact]
-    public void GardensPickerShowsLocksAndPercentagesAndSwitchesTheSlot() {
+    public void GardensPickerShowsLocksAndPercentagesAndSwitchesTheSlot()
+    {
         var game = Enter(Saved(p => { p.XPLevel = 21; p.ShowHelp = false; p.Garden2.CompletedPercentage = 0.49f; }));
         string shown = game.Run(T + "Gardens", "wait 1", "show UI/dialogGardens") + "  Garden";
         Assert.Contains("Time taken Save Dat", shown);
@@ -105,7 +119,8 @@ public class GardenTests {
     }
 
     [Fact]
-    public void GardenMenuOpensOptionsQuitsAndReturnsToTheMainMenuSaving() {
+    public void GardenMenuOpensOptionsQuitsAndReturnsToTheMainMenuSaving()
+    {
         var game = Enter(Saved(p => { }));
         Assert.Contains("dialogs:  |", game.Run(T + "ShowMenu", "wait 1", "click UI/formMenuGarden/btMenuClose", "wait 1", "dialogs"));
         Assert.Contains("dialogs: formMenuGarden, formOptions", game.Run(T + "ShowMenu", "wait 1", "click UI/formMenuGarden/btOptions", "wait 1", "dialogs"));
@@ -117,7 +132,8 @@ public class GardenTests {
     }
 
     [Fact]
-    public void DayNightZoomShowHideBoundsAndPinch() {
+    public void DayNightZoomShowHideBoundsAndPinch()
+    {
         var game = Enter(Saved(p => { }));
         bool night = Iso.Night;
         string switched = game.Run("click UI/" + (night ? "btDay" : "btNight"), "wait 3", "show UI/btDay");
@@ -137,15 +153,18 @@ public class GardenTests {
     }
 
     [Fact]
-    public void HintsComeInOrderOnceEachAndAutoHideArrowsGoWithTheDialog() {
-        var game = Enter(Saved(p => {
+    public void HintsComeInOrderOnceEachAndAutoHideArrowsGoWithTheDialog()
+    {
+        var game = Enter(Saved(p =>
+        {
             p.Coin = 100;
-            p.Garden.ListScenarioItem.Add(new ScenarioItem {prefab_name = "Garden/prefab_oak", _CTileSnap = new CTileSnapData {GridPosition = new Vector2(10, 10)}});
+            p.Garden.ListScenarioItem.Add(new ScenarioItem { prefab_name = "Garden/prefab_oak", _CTileSnap = new CTileSnapData { GridPosition = new Vector2(10, 10) } });
             p.Garden.ListBoughtItems.Add(Bought("rose", 15, 15, false));
             p.Garden.ListBoughtItems[0]._baseData.TimeWillComplete = GameEconomy.CurrentTime.AddSeconds(45);
         }, true));
-        string[] persons = {"Princess", "Jack", "Princess", "Princess", "Princess", "Jack"};
-        for (int i = 0; i < 6; i++) {
+        string[] persons = { "Princess", "Jack", "Princess", "Princess", "Princess", "Jack" };
+        for (int i = 0; i < 6; i++)
+        {
             // Hint 5 waits for the first plant to finish (the rose, 45 s after the save); the oak is none.
             if (i == 4)
                 Assert.Contains("dialogTutorial inactive", game.Run("wait 3", "show UI/dialogTutorial"));
@@ -162,9 +181,10 @@ public class GardenTests {
     }
 
     [Fact]
-    public void BankedXPRaisesTheLevelWithTheCardsOfExactlyThatLevel() {
+    public void BankedXPRaisesTheLevelWithTheCardsOfExactlyThatLevel()
+    {
         var game = Enter(Saved(p => p.XPToReceive = 250));
-        Assert.Equal(new[] {2, 150, 0}, new[] {Main.main.player.XPLevel, Main.main.player.XP, Main.main.player.XPToReceive});
+        Assert.Equal(new[] { 2, 150, 0 }, new[] { Main.main.player.XPLevel, Main.main.player.XP, Main.main.player.XPToReceive });
         string shown = game.Run("wait 3", "show UI/interfaceLevelUp/ScrollArea/UpgradeCardsArea", "show UI/TopInterface/XPBar");
         Assert.Equal(2, Regex.Matches(shown, "CardLevelUp\\(Clone\\) active").Count);
         Assert.Matches("text=\"Clover\"(.|\n)*text=\"Gravel\"(.|\n)*XPValue active text=\"150/200\"", shown);
@@ -179,22 +199,24 @@ public class GardenTests {
     }
 
     [Fact]
-    public void AdsComeEveryThirdEntryUntilTheRemoveAdsDialogIsDue() {
+    public void AdsComeEveryThirdEntryUntilTheRemoveAdsDialogIsDue()
+    {
         var game = Enter(Saved(p => { }));
-        string[] entries = {game.Output, "", "", ""};
+        string[] entries = { game.Output, "", "", "" };
         for (int i = 1; i < 4; i++)
-            entries[i] = game.Run(Leave.Concat(new[] {"send MainMenu Play", "wait 8", "dialogs"}).ToArray());
-        Assert.Equal(new[] {true, false, false, false}, entries.Select(e => e.Contains("Ad: interstitial")));
+            entries[i] = game.Run(Leave.Concat(new[] { "send MainMenu Play", "wait 8", "dialogs" }).ToArray());
+        Assert.Equal(new[] { true, false, false, false }, entries.Select(e => e.Contains("Ad: interstitial")));
         Assert.DoesNotContain("formRemoveAds", entries[1]);
         Assert.Contains("| formRemoveAds", entries[2]);
         Assert.Equal(2, Garden.NeedShowAd);
         Main.main.SaveData.UnlockedGame = true;
         Garden.NeedShowAd = 0;
-        Assert.DoesNotContain("Ad:", game.Run(Leave.Concat(new[] {"send MainMenu Play", "wait 8"}).ToArray()));
+        Assert.DoesNotContain("Ad:", game.Run(Leave.Concat(new[] { "send MainMenu Play", "wait 8" }).ToArray()));
     }
 
     [Fact]
-    public void GardenersGoAroundPondsAndMissingTilesAndWalkRoadsOnly() {
+    public void GardenersGoAroundPondsAndMissingTilesAndWalkRoadsOnly()
+    {
         Enter(Saved(p => { }));
         byte[,] cost = Iso.GridArrayPathFind();
         var path = MovePathGrid.FindPath(cost, new Vector2(19, 20), new Vector2(22, 21));

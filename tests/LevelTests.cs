@@ -4,21 +4,24 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-public class LevelTests {
+public class LevelTests
+{
     const string Start = "click LevelInterface/BlackLevelStart";
 
     /// <summary>The "level" scene opened on a save whose player is at that level and mode.</summary>
-    static GameRun Level(int level, GameMode mode = GameMode.gmUntimed, bool help = false, params string[] args) {
+    static GameRun Level(int level, GameMode mode = GameMode.gmUntimed, bool help = false, params string[] args)
+    {
         var setup = new GameRun();
-        Main.main.SaveData.playerList.Add(new Player("Ann") {Level = level, GameMode = mode, ShowHelp = help});
+        Main.main.SaveData.playerList.Add(new Player("Ann") { Level = level, GameMode = mode, ShowHelp = help });
         Main.main.Save();
-        return new GameRun(setup.DataPath, new[] {"level"}.Concat(args).ToArray());
+        return new GameRun(setup.DataPath, new[] { "level" }.Concat(args).ToArray());
     }
 
     static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
 
     [Fact]
-    public void PlayLoadsTheBoardAndDismissesTheStartOverlayOnlyAfterTheBlock() {
+    public void PlayLoadsTheBoardAndDismissesTheStartOverlayOnlyAfterTheBlock()
+    {
         var game = new GameRun(Level(1).DataPath, "garden");
         string loaded = game.Run("wait 6", "click UI/btPlay", "wait 3.75");
         Assert.Contains("Scene: loadingscreen", loaded);
@@ -34,23 +37,26 @@ public class LevelTests {
     }
 
     [Fact]
-    public void LevelsPast132WrapRound() {
+    public void LevelsPast132WrapRound()
+    {
         Level(134);
         Assert.Equal(2, Board.board.Info.Level);
         Assert.Equal("Level 134", LevelInterface.instance.labelLevel.text);
     }
 
     [Fact]
-    public void ObjectiveIconsKeepTheirOrderSizeAndSpacing() {
+    public void ObjectiveIconsKeepTheirOrderSizeAndSpacing()
+    {
         Level(3);
         var icons = LevelObjectives.instance.Objectives;
-        Assert.Equal(new[] {"goal_butterfly", "goal_gem", "token_red", "token_purple"}, icons.Select(o => o.ObjectiveSprite.CurrentSprite.name));
-        Assert.Equal(new[] {-115f, -45f, 25f, 95f}, icons.Select(o => o.transform.localPosition.x));
+        Assert.Equal(new[] { "goal_butterfly", "goal_gem", "token_red", "token_purple" }, icons.Select(o => o.ObjectiveSprite.CurrentSprite.name));
+        Assert.Equal(new[] { -115f, -45f, 25f, 95f }, icons.Select(o => o.transform.localPosition.x));
         Assert.All(icons, o => Assert.Equal(0.72f, o.transform.localScale.x));
     }
 
     [Fact]
-    public void TimerStopsWhileTheMenuIsOpenAndMenuButtonsReload() {
+    public void TimerStopsWhileTheMenuIsOpenAndMenuButtonsReload()
+    {
         var game = Level(1, GameMode.gmTimed);
         string shown = game.Run("wait 5", Start, "key Escape", "wait 10", "dialogs", "show LevelInterface/TimeLeft/TimeLeftLabel");
         Assert.Contains("dialogs: formMenu", shown);
@@ -61,7 +67,8 @@ public class LevelTests {
     }
 
     [Fact]
-    public void TimeOverOpensOnceAndRelaxedModePlaysOn() {
+    public void TimeOverOpensOnceAndRelaxedModePlaysOn()
+    {
         var game = Level(1, GameMode.gmTimed);
         game.Run("wait 5", Start);
         Board.board.Statistics.TimePlaying = 118;
@@ -77,7 +84,8 @@ public class LevelTests {
     }
 
     [Fact]
-    public void TutorialGreetsByNameAndIsSavedWhenClosed() {
+    public void TutorialGreetsByNameAndIsSavedWhenClosed()
+    {
         var game = Level(1, help: true);
         string shown = game.Run("wait 5", Start, "wait 3", "dialogs");
         Assert.Contains("dialogs: formTutorial", shown);
@@ -91,7 +99,8 @@ public class LevelTests {
     }
 
     [Fact]
-    public void TutorialsOfALevelComeInOrderOnce() {
+    public void TutorialsOfALevelComeInOrderOnce()
+    {
         var game = Level(2, help: true);
         game.Run("wait 5", Start, "wait 3");
         Assert.True(Main.main.player.Messages.tutorial_1);
@@ -104,13 +113,14 @@ public class LevelTests {
     }
 
     [Fact]
-    public void ResultsFillARowPerObjectiveWithTheirRewardsAndTheTimeBonus() {
+    public void ResultsFillARowPerObjectiveWithTheirRewardsAndTheTimeBonus()
+    {
         var game = Level(3, GameMode.gmTimed);
         game.Run("wait 5", Start, "invoke Board Skip");
         float played = Board.board.Statistics.TimePlaying;
         game.Run("wait 15");
         var form = formLevelCompleted.instance;
-        Assert.Equal(new[] {"token_red", "token_purple", "gem", "silver_butterfly04"}, form.Objectives.Select(o => o.spriteObjective.CurrentSprite.name));
+        Assert.Equal(new[] { "token_red", "token_purple", "gem", "silver_butterfly04" }, form.Objectives.Select(o => o.spriteObjective.CurrentSprite.name));
         Assert.Equal(" x3", form.Objectives[2].labelQtde.text);
         Assert.Equal("x 30", form.lbLevelGem.text);
         Assert.Equal("3:00", form.lbTimeLimit.text);
@@ -119,7 +129,8 @@ public class LevelTests {
     }
 
     [Fact]
-    public void UntimedResultsShowNoLimitNoBonusAndHideUnusedRows() {
+    public void UntimedResultsShowNoLimitNoBonusAndHideUnusedRows()
+    {
         var game = Level(1);
         game.Run("wait 5", Start, "invoke Board Skip", "wait 10", "key Space");
         var form = formLevelCompleted.instance;
@@ -130,18 +141,20 @@ public class LevelTests {
     }
 
     [Fact]
-    public void ContinueCreditsThePlayerAndSaves() {
-        var game = Level(1, args: new[] {"--cheat"});
+    public void ContinueCreditsThePlayerAndSaves()
+    {
+        var game = Level(1, args: new[] { "--cheat" });
         game.Run("wait 5", Start, "call GemToInterface.Spawn 2 0,0", "wait 2", "key N", "wait 10");
         string left = game.Run("click LevelInterface/formLevelCompleted/btContinue", "wait 2");
         Assert.Contains("Scene: loadingscreen", left);
         new GameRun(game.DataPath);
         var p = Main.main.player;
-        Assert.Equal(new[] {2, 44, 20, 50}, new[] {p.Level, p.Coin, p.Gem, p.XPToReceive});
+        Assert.Equal(new[] { 2, 44, 20, 50 }, new[] { p.Level, p.Coin, p.Gem, p.XPToReceive });
     }
 
     [Fact]
-    public void BoardEffectsPlayAndReturnToThePool() {
+    public void BoardEffectsPlayAndReturnToThePool()
+    {
         var game = Level(2);
         game.Run("wait 5", Start);
         var token = Board.board.Tabs[3, 3].Token;
@@ -161,7 +174,8 @@ public class LevelTests {
     }
 
     [Fact]
-    public void CoinsWithinATenthOfASecondMakeOnePopup() {
+    public void CoinsWithinATenthOfASecondMakeOnePopup()
+    {
         var game = Level(1);
         string shown = game.Run("wait 5", Start, "call CoinBonus.Spawn 5 0,0", "call CoinBonus.Spawn 3 0,0", "wait 0.5", "show BoardItems");
         Assert.Equal(1, Count(shown, "CoinBonus(Clone) active"));
@@ -172,7 +186,8 @@ public class LevelTests {
     }
 
     [Fact]
-    public void EachGemCountsForTheGemObjective() {
+    public void EachGemCountsForTheGemObjective()
+    {
         var game = Level(3);
         game.Run("wait 5", Start, "call GemToInterface.Spawn 2.5 0,0", "wait 2");
         Assert.Equal(2, Board.board.Objectives.Gem.QtdeCompleted);
@@ -181,7 +196,8 @@ public class LevelTests {
     }
 
     [Fact]
-    public void HelpOpensTogglesShowHelpAndFadesItsArrowsOnClose() {
+    public void HelpOpensTogglesShowHelpAndFadesItsArrowsOnClose()
+    {
         var game = Level(1);
         var help = Host.Find("LevelInterface/formHelp").GetComponent<formHelp>();
         Assert.Contains("dialogs: formHelp", game.Run("send LevelInterface/formHelp Show", "dialogs"));

@@ -4,7 +4,8 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-public class MainMenuTests {
+public class MainMenuTests
+{
     const string C = "MainMenu/formCreatePlayer/", P = "MainMenu/formPlayers/", CP = "click " + P,
         O = "Main/formOptions(Clone)/", CO = "click " + O, G = "Main/formGameMode(Clone)/", CG = "click " + G, E = "Main/formExtras(Clone)/", CE = "click " + E,
         More = "click MainMenu/MoreGames/frame/btMoreGames", Opt = "send MainMenu Options\nwait 1", Ext = "send MainMenu Extras\nwait 1",
@@ -12,9 +13,11 @@ public class MainMenuTests {
         Boot = "wait 8\nmouse\nwait 4", Mode = Opt + K + "btGameMode\nwait 1";
 
     // The menu on a save with these players, the one at active playing.
-    static GameRun Menu(string players = "Ann", int active = 0, params string[] args) {
+    static GameRun Menu(string players = "Ann", int active = 0, params string[] args)
+    {
         string folder = GameRun.NewDataFolder();
-        if (players != "") {
+        if (players != "")
+        {
             new GameRun(folder);
             foreach (string name in players.Split(',')) Main.main.SaveData.playerList.Add(new Player(name));
             Main.main.SaveData.ActivePlayerIndex = active;
@@ -31,7 +34,8 @@ public class MainMenuTests {
     static int Selected(string path) => Part<tk2dUIToggleButtonGroup>(path).SelectedIndex;
 
     [Fact]
-    public void CreatingAPlayerSavesItAndAsksItsGameMode() {
+    public void CreatingAPlayerSavesItAndAsksItsGameMode()
+    {
         var game = Menu("");
         string shown = game.Run("type " + C + "edName Ann", "click " + C + "btOk", "wait 1", CG + "btCancel", "key Escape", "dialogs");
         Assert.Equal("Ann", Main.main.player.Name);
@@ -41,7 +45,8 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void BlankAndTakenNamesShowTheirErrors() {
+    public void BlankAndTakenNamesShowTheirErrors()
+    {
         const string Ok = "send MainMenu/formCreatePlayer btOk_OnReleaseUIItem\nshow MainMenu/formError/message";
         string shown = Menu().Run(Ok, "type " + C + "edName Ann", Ok);
         Assert.Contains("Please type a name", shown);
@@ -50,7 +55,8 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void PlayersListShowsTheSaveDeletesAndSwitches() {
+    public void PlayersListShowsTheSaveDeletesAndSwitches()
+    {
         var game = Menu("Ann,Bob,Cid", 1);
         game.Run("send MainMenu ChangePlayer", "wait 1");
         Assert.Equal("Cid", Part<TextMeshPro>(P + "Player3").text);
@@ -63,7 +69,8 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void NewStopsAtFourPlayersAndDeleteAtOne() {
+    public void NewStopsAtFourPlayersAndDeleteAtOne()
+    {
         var game = Menu("Ann,Bob,Cid,Dan");
         Assert.Contains("dialogs: formPlayers |", game.Run("send MainMenu ChangePlayer", "wait 1", CP + "btNew", "wait 1", "dialogs"));
         game.Run(Delete, Delete, Delete, "wait 1");
@@ -72,7 +79,8 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void DeletingTheActivePlayerSelectsTheFirstSlot() {
+    public void DeletingTheActivePlayerSelectsTheFirstSlot()
+    {
         var game = Menu("Ann,Bob", 1);
         game.Run("send MainMenu ChangePlayer", "wait 1", Delete);
         Assert.Equal(0, Selected(P + "listPlayers"));
@@ -81,7 +89,8 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void GameModeOpensOnTheCurrentAndOkSaves() {
+    public void GameModeOpensOnTheCurrentAndOkSaves()
+    {
         var game = Menu();
         Main.main.player.GameMode = GameMode.gmPieceOfCake;
         game.Run(Mode);
@@ -92,7 +101,8 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void GameModeCancelPutsTheOldModeBack() {
+    public void GameModeCancelPutsTheOldModeBack()
+    {
         string shown = Menu().Run(Mode, CG + "GameModeGroup/PieceOfCake", CG + "btCancel", "wait 1", "dialogs");
         Assert.Equal(GameMode.gmUntimed, Main.main.player.GameMode);
         Assert.Contains("dialogs: formOptions(Clone) |", shown);
@@ -102,7 +112,8 @@ public class MainMenuTests {
         + "cbCustomCursor" + K + "cbShowHelp" + K + "btLanguage\nwait 1" + K + "PanelLanguage/GroupLanguage/French" + K + "PanelLanguage/btLanguageOk\nwait 1";
 
     [Fact]
-    public void OptionsApplyAtOnceAndOkSavesThem() {
+    public void OptionsApplyAtOnceAndOkSavesThem()
+    {
         var game = Menu();
         game.Run("click MainMenu/formMenu/btOptions", "wait 1", Changes);
         Assert.Equal(0.3f, MasterAudio.PlaylistMasterVolume);
@@ -114,7 +125,8 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void OptionsCancelPutsEverySettingBack() {
+    public void OptionsCancelPutsEverySettingBack()
+    {
         Menu().Run(Opt, Changes, CO + "btCancel");
         Assert.Equal(1f, MasterAudio.PlaylistMasterVolume);
         Assert.True(Screen.fullScreen && Main.main.SaveData.CustomCursor && Main.main.player.ShowHelp);
@@ -122,12 +134,14 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void OptionsCreditsLoadsTheCredits() {
+    public void OptionsCreditsLoadsTheCredits()
+    {
         Assert.Contains("Scene: credits", Menu().Run(Opt, CO + "btCredits", "wait 6"));
     }
 
     [Fact]
-    public void EscapeAsksToQuitAndQuitEndsTheGame() {
+    public void EscapeAsksToQuitAndQuitEndsTheGame()
+    {
         var game = Menu();
         Assert.Contains("dialogs: formOptions(Clone) |", game.Run(Opt, "key Escape", "wait 1", "dialogs"));
         string shown = game.Run("send MainMenu CloseDialog", "key Escape", "wait 1", "dialogs", "click Main/formQuitGame(Clone)/btNo", "wait 1", "dialogs");
@@ -138,7 +152,8 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void ExtrasOpenTheirPagesAndCredits() {
+    public void ExtrasOpenTheirPagesAndCredits()
+    {
         string shown = Menu().Run(Ext, CE + "btPrivacy", CE + "btMoreGames",
             CE + "btClose", "wait 1", "dialogs", Ext, CE + "btCredits", "wait 6");
         Assert.Contains("placeholderstudio.example/privacy/", shown);
@@ -148,7 +163,8 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void ExtrasAndLayoutFollowThePublisher() {
+    public void ExtrasAndLayoutFollowThePublisher()
+    {
         string shown = Menu("Ann", 0, "--publisher", "AmazonAndroidFull", "--mobile")
             .Run(Ext, CE + "btFacebook", CE + "btRate", CE + "btMoreGames");
         Assert.True(Active("MainMenu/interfaceBaseMobile") && !Active("MainMenu/interfaceBase"));
@@ -160,21 +176,24 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void MoreGamesOpensThePublisherLinkAndLogsIt() {
+    public void MoreGamesOpensThePublisherLinkAndLogsIt()
+    {
         string shown = Menu().Run(More);
         Assert.Contains("OpenURL: https://games.example/more/en", shown);
         Assert.Contains("Analytics: MoreGames {Game=btMoreGames}", shown);
     }
 
     [Fact]
-    public void MoreGamesFollowsTheLanguageOfItsPortal() {
+    public void MoreGamesFollowsTheLanguageOfItsPortal()
+    {
         Assert.Contains("more/fr", Menu("Ann", 0, "--publisher", "BigFish", "--language", "French").Run(More));
         Menu("Ann", 0, "--publisher", "BigFish", "--language", "Dutch");
         Assert.False(Active("MainMenu/MoreGames"));
     }
 
     [Fact]
-    public void PlaySavesFadesAndLoadsTheGarden() {
+    public void PlaySavesFadesAndLoadsTheGarden()
+    {
         var game = Menu();
         Assert.Contains(Saved, game.Run("click MainMenu/interfaceBase/btPlay"));
         Assert.True(Active("MainMenu/Black"));
@@ -183,7 +202,8 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void RemoveAdsButtonShowsOnlyWhileLocked() {
+    public void RemoveAdsButtonShowsOnlyWhileLocked()
+    {
         var game = Menu();
         Assert.True(Active("MainMenu/interfaceBase/btRemoveAds"));
         Main.main.SaveData.UnlockedGame = true;
@@ -193,7 +213,8 @@ public class MainMenuTests {
     }
 
     [Fact]
-    public void CloseDialogAndKeysActOnTheNewest() {
+    public void CloseDialogAndKeysActOnTheNewest()
+    {
         var game = Menu();
         Assert.Contains("dialogs: formOptions(Clone) |", game.Run("send MainMenu Options", Ext, "send MainMenu CloseDialog", "wait 1", "dialogs"));
         string shown = game.Run("send MainMenu CloseDialog", "send MainMenu ChangePlayer", CP + "btNew", "wait 1", "type " + C + "edName Bob", "key Escape", "dialogs");

@@ -2,19 +2,21 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class ShopTests {
+public class ShopTests
+{
     const string Store = "UI/dialogStore/", Cards = Store + "ScrollGardenPlants/Content/GardenPlants/", ManMade = Store + "ScrollManMade/Content/ManMade/";
     const string Shop = "click UI/btStore\nwait 1", Create = "interfaceCreateItem/ChildInterface/", Panel = "click interfaceItemSelected/Buttons/", Bar = "click UI/interfacePathway/", Paint = "click UI/btBuyPathway\nwait 1";
     const string Scenario = "IsoManager/IsoObjectsWrapper/Scenario/", Back = "click UI/interfacePathway/btBack\nwait 1", Tab = "click UI/dialogStore/Tabs/tab", Rose = "click " + Cards + "rose", Confirm = "click " + Create + "btConfirm", Cancel = "click " + Create + "btCancel";
-    static readonly string[] BuyRose = {Shop, Rose, "wait 1", Confirm, "wait 4"};
+    static readonly string[] BuyRose = { Shop, Rose, "wait 1", Confirm, "wait 4" };
 
     // Ann (XP level 3, hints seen) enters her garden; scenario fills her slot.
-    static GameRun Enter(int coin = 1000, params string[] scenario) {
+    static GameRun Enter(int coin = 1000, params string[] scenario)
+    {
         var game = new GameRun();
-        var p = new Player("Ann") {Coin = coin, Gem = 50, XPLevel = 3};
+        var p = new Player("Ann") { Coin = coin, Gem = 50, XPLevel = 3 };
         p.Messages.tutorial_garden1 = p.Messages.tutorial_garden2 = p.Messages.tutorial_garden3 = true;
         foreach (string[] w in scenario.Select(s => s.Split(' ')))
-            p.Garden.ListScenarioItem.Add(new ScenarioItem {prefab_name = "Garden/" + w[0], _CTileSnap = new CTileSnapData {GridPosition = new Vector2(int.Parse(w[1]), int.Parse(w[2]))}});
+            p.Garden.ListScenarioItem.Add(new ScenarioItem { prefab_name = "Garden/" + w[0], _CTileSnap = new CTileSnapData { GridPosition = new Vector2(int.Parse(w[1]), int.Parse(w[2])) } });
         Main.main.SaveData.playerList.Add(p);
         Main.main.Save();
         game = new GameRun(game.DataPath);
@@ -29,7 +31,8 @@ public class ShopTests {
     static System.Collections.Generic.List<CTile> Roads => Garden.garden.GardenPathWay;
     static bool Enabled(string path) => Host.Find(path).GetComponent<tk2dUIHoverDisabledItem>().Enabled;
 
-    static void Has(string text, params string[] parts) {
+    static void Has(string text, params string[] parts)
+    {
         foreach (string part in parts) Assert.Contains(part, text);
     }
 
@@ -37,24 +40,27 @@ public class ShopTests {
         .Select(g => g.gameObject.activeSelf ? g.GetComponent<tk2dSprite>().CurrentSprite.name : "-"));
 
     [Fact]
-    public void StoreTabsPricesLocksAndInfo() {
+    public void StoreTabsPricesLocksAndInfo()
+    {
         var game = Enter(60);
         string shown = game.Run(Shop, "show " + Cards + "rose", Tab + "Halloween", "show " + Store + "ScrollHalloween/Content/Halloween/pumpkin/FrontCard");
         Has(shown, "rose active pos=(210.0", "labelPrice active text=\"x80\"", "labelXP active text=\"+16\"", "Unlock_Level active text=\"Unlocks at level 5\"", "labelPrice inactive text=\"x3\"", "spriteCurrency active sprite=gem");
-        Assert.Equal(new[] {Color.red, Color.white}, new[] {"rose", "boxwood"}.Select(n => GardenPlants.instance.getPlantCard(n).BaseInterface.labelPrice.color));
+        Assert.Equal(new[] { Color.red, Color.white }, new[] { "rose", "boxwood" }.Select(n => GardenPlants.instance.getPlantCard(n).BaseInterface.labelPrice.color));
         game.Run("click " + Store + "ScrollHalloween/Content/Halloween/pumpkin", Tab + "GardenPlants");
         Assert.Null(Ghost);
         const string Info = Cards + "rose/BackCard";
         Assert.Contains("labelNotEnough active text=\"Not enough coins!\"", game.Run("send " + Cards + "rose ShowInfo", "wait 1", "click " + Info + "/btBuy", "wait 1", "show " + Info));
         Assert.Contains("BackCard inactive", game.Run("click " + Info + "/btClose", "wait 1", "show " + Info));
-        foreach (string bt in new[] {"btClose", "btBack"}) {
+        foreach (string bt in new[] { "btClose", "btBack" })
+        {
             game.Run(Shop, "click " + Store + bt, "wait 1");
             Assert.DoesNotContain(UIScript.garden.dialogStore, GameUtils.ModalDialogs);
         }
     }
 
     [Fact]
-    public void BuyPlacesAGhostAGardenerBuilds() {
+    public void BuyPlacesAGhostAGardenerBuilds()
+    {
         var game = Enter();
         var shown = game.Run(Shop, Rose, "wait 1", "show interfaceCreateItem");
         Assert.DoesNotContain(UIScript.garden.dialogStore, GameUtils.ModalDialogs);
@@ -78,9 +84,10 @@ public class ShopTests {
     }
 
     [Fact]
-    public void SelectMoveFlipBuyAnother() {
+    public void SelectMoveFlipBuyAnother()
+    {
         var game = Enter();
-        var shown = game.Run(BuyRose.Concat(new[] {"tap rose", "wait 1", "show interfaceItemSelected"}).ToArray());
+        var shown = game.Run(BuyRose.Concat(new[] { "tap rose", "wait 1", "show interfaceItemSelected" }).ToArray());
         Has(shown, "RemovePriceLabel active text=\"x8\"", "BuyPriceLabel active text=\"x80\"");
         Has(game.Run("tap " + Scenario + "oak", "wait 1", "show interfaceItemSelected"), "LabelName active text=\"Oak\"", "btBuyAnother inactive");
         Assert.Contains("interfaceItemSelected inactive", game.Run("tap " + Scenario + "greenhouse", "wait 1", "show interfaceItemSelected"));
@@ -103,10 +110,11 @@ public class ShopTests {
     }
 
     [Fact]
-    public void RemovalPaysWaitsFreesTilesGivesXP() {
+    public void RemovalPaysWaitsFreesTilesGivesXP()
+    {
         var game = Enter();
         const string Owned = "show " + Cards + "rose/FrontCard/YouHave";
-        Assert.Contains("YouHave active", game.Run(BuyRose.Concat(new[] {Shop, Owned, "click " + Store + "btClose", "wait 1"}).ToArray()));
+        Assert.Contains("YouHave active", game.Run(BuyRose.Concat(new[] { Shop, Owned, "click " + Store + "btClose", "wait 1" }).ToArray()));
         Assert.Contains("spriteBar active sprite=build_remove_bar", game.Run("tap rose", "wait 1", Panel + "btRemove", "wait 1", "show rose/ProgressBar"));
         Assert.Equal(912, Main.main.player.Coin);
         game.Run("wait 3");
@@ -117,18 +125,20 @@ public class ShopTests {
     }
 
     [Fact]
-    public void FencesTakeTheirNeighboursShape() {
+    public void FencesTakeTheirNeighboursShape()
+    {
         const string F = "Fence/prefab_fence";
         Enter(0, "prefab_greenhouse 25 9", F + "cross 8 22", F + "01 9 22", F + "02 8 23", F + "_upleft 6 25", F + "cross 14 22", F + "01 13 22", F + "01 15 22",
             F + "02 14 23", F + "_upleft 18 22", F + "01 17 22", F + "02 18 23", F + "01 18 21");
-        Assert.Equal("upright cross1 upleft -", string.Join(" ", new[] {8, 14, 18, 6}.Select(x => Fence.FenceList.Find(f => f.Snap.Data.GridPosition == new Vector2(x, x == 6 ? 25 : 22))?.FenceName ?? "-")));
+        Assert.Equal("upright cross1 upleft -", string.Join(" ", new[] { 8, 14, 18, 6 }.Select(x => Fence.FenceList.Find(f => f.Snap.Data.GridPosition == new Vector2(x, x == 6 ? 25 : 22))?.FenceName ?? "-")));
     }
 
     [Fact]
-    public void SearchSkipsPavingBridgesNeedPonds() {
+    public void SearchSkipsPavingBridgesNeedPonds()
+    {
         var game = Enter();
         Main.main.player.XPLevel = 4;
-        Tile(15, 15).PathWay = new CObjectInfo {SpriteName = "s"};
+        Tile(15, 15).PathWay = new CObjectInfo { SpriteName = "s" };
         game.Run(Shop, Rose, "wait 1");
         Assert.Equal(new Vector2(14, 14), Cell);
         game.Run(Cancel, Shop, Tab + "ManMade");
@@ -145,7 +155,8 @@ public class ShopTests {
     }
 
     [Fact]
-    public void NoFitFallsBackElseNoSpaceHint() {
+    public void NoFitFallsBackElseNoSpaceHint()
+    {
         var game = Enter(1000, "prefab_greenhouse 25 9");
         game.Run(Shop, Tab + "ManMade", "click " + ManMade + "bridge1", "wait 1");
         Assert.Contains("there is no free pond", game.Run("show UI/dialogTutorial"));
@@ -154,12 +165,13 @@ public class ShopTests {
         game.Run(Shop, Tab + "GardenPlants", Rose, "wait 1");
         Assert.Equal(new Vector2(4, 8), Cell);
         game.Run(Cancel, "wait 1");
-        foreach (var tile in CTile.CTileList) tile.PathWay = new CObjectInfo {SpriteName = "s"};
+        foreach (var tile in CTile.CTileList) tile.PathWay = new CObjectInfo { SpriteName = "s" };
         Assert.Contains("there is no free space", game.Run(Shop, Rose, "wait 1", "show UI/dialogTutorial"));
     }
 
     [Fact]
-    public void PaymentCoinsFirstThenGemsElseNothing() {
+    public void PaymentCoinsFirstThenGemsElseNothing()
+    {
         var game = Enter(100);
         game.Run(Shop, Rose, "wait 1");
         Main.main.player.Coin = 50;
@@ -171,16 +183,17 @@ public class ShopTests {
         var p = Main.main.player;
         int ok = 0, fail = 0;
         p.Gem = 10;
-        foreach (var price in new[] {new[] {5, 3}, new[] {0, 3}, new[] {0, 0}, new[] {0, 8}})
+        foreach (var price in new[] { new[] { 5, 3 }, new[] { 0, 3 }, new[] { 0, 0 }, new[] { 0, 8 } })
             p.EfetuaOperacaoSeTiverDinheiro(price[0], price[1], () => ok++, () => fail++);
-        Assert.Equal(new[] {45, 7, 2, 1}, new[] {p.Coin, p.Gem, ok, fail});
+        Assert.Equal(new[] { 45, 7, 2, 1 }, new[] { p.Coin, p.Gem, ok, fail });
         game.Run("tap " + Scenario + "oak", "wait 1", Panel + "btRemove", "wait 1");
         Assert.False(Enabled("interfaceItemSelected/Buttons/btRemove"));
         Assert.Equal("oak 45", Tile(10, 10).GameObjectBuilt.name + " " + p.Coin);
     }
 
     [Fact]
-    public void PaintChargesAndDraws() {
+    public void PaintChargesAndDraws()
+    {
         var game = Enter();
         var shown = game.Run(Paint, "wait 1", "show UI/interfacePathway", "show UI/CursorPathway", "show UI/btStore");
         Has(shown, "labelLeft active text=\"Pathway\"", "labelPathWayCoin active text=\"x10\"", "labelPathWayXP active text=\"x2\"", "CursorPathway active sprite=pathway ", "btStore inactive");
@@ -190,7 +203,8 @@ public class ShopTests {
     }
 
     [Fact]
-    public void DeleteErasesPathwayPaints() {
+    public void DeleteErasesPathwayPaints()
+    {
         var game = Enter();
         game.Run(Paint, Tap(10, 12), Tap(11, 12));
         string shown = game.Run(Bar + "btDelete", Tap(11, 12), "show UI/CursorPathway", "show UI/interfacePathway/labelLeft");
@@ -204,7 +218,8 @@ public class ShopTests {
     static tk2dSprite Hover(int x, int y) => Tile(x, y).transform.Find("MouseOver(Clone)").GetComponent<tk2dSprite>();
 
     [Fact]
-    public void BackEndsPaintingHoverTints() {
+    public void BackEndsPaintingHoverTints()
+    {
         var game = Enter();
         game.Run(Paint, "tap " + Scenario + "oak");
         Assert.Equal(1000, Main.main.player.Coin);
@@ -216,7 +231,8 @@ public class ShopTests {
     }
 
     [Fact]
-    public void PavingIsKeptCountedAndWalked() {
+    public void PavingIsKeptCountedAndWalked()
+    {
         var game = Enter();
         game.Run(Paint, Tap(10, 12), Tap(11, 12), Back, "click UI/TopInterface/btMainMenu", "wait 8");
         Assert.Equal(29 / 509f, Main.main.player.Garden.CompletedPercentage, 5);
@@ -225,11 +241,12 @@ public class ShopTests {
         Assert.Contains(Tile(11, 12), Roads);
         var road = (byte[,])IsoManager.instance.GridArrayPathFind(true).Clone();
         var all = IsoManager.instance.GridArrayPathFind();
-        Assert.Equal(new[] {1, 0, 0, 255, 4, 1}, new int[] {road[9, 11], road[14, 14], road[19, 19], all[19, 19], all[24, 8], all[14, 14]});
+        Assert.Equal(new[] { 1, 0, 0, 255, 4, 1 }, new int[] { road[9, 11], road[14, 14], road[19, 19], all[19, 19], all[24, 8], all[14, 14] });
     }
 
     [Fact]
-    public void WhichTapsChargeOrSelect() {
+    public void WhichTapsChargeOrSelect()
+    {
         var game = Enter(15);
         Tile(12, 12).Locked = true;
         Assert.Contains("Sound: sfx-wrong", game.Run(Paint, Tap(25, 13), Tap(12, 12), Tap(26, 10), Tap(10, 12), Tap(11, 12)));
@@ -241,7 +258,8 @@ public class ShopTests {
     }
 
     [Fact]
-    public void SpritesFromSidesAndLists() {
+    public void SpritesFromSidesAndLists()
+    {
         var game = Enter();
         game.Run(Paint, Tap(4, 8), Tap(5, 8), Tap(4, 9), Back, Shop, Tab + "ManMade");
         interfaceGardenPlants.instance.ManMadeGroup.BuyCards.First(c => c.id == "pond").GetComponent<tk2dUIItem>().SimulateClick();

@@ -4,11 +4,13 @@ using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 
-public class StartTests {
+public class StartTests
+{
     const string ToMenu = "wait 8";
 
     [Fact]
-    public void EmptyFolderBootsToMainMenuAndAsksForAPlayer() {
+    public void EmptyFolderBootsToMainMenuAndAsksForAPlayer()
+    {
         var game = new GameRun();
         string loading = game.Run("wait 2", "show LoadingScreen/labelHint", "wait 6", "show LoadingScreen");
         Assert.Contains("No Previous Game Found", game.Output);
@@ -22,7 +24,8 @@ public class StartTests {
         Assert.Contains("dialogs: formCreatePlayer", shown);
     }
 
-    static string SaveTwoPlayers() {
+    static string SaveTwoPlayers()
+    {
         var game = new GameRun();
         Main.main.SaveData.playerList.Add(new Player("Ann"));
         Main.main.SaveData.playerList.Add(new Player("Bob"));
@@ -34,7 +37,8 @@ public class StartTests {
     }
 
     [Fact]
-    public void WelcomeNamesTheActivePlayerOfTheSave() {
+    public void WelcomeNamesTheActivePlayerOfTheSave()
+    {
         var game = new GameRun(SaveTwoPlayers());
         string shown = game.Run(ToMenu, "mouse", "wait 4", "show MainMenu/edWelcome", "dialogs");
         Assert.Contains("text=\"Welcome, Bob", shown);
@@ -42,19 +46,21 @@ public class StartTests {
     }
 
     [Fact]
-    public void SaveIsBsonAndLoadsBackPlayersSettingsAndGardens() {
+    public void SaveIsBsonAndLoadsBackPlayersSettingsAndGardens()
+    {
         string folder = SaveTwoPlayers();
         byte[] bytes = File.ReadAllBytes(Path.Combine(folder, "save.dat"));
         Assert.Equal(bytes.Length, BitConverter.ToInt32(bytes, 0));
         new GameRun(folder);
-        Assert.Equal(new[] {"Ann", "Bob"}, Main.main.SaveData.playerList.ConvertAll(p => p.Name));
+        Assert.Equal(new[] { "Ann", "Bob" }, Main.main.SaveData.playerList.ConvertAll(p => p.Name));
         Assert.Equal("Bob", Main.main.player.Name);
         Assert.Equal(0.25f, Main.main.SaveData.MusicVolume);
         Assert.Equal(42, Main.main.player.Garden3.CompletedPercentage);
     }
 
     [Fact]
-    public void LegacyJsonSaveIsMigratedToBson() {
+    public void LegacyJsonSaveIsMigratedToBson()
+    {
         string folder = GameRun.NewDataFolder();
         var old = new SaveData();
         old.playerList.Add(new Player("Cid"));
@@ -68,7 +74,8 @@ public class StartTests {
     }
 
     [Fact]
-    public void GooglePublisherLoadsCrossPromotionInsteadOfMenu() {
+    public void GooglePublisherLoadsCrossPromotionInsteadOfMenu()
+    {
         var game = new GameRun(GameRun.NewDataFolder(), "--publisher", "GoogleAndroidFree");
         string shown = game.Run(ToMenu, "mouse", "wait 2");
         Assert.Contains("Scene: crosspromotion", shown);
@@ -76,14 +83,16 @@ public class StartTests {
     }
 
     /// <summary>The main menu once its opening block has run out and its dialogs are put away.</summary>
-    static void QuietMenu() {
+    static void QuietMenu()
+    {
         new GameRun(GameRun.NewDataFolder(), "mainmenu");
         Engine.Run(6);
         GameUtils.CheckAndCloseModals();
     }
 
     [Fact]
-    public void DialogStackKeepsOrderAndCloseRaisesOnClose() {
+    public void DialogStackKeepsOrderAndCloseRaisesOnClose()
+    {
         QuietMenu();
         var a = new GameObject("a");
         var b = new GameObject("b");
@@ -92,13 +101,13 @@ public class StartTests {
         GameUtils.OnClose += () => closed++;
         GameUtils.ShowDialog(a);
         GameUtils.ShowDialog(b, 1f);
-        Assert.Equal(new[] {a, b}, GameUtils.ModalDialogs);
+        Assert.Equal(new[] { a, b }, GameUtils.ModalDialogs);
         Assert.False(b.activeSelf);
         Engine.Run(1.1f);
         Assert.True(b.activeSelf);
         Assert.True(b.transform.position.z < a.transform.position.z);
         GameUtils.CloseDialog(a);
-        Assert.Equal(new[] {b}, GameUtils.ModalDialogs);
+        Assert.Equal(new[] { b }, GameUtils.ModalDialogs);
         Assert.Equal(1, closed);
         UnityEngine.Object.Destroy(a);
         Engine.Step();
@@ -110,7 +119,8 @@ public class StartTests {
     }
 
     [Fact]
-    public void UiBlockCountsDownPastZero() {
+    public void UiBlockCountsDownPastZero()
+    {
         QuietMenu();
         Main.main.SetBlockedUITickCount(1f);
         Engine.Run(0.5f);
@@ -120,13 +130,14 @@ public class StartTests {
     }
 
     [Fact]
-    public void VersionTextAndDates() {
+    public void VersionTextAndDates()
+    {
         Assert.Equal("0.1 Beta", new GameVersion().GameVersionAsTextWithBetaLabel());
-        Assert.Equal("1.2.3", new GameVersion {Major = 1, Minor = 2, Build = 3}.GameVersionAsTextWithBetaLabel());
+        Assert.Equal("1.2.3", new GameVersion { Major = 1, Minor = 2, Build = 3 }.GameVersionAsTextWithBetaLabel());
         var from = new GameDate(new DateTime(2024, 2, 27));
         var to = new GameDate(new DateTime(2024, 3, 1));
         Assert.Equal(3, GameDate.DaysBetween(to, from));
-        Assert.Equal(-1, GameDate.DaysBetween(to, new GameDate(new DateTime(2024, 1, 1)) {Year = 0}));
+        Assert.Equal(-1, GameDate.DaysBetween(to, new GameDate(new DateTime(2024, 1, 1)) { Year = 0 }));
         Assert.Equal("Ago-5-2024", new GameDate(new DateTime(2024, 8, 5)).AsText());
         Assert.Equal("Out9", new GameDate(new DateTime(2024, 10, 9)).AsTextNoYear());
     }

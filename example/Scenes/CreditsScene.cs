@@ -5,9 +5,12 @@ using TMPro;
 using UnityEngine;
 using static SceneKit;
 
-public static class CreditsScene {
-    public static void Register() {
-        Engine.RegisterScene("credits", () => {
+public static class CreditsScene
+{
+    public static void Register()
+    {
+        Engine.RegisterScene("credits", () =>
+        {
             var credits = Obj<Credits>("Credits");
             credits.MinY = -400;
             credits.MaxY = 1200;

@@ -11,10 +11,13 @@ using UnityEngine;
 using UnityEngine.UI;
 using static SceneKit;
 
-public static class CrossPromotionScene {
-    public static void Register() {
+public static class CrossPromotionScene
+{
+    public static void Register()
+    {
         Engine.RegisterScene("crosspromotion", Build);
-        Engine.RegisterPrefab("Avatar", () => {
+        Engine.RegisterPrefab("Avatar", () =>
+        {
             var avatar = Obj<crosspromotion_avatar>("Avatar");
             avatar.GameImage = Obj<Image>("GameImage", avatar.gameObject);
             avatar.LabelTitle = Obj<TextMeshProUGUI>("LabelTitle", avatar.gameObject);
@@ -24,7 +27,8 @@ public static class CrossPromotionScene {
         });
     }
 
-    static void Build() {
+    static void Build()
+    {
         var cross = Obj<crosspromotion>("crosspromotion");
         cross.CrossGroup = cross.gameObject.AddComponent<CanvasGroup>();
         cross.Email = "support@placeholderstudio.example";

@@ -10,8 +10,10 @@ using TMPro;
 using UnityEngine;
 using static SceneKit;
 
-public static class EditorScene {
-    public static void Register() {
+public static class EditorScene
+{
+    public static void Register()
+    {
         Engine.RegisterScene("editor", Build);
         Engine.RegisterPrefab("Prefabs/prefab_SaveLevelButton", () => Slot("prefab_SaveLevelButton", "SaveOk"));
         Engine.RegisterPrefab("Prefabs/prefab_LoadLevelButton", () => Slot("prefab_LoadLevelButton", "LoadLevel"));
@@ -20,7 +22,8 @@ public static class EditorScene {
     }
 
     /// <summary>A level slot: a sliced sprite, its number's label and the wired ButtonSaveLoad message.</summary>
-    static GameObject Slot(string name, string message) {
+    static GameObject Slot(string name, string message)
+    {
         var sprite = Obj<tk2dSlicedSprite>(name);
         sprite.SetSprite("base_white");
         sprite.dimensions = new Vector2(36, 28);
@@ -30,7 +33,8 @@ public static class EditorScene {
         return sprite.gameObject;
     }
 
-    static void Build() {
+    static void Build()
+    {
         var editor = Obj<BoardEditor>("Editor");
         var go = editor.gameObject;
         var palette = Obj("Tokens", go, -300, 250);
@@ -41,7 +45,8 @@ public static class EditorScene {
 
         var objectives = Inactive(Obj("dlgObjectives", go)).AddComponent<EditorLevelObjectives>();
         objectives.Objectives = new GameObject[8];
-        for (var i = 0; i < 8; i++) {
+        for (var i = 0; i < 8; i++)
+        {
             var widget = Obj<EditorBoardObjective>(((BoardObjectiveType)i).ToString(), objectives.gameObject);
             widget.gameObject.AddComponent<tk2dSprite>();
             widget.ObjectiveType = (BoardObjectiveType)i;
@@ -69,7 +74,8 @@ public static class EditorScene {
     }
 
     /// <summary>A button wired to show its dialog.</summary>
-    static void Opens(string name, GameObject parent, GameObject dialog, float x) {
+    static void Opens(string name, GameObject parent, GameObject dialog, float x)
+    {
         Obj<tk2dUIItem>(name, parent, x, 250).OnClick += () => GameUtils.ShowDialog(dialog);
     }
 }

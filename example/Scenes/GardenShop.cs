@@ -11,19 +11,23 @@ using TMPro;
 using UnityEngine;
 using static SceneKit;
 
-public static class GardenShop {
+public static class GardenShop
+{
     static GameObject hovered;
 
-    public static void Register() {
+    public static void Register()
+    {
         Host.Commands["tap"] = Tap;
         Host.Commands["drag"] = Drag;
-        foreach (var shape in new[] {"upleft", "downleft", "upright", "downright", "cross", "cross1", "cross2", "cross3", "cross4", "fence01", "fence02"}) {
+        foreach (var shape in new[] { "upleft", "downleft", "upright", "downright", "cross", "cross1", "cross2", "cross3", "cross4", "fence01", "fence02" })
+        {
             string name = shape.StartsWith("fence") ? "prefab_" + shape : shape.StartsWith("cross") ? "prefab_fence" + shape : "prefab_fence_" + shape;
             Engine.RegisterPrefab("Prefabs/Garden/Fence/" + name, () => FencePiece(shape, name));
         }
     }
 
-    static GameObject FencePiece(string shape, string name) {
+    static GameObject FencePiece(string shape, string name)
+    {
         var go = Obj(name);
         go.AddComponent<CTileSnap>();
         go.AddComponent<Fence>().FenceName = shape;
@@ -35,7 +39,8 @@ public static class GardenShop {
         return go;
     }
 
-    public static void Build() {
+    public static void Build()
+    {
         var ui = UnityEngine.Object.FindObjectOfType<UIScript>();
         var plants = UnityEngine.Object.FindObjectOfType<GardenPlants>();
         var iso = UnityEngine.Object.FindObjectOfType<IsoManager>();
@@ -79,15 +84,17 @@ public static class GardenShop {
     }
 
     /// <summary>The store: close and back buttons, three tabs, each a scroll area over a card group.</summary>
-    static void Store(UIScript ui, GardenPlants plants) {
+    static void Store(UIScript ui, GardenPlants plants)
+    {
         var store = Obj<interfaceGardenPlants>("dialogStore", ui.gameObject);
         var go = store.gameObject;
         store.btClose = Button("btClose", go, go, "Close");
         Button("btBack", go, go, "Back");
         var tabs = Obj<tk2dUIToggleButtonGroup>("Tabs", go);
         var toggles = new tk2dUIToggleButton[3];
-        string[] names = {"GardenPlants", "ManMade", "Halloween"};
-        for (int i = 0; i < 3; i++) {
+        string[] names = { "GardenPlants", "ManMade", "Halloween" };
+        for (int i = 0; i < 3; i++)
+        {
             var scroll = Obj<tk2dUIScrollableArea>("Scroll" + names[i], go);
             scroll.scrollAxes = tk2dUIScrollableArea.Axes.XAxis;
             scroll.VisibleAreaLength = 840;
@@ -108,7 +115,8 @@ public static class GardenShop {
     }
 
     /// <summary>A card's front (sprite, title, price, XP, owned count, lock label, info button) and back.</summary>
-    static void Card(BuyPlantCard card) {
+    static void Card(BuyPlantCard card)
+    {
         var go = card.gameObject;
         var item = go.GetComponent<tk2dUIItem>() ?? go.AddComponent<tk2dUIItem>();
         item.sendMessageTarget = go;
@@ -146,7 +154,8 @@ public static class GardenShop {
     }
 
     /// <summary>The pathway toolbar: back, and the delete and pathway toggles in one group, with their labels.</summary>
-    static void Toolbar(UIScript ui) {
+    static void Toolbar(UIScript ui)
+    {
         var bar = Obj<interfacePathWay>("interfacePathway", ui.gameObject);
         var go = bar.gameObject;
         ui.interfacePathway = go.AddComponent<GardenInterface>();
@@ -162,33 +171,37 @@ public static class GardenShop {
         bar.labelRight = Label("labelRight", go);
         bar.labelPathWayCoin = Label("labelPathWayCoin", go);
         bar.labelPathWayXP = Label("labelPathWayXP", go);
-        group.AddNewToggleButtons(new[] {bar.btDelete, bar.btPathWay});
+        group.AddNewToggleButtons(new[] { bar.btDelete, bar.btPathWay });
         go.SetActive(false);
     }
 
-    static tk2dUIToggleButton Toggle(string name, GameObject parent, string message) {
+    static tk2dUIToggleButton Toggle(string name, GameObject parent, string message)
+    {
         return Button(name, parent, parent, message).gameObject.AddComponent<tk2dUIToggleButton>();
     }
 
     // The commands.
 
-    static void Tap(Host host, string[] w) {
+    static void Tap(Host host, string[] w)
+    {
         var pick = Pick(Host.Find(w[1]));
         Vector2 screen = Hover(pick.transform.position);
-        EasyTouch.RaiseSimpleTap(new Gesture {pickObject = pick, position = screen, startPosition = screen});
+        EasyTouch.RaiseSimpleTap(new Gesture { pickObject = pick, position = screen, startPosition = screen });
     }
 
     /// <summary>The finger goes from the object to the cell one tile at a time, a drag event each, a frame between.</summary>
-    static void Drag(Host host, string[] w) {
+    static void Drag(Host host, string[] w)
+    {
         var pick = Pick(Host.Find(w[1]));
         var target = new Vector2(int.Parse(w[2]), int.Parse(w[3]));
         if (CTile.getCTile(target) == null) throw new ArgumentException("no tile at " + w[2] + "," + w[3]);
         Vector2 from = Screen(pick.transform.position);
         var cell = Under(from).GridPosition;
-        var gesture = new Gesture {pickObject = pick, startPosition = from, position = from};
+        var gesture = new Gesture { pickObject = pick, startPosition = from, position = from };
         EasyTouch.RaiseDragStart(gesture);
         float steps = Mathf.Max(Mathf.Abs(target.x - cell.x), Mathf.Abs(target.y - cell.y));
-        for (int i = 1; i <= steps; i++) {
+        for (int i = 1; i <= steps; i++)
+        {
             var tile = CTile.getCTile(new Vector2(Mathf.Round(cell.x + (target.x - cell.x) * i / steps), Mathf.Round(cell.y + (target.y - cell.y) * i / steps)));
             if (tile == null) continue;
             Vector2 to = Hover(tile.transform.position);
@@ -202,20 +215,24 @@ public static class GardenShop {
     }
 
     /// <summary>What a touch on the object hits: a placed object's first footprint piece, else the object.</summary>
-    static GameObject Pick(GameObject go) {
+    static GameObject Pick(GameObject go)
+    {
         var grid = go.transform.Find("03Grid");
         return grid != null && grid.childCount > 0 ? grid.GetChild(0).gameObject : go;
     }
 
-    static Vector3 Screen(Vector3 world) {
+    static Vector3 Screen(Vector3 world)
+    {
         return IsoManager.instance.isoCamera.GetComponent<Camera>().WorldToScreenPoint(world);
     }
 
     /// <summary>The tile nearest the screen point.</summary>
-    static CTile Under(Vector2 screen) {
+    static CTile Under(Vector2 screen)
+    {
         CTile under = null;
         float nearest = float.MaxValue;
-        foreach (var tile in CTile.CTileList) {
+        foreach (var tile in CTile.CTileList)
+        {
             float d = Vector2.Distance(Screen(tile.transform.position), screen);
             if (d < nearest) { nearest = d; under = tile; }
         }
@@ -223,7 +240,8 @@ public static class GardenShop {
     }
 
     /// <summary>Puts the mouse over the point: the tile under it gets OnMouseOver, the one left OnMouseExit.</summary>
-    static Vector3 Hover(Vector3 world) {
+    static Vector3 Hover(Vector3 world)
+    {
         var screen = Screen(world);
         Input.SetMousePosition(screen);
         var tile = Under(screen).gameObject;

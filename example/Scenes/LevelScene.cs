@@ -14,11 +14,14 @@ using TMPro;
 using UnityEngine;
 using static SceneKit;
 
-public static class LevelScene {
-    public static void Register() {
+public static class LevelScene
+{
+    public static void Register()
+    {
         Engine.RegisterScene("level", Build);
         Engine.RegisterPrefab("Prefabs/LevelObjective", LevelObjectivePrefab);
-        Host.Commands["spawn"] = (h, w) => {
+        Host.Commands["spawn"] = (h, w) =>
+        {
             Transform item = PoolManager.Pools["BoardItems"].Spawn(w[1], w.Length > 2 ? (Vector3)Host.Convert(w[2], typeof(Vector3), null) : Vector3.zero, Quaternion.identity);
             // A particle system plays as it appears, as Unity's play on awake does.
             foreach (var particle in item.GetComponentsInChildren<ParticleSystem>(true)) particle.Play();
@@ -27,8 +30,10 @@ public static class LevelScene {
         Host.Commands["invoke"] = (h, w) => Invoke(Host.Find(w[1]), w[2], w.Skip(3).ToArray());
     }
 
-    static void Invoke(GameObject target, string method, string[] args) {
-        foreach (Component c in target.GetComponents<Component>()) {
+    static void Invoke(GameObject target, string method, string[] args)
+    {
+        foreach (Component c in target.GetComponents<Component>())
+        {
             MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
             if (m == null) continue;
             object result = m.Invoke(c, m.GetParameters().Select((p, i) => Host.Convert(args[i], p.ParameterType, target)).ToArray());
@@ -38,7 +43,8 @@ public static class LevelScene {
         throw new ArgumentException("no method " + method + " on " + target.name);
     }
 
-    static void Build() {
+    static void Build()
+    {
         var level = Obj<Level>("Level");
         level.btBackToEditor = Button("btBackToEditor", level.gameObject, level.gameObject, "BackToEditor", -450, 300).gameObject;
         BuildBoardPool();
@@ -48,7 +54,8 @@ public static class LevelScene {
     }
 
     /// <summary>The Board with its camera and the pulsing mark of the selected token.</summary>
-    public static Board BuildBoard() {
+    public static Board BuildBoard()
+    {
         var board = Obj<Board>("Board");
         board.BoardCamera = Obj<Camera>("BoardCamera", board.gameObject);
         Sprite("Selecionado", board.gameObject, "token_selected").gameObject.AddComponent<TokenSelecionadoEffect>();
@@ -56,20 +63,23 @@ public static class LevelScene {
     }
 
     /// <summary>The pool "BoardItems": tabs, tokens and the board's effects.</summary>
-    public static SpawnPool BuildBoardPool() {
+    public static SpawnPool BuildBoardPool()
+    {
         var pool = Obj<SpawnPool>("BoardItems");
-        foreach (var prefab in new Func<GameObject>[] {TabPrefab, TokenPrefab, CoinBonusPrefab, CoinBonusLevelCompletedPrefab, GemPrefab, WeedPrefab, SpecialTokenPrefab, MatchPrefab})
+        foreach (var prefab in new Func<GameObject>[] { TabPrefab, TokenPrefab, CoinBonusPrefab, CoinBonusLevelCompletedPrefab, GemPrefab, WeedPrefab, SpecialTokenPrefab, MatchPrefab })
             pool.AddPrefab(Engine.BuildAsset(prefab));
         return pool;
     }
 
-    static GameObject TabPrefab() {
+    static GameObject TabPrefab()
+    {
         var tab = Obj<BoardTab>("Tab");
         tab.gameObject.AddComponent<tk2dSprite>();
         return tab.gameObject;
     }
 
-    static GameObject TokenPrefab() {
+    static GameObject TokenPrefab()
+    {
         var token = Obj<Token>("Token");
         token.FadeInOutEffect = token.gameObject.AddComponent<SpriteFadeInOut>();
         token.FadeInOutEffect._sprite = token.gameObject.AddComponent<tk2dSprite>();
@@ -78,46 +88,53 @@ public static class LevelScene {
         return token.gameObject;
     }
 
-    static GameObject CoinBonusPrefab() {
+    static GameObject CoinBonusPrefab()
+    {
         var coin = Obj<CoinBonus>("CoinBonus");
         Sprite("coin", coin.gameObject, "coin_single");
         coin.label = Label("label", coin.gameObject, "", 30);
         return coin.gameObject;
     }
 
-    static GameObject CoinBonusLevelCompletedPrefab() {
+    static GameObject CoinBonusLevelCompletedPrefab()
+    {
         var coin = Obj<CoinBonusLevelCompleted>("CoinBonusLevelCompleted");
         coin.Sprite = Sprite("Sprite", coin.gameObject, "coin_single");
         coin.label = Label("label", coin.gameObject, "", 30);
         return coin.gameObject;
     }
 
-    static GameObject GemPrefab() {
+    static GameObject GemPrefab()
+    {
         var gem = Sprite("prefab_gem", null, "gem");
         gem.gameObject.AddComponent<GemToInterface>();
         return gem.gameObject;
     }
 
-    static GameObject WeedPrefab() {
+    static GameObject WeedPrefab()
+    {
         var weed = Sprite("WeedCreate", null, "weed01");
         weed.gameObject.AddComponent<tk2dSpriteAnimator>().DefaultClip.name = "weed";
         weed.gameObject.AddComponent<WeedCreate>();
         return weed.gameObject;
     }
 
-    static GameObject SpecialTokenPrefab() {
+    static GameObject SpecialTokenPrefab()
+    {
         var token = Sprite("SpecialToken", null, "token_special_1");
         token.gameObject.AddComponent<SpecialTokenFound>();
         return token.gameObject;
     }
 
-    static GameObject MatchPrefab() {
+    static GameObject MatchPrefab()
+    {
         var match = Obj<ParticleSystem>("TokenMatch");
         match.gameObject.AddComponent<TokenMatchScript>();
         return match.gameObject;
     }
 
-    static GameObject LevelObjectivePrefab() {
+    static GameObject LevelObjectivePrefab()
+    {
         var objective = Obj<LevelObjective>("LevelObjective");
         objective.ObjectiveSprite = Sprite("ObjectiveSprite", objective.gameObject, "");
         objective.label = Label("label", objective.gameObject, "", 30);
@@ -125,7 +142,8 @@ public static class LevelScene {
         return objective.gameObject;
     }
 
-    static LevelInterface BuildInterface(GameObject level) {
+    static LevelInterface BuildInterface(GameObject level)
+    {
         var ui = Obj<LevelInterface>("LevelInterface");
         var go = ui.gameObject;
         ui.CameraInterface = Obj<Camera>("CameraInterface", go).gameObject.AddComponent<tk2dCamera>();
@@ -174,7 +192,8 @@ public static class LevelScene {
     }
 
     /// <summary>The results dialog: its labels, four objective rows, the XP badges and Continue.</summary>
-    static GameObject BuildResults(GameObject parent, GameObject level) {
+    static GameObject BuildResults(GameObject parent, GameObject level)
+    {
         var form = Obj<formLevelCompleted>("formLevelCompleted", parent);
         var go = form.gameObject;
         form.labelTitle = Label("labelTitle", go, "", 0, 200);
@@ -190,7 +209,8 @@ public static class LevelScene {
         form.Leaves2 = Inactive(Obj("Leaves2", go));
         form.ParticleSystem = Inactive(Obj("ParticleSystem", go)).AddComponent<ParticleSystem>();
         form.Objectives = new ObjectiveCompleted[4];
-        for (int i = 0; i < 4; i++) {
+        for (int i = 0; i < 4; i++)
+        {
             var row = form.Objectives[i] = Obj<ObjectiveCompleted>("Objective" + (i + 1), go, -100, 20 - 45 * i);
             row.spriteObjective = Sprite("spriteObjective", row.gameObject, "");
             row.labelQtde = Label("labelQtde", row.gameObject, "", 40);
@@ -199,7 +219,8 @@ public static class LevelScene {
         return Inactive(go);
     }
 
-    static void BuildHelp(GameObject parent) {
+    static void BuildHelp(GameObject parent)
+    {
         var help = Obj<formHelp>("formHelp", parent);
         help.labelHelp = Label("labelHelp", help.gameObject, "");
         help.ArrowTaskBar = StartScenes.Fade("ArrowTaskBar", help.gameObject);
@@ -211,7 +232,8 @@ public static class LevelScene {
         Inactive(help.gameObject);
     }
 
-    static void BuildTutorial(LevelInterface ui) {
+    static void BuildTutorial(LevelInterface ui)
+    {
         var tutorial = Obj<LevelTutorial>("LevelTutorial");
         var go = tutorial.gameObject;
         tutorial.formTutorial = Obj("formTutorial", go);
@@ -228,19 +250,22 @@ public static class LevelScene {
         Inactive(arrow.gameObject);
     }
 
-    static tk2dSprite Sprite(string name, GameObject parent, string sprite, float x = 0, float y = 0) {
+    static tk2dSprite Sprite(string name, GameObject parent, string sprite, float x = 0, float y = 0)
+    {
         var s = Obj<tk2dSprite>(name, parent, x, y);
         s.SetSprite(sprite);
         return s;
     }
 
-    static LabelIncreasing Counter(string name, GameObject parent) {
+    static LabelIncreasing Counter(string name, GameObject parent)
+    {
         var counter = Obj<LabelIncreasing>(name, parent, 30);
         counter.label = counter.gameObject.AddComponent<TextMeshPro>();
         return counter;
     }
 
-    static tk2dUIToggleButton Toggle(string name, GameObject parent, GameObject target, string message, float x, float y) {
+    static tk2dUIToggleButton Toggle(string name, GameObject parent, GameObject target, string message, float x, float y)
+    {
         var toggle = Obj<tk2dUIItem>(name, parent, x, y).gameObject.AddComponent<tk2dUIToggleButton>();
         toggle.sendMessageTarget = target;
         toggle.SendMessageOnToggleMethodName = message;

@@ -9,19 +9,23 @@ using UnityEngine;
 using TMPro;
 using static SceneKit;
 
-public static class MainDialogs {
-    public static void Register() {
+public static class MainDialogs
+{
+    public static void Register()
+    {
         // slide PATH VALUE: the slider's thumb dragged to the value (0..1).
         Host.Commands["slide"] = (host, w) => Host.Find(w[1]).GetComponent<tk2dUIScrollbar>().Value = float.Parse(w[2], CultureInfo.InvariantCulture);
         Engine.RegisterPrefab("Prefabs/formOptions", Options);
         Engine.RegisterPrefab("Prefabs/formGameMode", GameMode);
-        Engine.RegisterPrefab("Prefabs/formQuitGame", () => {
+        Engine.RegisterPrefab("Prefabs/formQuitGame", () =>
+        {
             var go = Obj<formQuitGame>("formQuitGame").gameObject;
             Button("btYes", go, go, "QuitGame");
             Button("btNo", go, go, "CloseQuitGame");
             return Inactive(go);
         });
-        Engine.RegisterPrefab("Prefabs/formExtras", () => {
+        Engine.RegisterPrefab("Prefabs/formExtras", () =>
+        {
             var extras = Obj<formExtras>("formExtras");
             var go = extras.gameObject;
             Button("btPrivacy", go, go, "Privacy");
@@ -35,12 +39,14 @@ public static class MainDialogs {
     }
 
     /// <summary>A button that can be switched off.</summary>
-    public static tk2dUIHoverDisabledItem Switch(string name, GameObject parent, GameObject target, string method) {
+    public static tk2dUIHoverDisabledItem Switch(string name, GameObject parent, GameObject target, string method)
+    {
         return Button(name, parent, target, method).gameObject.AddComponent<tk2dUIHoverDisabledItem>();
     }
 
     /// <summary>A toggle button or check box with its item, its on and off looks, and a wired message when named.</summary>
-    public static T Toggle<T>(string name, GameObject parent, GameObject target = null, string method = null) where T : tk2dUIToggleButton {
+    public static T Toggle<T>(string name, GameObject parent, GameObject target = null, string method = null) where T : tk2dUIToggleButton
+    {
         var toggle = Button(name, parent, target, method).gameObject.AddComponent<T>();
         toggle.onStateGO = Obj("on", toggle.gameObject);
         toggle.offStateGO = Obj("off", toggle.gameObject);
@@ -48,13 +54,15 @@ public static class MainDialogs {
     }
 
     /// <summary>Enter and Escape press these buttons while the dialog is the newest.</summary>
-    public static void Keys(GameObject dialog, tk2dUIHoverDisabledItem ok, tk2dUIHoverDisabledItem cancel) {
+    public static void Keys(GameObject dialog, tk2dUIHoverDisabledItem ok, tk2dUIHoverDisabledItem cancel)
+    {
         var keys = dialog.AddComponent<UISaveOriginalPosition>();
         keys.ReturnButton = ok;
         keys.CancelButton = cancel;
     }
 
-    static GameObject Options() {
+    static GameObject Options()
+    {
         var o = Obj<interfaceOptions>("formOptions");
         var go = o.gameObject;
         o.MusicVolume = Obj<tk2dUIScrollbar>("MusicVolume", go);
@@ -71,26 +79,28 @@ public static class MainDialogs {
         o.btLanguage = Button("btLanguage", go, go, "Language").gameObject;
         o.Flag = Obj<SpriteRenderer>("Flag", o.btLanguage);
         o.FlagText = Obj<TextMeshPro>("FlagText", o.btLanguage);
-        foreach (string flag in new[] {"english", "french", "german", "portuguese", "italian", "dutch"}) {
+        foreach (string flag in new[] { "english", "french", "german", "portuguese", "italian", "dutch" })
+        {
             var sprite = Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero);
             sprite.name = "flag_" + flag;
             o.FlagSprites.Add(sprite);
         }
         o.PanelLanguage = Inactive(Obj("PanelLanguage", go));
         o.GroupLanguage = Obj<tk2dUIToggleButtonGroup>("GroupLanguage", o.PanelLanguage);
-        o.GroupLanguage.AddNewToggleButtons(new[] {"English", "French", "German", "Dutch", "Portuguese", "Italian", "Spanish"}
+        o.GroupLanguage.AddNewToggleButtons(new[] { "English", "French", "German", "Dutch", "Portuguese", "Italian", "Spanish" }
             .Select(l => Toggle<tk2dUIToggleButton>(l, o.GroupLanguage.gameObject, go, l)).ToArray());
         Button("btLanguageOk", o.PanelLanguage, go, "LanguageOk");
         return Inactive(go);
     }
 
-    static GameObject GameMode() {
+    static GameObject GameMode()
+    {
         var mode = Obj<formGameMode>("formGameMode");
         var go = mode.gameObject;
         var group = mode.GameModeGroup = Obj<tk2dUIToggleButtonGroup>("GameModeGroup", go);
         group.sendMessageTarget = go;
         group.SendMessageOnChangeMethodName = "GameModeChange";
-        group.AddNewToggleButtons(new[] {"Untimed", "Timed", "PieceOfCake"}
+        group.AddNewToggleButtons(new[] { "Untimed", "Timed", "PieceOfCake" }
             .Select(m => Toggle<tk2dUIToggleButton>(m, group.gameObject)).ToArray());
         mode.btCancel = Switch("btCancel", go, go, "Cancel");
         Keys(go, Switch("btOk", go, go, "Ok"), mode.btCancel);

@@ -8,8 +8,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using static SceneKit;
 
-public static class MainExtras {
-    public static void Build(GameObject main) {
+public static class MainExtras
+{
+    public static void Build(GameObject main)
+    {
         var m = main.GetComponent<Main>();
         m.Config.iOSAppIDFree = "100000001";
         m.Config.iOSAppIDFull = "100000002";
@@ -20,9 +22,11 @@ public static class MainExtras {
     }
 
     /// <summary>The frame that slides in with an ad; its buttons open the remove-ads dialog or close it.</summary>
-    public static frameRemoveAds BuildFrameRemoveAds(GameObject parent) {
+    public static frameRemoveAds BuildFrameRemoveAds(GameObject parent)
+    {
         var frame = Obj<frameRemoveAds>("frameRemoveAds", parent);
-        foreach (string message in new[] {"RemoveAds", "Close"}) {
+        foreach (string message in new[] { "RemoveAds", "Close" })
+        {
             var button = Obj<tk2dUIItem>("bt" + message, frame.gameObject);
             button.sendMessageTarget = frame.gameObject;
             button.SendMessageOnClickMethodName = message;
@@ -31,8 +35,10 @@ public static class MainExtras {
         return frame;
     }
 
-    public static void Register() {
-        Engine.RegisterPrefab("Prefabs/formRemoveAds", () => {
+    public static void Register()
+    {
+        Engine.RegisterPrefab("Prefabs/formRemoveAds", () =>
+        {
             var go = Obj("formRemoveAds");
             go.AddComponent<RectTransform>();
             go.AddComponent<CanvasGroup>();

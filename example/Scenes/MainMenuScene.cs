@@ -8,13 +8,17 @@ using UnityEngine;
 using static SceneKit;
 using static MainDialogs;
 
-public static class MainMenuScene {
-    public static void Register() {
+public static class MainMenuScene
+{
+    public static void Register()
+    {
         Engine.RegisterScene("mainmenu", Build);
     }
 
-    static void Build() {
-        if (MainMenuBackground.instance == null) {
+    static void Build()
+    {
+        if (MainMenuBackground.instance == null)
+        {
             var background = Obj<MainMenuBackground>("MainMenuBackground");
             background.Bat = Obj("Bat", background.gameObject);
             background.BatAnim = Inactive(Obj("BatAnim", background.gameObject));
@@ -64,7 +68,8 @@ public static class MainMenuScene {
         more.AndroidAmazonLink = site + "shop7";
     }
 
-    static formError ErrorDialog(GameObject menu) {
+    static formError ErrorDialog(GameObject menu)
+    {
         var error = Obj<formError>("formError", menu);
         var go = error.gameObject;
         error.message = Obj<TextMeshPro>("message", go);
@@ -73,7 +78,8 @@ public static class MainMenuScene {
         return error;
     }
 
-    static GameObject CreatePlayer(GameObject menu) {
+    static GameObject CreatePlayer(GameObject menu)
+    {
         var create = Obj<interfaceCreatePlayer>("formCreatePlayer", menu);
         var go = create.gameObject;
         create.edName = Obj<TMP_InputField>("edName", go);
@@ -85,11 +91,13 @@ public static class MainMenuScene {
         return Inactive(go);
     }
 
-    static GameObject Players(GameObject menu) {
+    static GameObject Players(GameObject menu)
+    {
         var players = Obj<MainMenu_Players>("formPlayers", menu);
         var go = players.gameObject;
         var slots = new tk2dUIToggleButton[4];
-        for (int i = 0; i < 4; i++) {
+        for (int i = 0; i < 4; i++)
+        {
             slots[i] = Toggle<tk2dUIToggleButton>("Player" + (i + 1), go);
             slots[i].gameObject.AddComponent<TextMeshPro>();
             slots[i].gameObject.AddComponent<MeshRenderer>();

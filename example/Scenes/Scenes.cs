@@ -1,8 +1,10 @@
 /*
  * Registers every scene and prefab the host can build. Each scene's builder lives in its own file.
  */
-public static class Scenes {
-    public static void RegisterAll() {
+public static class Scenes
+{
+    public static void RegisterAll()
+    {
         StartScenes.Register();
         MainMenuScene.Register();
         GardenScene.Register();

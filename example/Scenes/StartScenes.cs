@@ -7,8 +7,10 @@ using TMPro;
 using UnityEngine;
 using static SceneKit;
 
-public static class StartScenes {
-    public static void Register() {
+public static class StartScenes
+{
+    public static void Register()
+    {
         Engine.RegisterScene("loading", BuildLoading);
         Engine.RegisterScene("loadingscreen", () => Obj<LoadingScreenEmpty>("LoadingScreenEmpty"));
         MainDialogs.Register();
@@ -16,7 +18,8 @@ public static class StartScenes {
     }
 
     /// <summary>The persistent Main: settings from the start command, its Canvas and the Loading overlay.</summary>
-    public static void BuildMain() {
+    public static void BuildMain()
+    {
         var go = Obj("Main");
         var main = go.AddComponent<Main>();
         main.Config.Publisher = Host.Publisher;
@@ -36,14 +39,16 @@ public static class StartScenes {
     }
 
     /// <summary>A sprite that fades in and out.</summary>
-    public static SpriteFadeInOut Fade(string name, GameObject parent) {
+    public static SpriteFadeInOut Fade(string name, GameObject parent)
+    {
         var sprite = Obj<tk2dSprite>(name, parent);
         var fade = sprite.gameObject.AddComponent<SpriteFadeInOut>();
         fade._sprite = sprite;
         return fade;
     }
 
-    static void BuildLoading() {
+    static void BuildLoading()
+    {
         if (Main.main == null) BuildMain();
 
         var screen = Obj<LoadingScreen>("LoadingScreen");

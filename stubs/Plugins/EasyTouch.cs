@@ -35,8 +35,10 @@ public class EasyTouch : MonoBehaviour
     public static event Action<Gesture> On_PinchIn;
     public static event Action<Gesture> On_PinchOut;
 
-    static EasyTouch() {
-        Engine.OnReset += () => {
+    static EasyTouch()
+    {
+        Engine.OnReset += () =>
+        {
             instance = null;
             pickableLayers = ~0;
             On_SimpleTap = null;
@@ -50,16 +52,19 @@ public class EasyTouch : MonoBehaviour
         };
     }
 
-    private void Awake() {
+    private void Awake()
+    {
         instance = this;
     }
 
-    private void OnDestroy() {
+    private void OnDestroy()
+    {
         if (instance == this) instance = null;
     }
 
     /// The layers whose objects touches can pick.
-    public static void SetPickableLayer(LayerMask mask) {
+    public static void SetPickableLayer(LayerMask mask)
+    {
         pickableLayers = mask;
     }
 
@@ -80,10 +85,14 @@ public class EasyTouch : MonoBehaviour
     public static void RaisePinchOut(Gesture gesture) { Raise(On_PinchOut, "On_PinchOut", gesture); }
 
     /// An exception in a handler is reported as the engine reports script exceptions.
-    private static void Raise(Action<Gesture> handlers, string message, Gesture gesture) {
-        try {
+    private static void Raise(Action<Gesture> handlers, string message, Gesture gesture)
+    {
+        try
+        {
             if (handlers != null) handlers(gesture);
-        } catch (Exception e) {
+        }
+        catch (Exception e)
+        {
             Engine.ReportException(e);
         }
         if (instance != null && instance.useBroadcastMessage && instance.receiverObject != null)

@@ -10,12 +10,14 @@ namespace GridFramework.Grids
         [SerializeField] private Vector3 spacing = new Vector3(1f, 1f, 1f);
 
         /// The size of one cell along each axis.
-        public Vector3 Spacing {
+        public Vector3 Spacing
+        {
             get { return spacing; }
             set { spacing = value; }
         }
 
-        public Vector3 GridToWorld(Vector3 gridPoint) {
+        public Vector3 GridToWorld(Vector3 gridPoint)
+        {
             var local = new Vector3(gridPoint.x * spacing.x, gridPoint.y * spacing.y, gridPoint.z * spacing.z);
             return transform.TransformPoint(local);
         }

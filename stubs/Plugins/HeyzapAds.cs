@@ -4,15 +4,18 @@ using System;
 
 public static class HeyzapAdsControl
 {
-    public static void StartAds() {
+    public static void StartAds()
+    {
         Console.WriteLine("Ad: start");
     }
 
-    public static void ShowAds() {
+    public static void ShowAds()
+    {
         Console.WriteLine("Ad: interstitial");
     }
 
-    public static void ShowInventivizedAds() {
+    public static void ShowInventivizedAds()
+    {
         Console.WriteLine("Ad: rewarded video");
     }
 }

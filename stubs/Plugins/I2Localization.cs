@@ -19,8 +19,10 @@ namespace I2.Loc
         private static Dictionary<string, string[]> terms;
         private static string currentLanguage = DefaultLanguage;
 
-        static LocalizationManager() {
-            Engine.OnReset += () => {
+        static LocalizationManager()
+        {
+            Engine.OnReset += () =>
+            {
                 languages = null;
                 terms = null;
                 currentLanguage = DefaultLanguage;
@@ -28,9 +30,11 @@ namespace I2.Loc
         }
 
         /// The language texts come in. Setting an empty name is ignored.
-        public static string CurrentLanguage {
+        public static string CurrentLanguage
+        {
             get { return currentLanguage; }
-            set {
+            set
+            {
                 if (string.IsNullOrEmpty(value)) return;
                 EnsureLoaded();
                 int column = languages.FindIndex(l => string.Equals(l, value, StringComparison.OrdinalIgnoreCase));
@@ -40,7 +44,8 @@ namespace I2.Loc
 
         public static string GetTranslation(string Term, bool FixForRTL = true, int maxLineLengthForRTL = 0,
                 bool ignoreRTLnumbers = true, bool applyParameters = false, GameObject localParametersRoot = null,
-                string overrideLanguage = null) {
+                string overrideLanguage = null)
+        {
             EnsureLoaded();
             if (Term == null) return null;
             string[] texts;
@@ -53,17 +58,20 @@ namespace I2.Loc
 
         public static string GetTermTranslation(string Term, bool FixForRTL = true, int maxLineLengthForRTL = 0,
                 bool ignoreRTLnumbers = true, bool applyParameters = false, GameObject localParametersRoot = null,
-                string overrideLanguage = null) {
+                string overrideLanguage = null)
+        {
             return GetTranslation(Term, FixForRTL, maxLineLengthForRTL, ignoreRTLnumbers, applyParameters,
                 localParametersRoot, overrideLanguage);
         }
 
-        private static void EnsureLoaded() {
+        private static void EnsureLoaded()
+        {
             if (terms != null) return;
             languages = new List<string>();
             terms = new Dictionary<string, string[]>();
             var asset = Resources.Load<TextAsset>("I2Languages");
-            if (asset == null) {
+            if (asset == null)
+            {
                 Debug.LogError("I2 Localization: no I2Languages terms file in Resources");
                 return;
             }
@@ -71,7 +79,8 @@ namespace I2.Loc
             if (lines.Length == 0) return;
             string[] header = lines[0].TrimStart('\uFEFF').Split('\t');
             for (int i = 1; i < header.Length; i++) languages.Add(header[i].Trim());
-            for (int n = 1; n < lines.Length; n++) {
+            for (int n = 1; n < lines.Length; n++)
+            {
                 if (lines[n].Length == 0) continue;
                 string[] cells = lines[n].Split('\t');
                 var texts = new string[languages.Count];
@@ -80,12 +89,15 @@ namespace I2.Loc
             }
         }
 
-        private static string Unescape(string cell) {
+        private static string Unescape(string cell)
+        {
             if (cell.IndexOf('\\') < 0) return cell;
             var result = new StringBuilder(cell.Length);
-            for (int i = 0; i < cell.Length; i++) {
+            for (int i = 0; i < cell.Length; i++)
+            {
                 char c = cell[i];
-                if (c == '\\' && i + 1 < cell.Length) {
+                if (c == '\\' && i + 1 < cell.Length)
+                {
                     char next = cell[i + 1];
                     if (next == 'n') { result.Append('\n'); i++; continue; }
                     if (next == 't') { result.Append('\t'); i++; continue; }

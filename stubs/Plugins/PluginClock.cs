@@ -18,31 +18,40 @@ namespace StandinPlugins
 
         private static readonly List<Pending> pending = new List<Pending>();
 
-        static PluginClock() {
+        static PluginClock()
+        {
             Engine.OnFrameUpdate += Tick;
             Engine.OnReset += () => pending.Clear();
         }
 
         /// Runs the call on the first frame at least that many seconds (of Time.deltaTime) from now.
-        public static void After(float seconds, Action call) {
+        public static void After(float seconds, Action call)
+        {
             pending.Add(new Pending { TimeLeft = seconds, Call = call });
         }
 
-        private static void Tick() {
+        private static void Tick()
+        {
             if (pending.Count == 0) return;
             float dt = Time.deltaTime;
             var due = new List<Pending>();
-            foreach (var p in pending.ToArray()) {
+            foreach (var p in pending.ToArray())
+            {
                 p.TimeLeft -= dt;
-                if (p.TimeLeft <= 0.0001f) {
+                if (p.TimeLeft <= 0.0001f)
+                {
                     pending.Remove(p);
                     due.Add(p);
                 }
             }
-            foreach (var p in due) {
-                try {
+            foreach (var p in due)
+            {
+                try
+                {
                     p.Call();
-                } catch (Exception e) {
+                }
+                catch (Exception e)
+                {
                     Engine.ReportException(e);
                 }
             }

@@ -15,7 +15,8 @@ namespace PathologicalGames
     {
         public static readonly SpawnPoolsDict Pools = new SpawnPoolsDict();
 
-        static PoolManager() {
+        static PoolManager()
+        {
             Engine.OnReset += () => Pools.Clear();
         }
     }
@@ -25,31 +26,37 @@ namespace PathologicalGames
     {
         private readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
 
-        public SpawnPool this[string poolName] {
-            get {
+        public SpawnPool this[string poolName]
+        {
+            get
+            {
                 SpawnPool pool;
                 if (TryGetValue(poolName, out pool)) return pool;
                 throw new KeyNotFoundException("PoolManager: no pool named " + poolName);
             }
         }
 
-        public bool TryGetValue(string poolName, out SpawnPool pool) {
+        public bool TryGetValue(string poolName, out SpawnPool pool)
+        {
             if (pools.TryGetValue(poolName, out pool) && pool != null) return true;
             pool = null;
             return false;
         }
 
-        internal void Add(SpawnPool pool) {
+        internal void Add(SpawnPool pool)
+        {
             pools[pool.poolName] = pool;
         }
 
-        internal void Remove(SpawnPool pool) {
+        internal void Remove(SpawnPool pool)
+        {
             SpawnPool registered;
             if (pools.TryGetValue(pool.poolName, out registered) && ReferenceEquals(registered, pool))
                 pools.Remove(pool.poolName);
         }
 
-        internal void Clear() {
+        internal void Clear()
+        {
             pools.Clear();
         }
     }
@@ -65,78 +72,96 @@ namespace PathologicalGames
         private readonly Dictionary<Transform, GameObject> prefabOf = new Dictionary<Transform, GameObject>();
 
         /// Host hook: adds a prefab (an asset or an inactive template object), spawned by its name.
-        public void AddPrefab(GameObject prefab) {
+        public void AddPrefab(GameObject prefab)
+        {
             if (prefab != null && !prefabs.Contains(prefab)) prefabs.Add(prefab);
         }
 
-        private void Awake() {
+        private void Awake()
+        {
             if (string.IsNullOrEmpty(poolName)) poolName = gameObject.name;
             PoolManager.Pools.Add(this);
         }
 
-        private void OnDestroy() {
+        private void OnDestroy()
+        {
             PoolManager.Pools.Remove(this);
         }
 
         /// The instances now out of the pool.
-        public List<Transform> Spawned {
-            get {
+        public List<Transform> Spawned
+        {
+            get
+            {
                 spawned.RemoveAll(t => t == null);
                 return new List<Transform>(spawned);
             }
         }
 
-        public GameObject GetPrefab(string prefabName) {
+        public GameObject GetPrefab(string prefabName)
+        {
             foreach (var prefab in prefabs)
                 if (prefab != null && prefab.name == prefabName) return prefab;
             return null;
         }
 
-        public Transform Spawn(string prefabName) {
+        public Transform Spawn(string prefabName)
+        {
             return Spawn(prefabName, Vector3.zero, Quaternion.identity, null);
         }
 
-        public Transform Spawn(string prefabName, Vector3 pos, Quaternion rot) {
+        public Transform Spawn(string prefabName, Vector3 pos, Quaternion rot)
+        {
             return Spawn(prefabName, pos, rot, null);
         }
 
-        public Transform Spawn(string prefabName, Vector3 pos, Quaternion rot, Transform parent) {
+        public Transform Spawn(string prefabName, Vector3 pos, Quaternion rot, Transform parent)
+        {
             var prefab = GetPrefab(prefabName);
-            if (prefab == null) {
+            if (prefab == null)
+            {
                 Debug.LogError("SpawnPool " + poolName + ": no prefab named " + prefabName);
                 return null;
             }
             return Spawn(prefab, pos, rot, parent);
         }
 
-        public Transform Spawn(Transform prefab) {
+        public Transform Spawn(Transform prefab)
+        {
             return Spawn(prefab.gameObject, Vector3.zero, Quaternion.identity, null);
         }
 
-        public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot) {
+        public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot)
+        {
             return Spawn(prefab.gameObject, pos, rot, null);
         }
 
-        public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot, Transform parent) {
+        public Transform Spawn(Transform prefab, Vector3 pos, Quaternion rot, Transform parent)
+        {
             return Spawn(prefab.gameObject, pos, rot, parent);
         }
 
-        public Transform Spawn(GameObject prefab, Vector3 pos, Quaternion rot, Transform parent) {
+        public Transform Spawn(GameObject prefab, Vector3 pos, Quaternion rot, Transform parent)
+        {
             AddPrefab(prefab);
             List<Transform> free;
-            if (!despawned.TryGetValue(prefab, out free)) {
+            if (!despawned.TryGetValue(prefab, out free))
+            {
                 free = new List<Transform>();
                 despawned[prefab] = free;
             }
             free.RemoveAll(t => t == null);
             Transform instance;
-            if (free.Count > 0) {
+            if (free.Count > 0)
+            {
                 instance = free[0];
                 free.RemoveAt(0);
                 instance.SetParent(parent != null ? parent : transform, true);
                 instance.position = pos;
                 instance.rotation = rot;
-            } else {
+            }
+            else
+            {
                 instance = Instantiate(prefab, pos, rot).transform;
                 instance.SetParent(parent != null ? parent : transform, true);
                 prefabOf[instance] = prefab;
@@ -147,12 +172,15 @@ namespace PathologicalGames
             return instance;
         }
 
-        public bool IsSpawned(Transform instance) {
+        public bool IsSpawned(Transform instance)
+        {
             return instance != null && spawned.Contains(instance);
         }
 
-        public void Despawn(Transform instance) {
-            if (!IsSpawned(instance)) {
+        public void Despawn(Transform instance)
+        {
+            if (!IsSpawned(instance))
+            {
                 Debug.LogError("SpawnPool " + poolName + ": " + (instance == null ? "null" : instance.name) + " was not spawned by this pool");
                 return;
             }
@@ -163,7 +191,8 @@ namespace PathologicalGames
             despawned[prefabOf[instance]].Add(instance);
         }
 
-        private void SendPoolMessage(Transform instance, string methodName) {
+        private void SendPoolMessage(Transform instance, string methodName)
+        {
             instance.gameObject.BroadcastMessage(methodName, this, SendMessageOptions.DontRequireReceiver);
         }
     }

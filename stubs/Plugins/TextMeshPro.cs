@@ -16,43 +16,52 @@ namespace TMPro
         /// How many characters show (TextMesh Pro's default shows them all).
         public int maxVisibleCharacters = 99999;
 
-        public string text {
+        public string text
+        {
             get { return m_text; }
             set { m_text = value ?? ""; }
         }
 
-        public Color color {
+        public Color color
+        {
             get { return m_fontColor; }
             set { m_fontColor = value; }
         }
 
-        public void SetText(string sourceText, float arg0) {
+        public void SetText(string sourceText, float arg0)
+        {
             text = Format(sourceText, arg0);
         }
 
-        public void SetText(string sourceText, float arg0, float arg1) {
+        public void SetText(string sourceText, float arg0, float arg1)
+        {
             text = Format(sourceText, arg0, arg1);
         }
 
         /// Replaces {i} with argument i: "{0}" shows the number as it is (no exponent), "{0:2}" with
         /// two decimals, any other spec ("{0:0.0}") as a .NET number format. Other text is kept.
-        internal static string Format(string format, params float[] args) {
+        internal static string Format(string format, params float[] args)
+        {
             if (format == null) return "";
             var result = new StringBuilder();
             int i = 0;
-            while (i < format.Length) {
+            while (i < format.Length)
+            {
                 char c = format[i];
                 int close = c == '{' ? format.IndexOf('}', i) : -1;
-                if (close > i) {
+                if (close > i)
+                {
                     string inside = format.Substring(i + 1, close - i - 1);
                     string spec = null;
                     int colon = inside.IndexOf(':');
-                    if (colon >= 0) {
+                    if (colon >= 0)
+                    {
                         spec = inside.Substring(colon + 1);
                         inside = inside.Substring(0, colon);
                     }
                     int index;
-                    if (int.TryParse(inside, NumberStyles.None, CultureInfo.InvariantCulture, out index) && index < args.Length) {
+                    if (int.TryParse(inside, NumberStyles.None, CultureInfo.InvariantCulture, out index) && index < args.Length)
+                    {
                         result.Append(FormatNumber(args[index], spec));
                         i = close + 1;
                         continue;
@@ -64,7 +73,8 @@ namespace TMPro
             return result.ToString();
         }
 
-        private static string FormatNumber(float value, string spec) {
+        private static string FormatNumber(float value, string spec)
+        {
             if (string.IsNullOrEmpty(spec)) return value.ToString("0.#####", CultureInfo.InvariantCulture);
             int decimals;
             if (int.TryParse(spec, NumberStyles.None, CultureInfo.InvariantCulture, out decimals))
@@ -93,20 +103,24 @@ namespace TMPro
 
         public bool isFocused { get; private set; }
 
-        public string text {
+        public string text
+        {
             get { return m_Text; }
-            set {
+            set
+            {
                 string v = value ?? "";
                 m_Text = v;
                 if (textComponent != null) textComponent.text = v;
             }
         }
 
-        public void Select() {
+        public void Select()
+        {
             isFocused = true;
         }
 
-        public void ActivateInputField() {
+        public void ActivateInputField()
+        {
             isFocused = true;
         }
     }

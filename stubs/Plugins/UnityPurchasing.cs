@@ -38,15 +38,18 @@ namespace UnityEngine.Purchasing
     {
         private readonly Dictionary<string, string> byStore = new Dictionary<string, string>();
 
-        public void Add(string id, string store) {
+        public void Add(string id, string store)
+        {
             byStore[store] = id;
         }
 
-        public IEnumerator<KeyValuePair<string, string>> GetEnumerator() {
+        public IEnumerator<KeyValuePair<string, string>> GetEnumerator()
+        {
             return byStore.GetEnumerator();
         }
 
-        IEnumerator IEnumerable.GetEnumerator() {
+        IEnumerator IEnumerable.GetEnumerator()
+        {
             return GetEnumerator();
         }
     }
@@ -57,7 +60,8 @@ namespace UnityEngine.Purchasing
 
     public class StandardPurchasingModule : IPurchasingModule
     {
-        public static StandardPurchasingModule Instance() {
+        public static StandardPurchasingModule Instance()
+        {
             return new StandardPurchasingModule();
         }
     }
@@ -89,15 +93,18 @@ namespace UnityEngine.Purchasing
     {
         private readonly List<Product> products;
 
-        internal ProductCollection(List<Product> products) {
+        internal ProductCollection(List<Product> products)
+        {
             this.products = products;
         }
 
-        public Product[] all {
+        public Product[] all
+        {
             get { return products.ToArray(); }
         }
 
-        public Product WithID(string id) {
+        public Product WithID(string id)
+        {
             return products.Find(p => p.definition.id == id);
         }
     }
@@ -106,16 +113,19 @@ namespace UnityEngine.Purchasing
     {
         internal readonly List<ProductDefinition> definitions = new List<ProductDefinition>();
 
-        public static ConfigurationBuilder Instance(IPurchasingModule module) {
+        public static ConfigurationBuilder Instance(IPurchasingModule module)
+        {
             return new ConfigurationBuilder();
         }
 
-        public ConfigurationBuilder AddProduct(string id, ProductType type) {
+        public ConfigurationBuilder AddProduct(string id, ProductType type)
+        {
             definitions.Add(new ProductDefinition { id = id, storeSpecificId = id, type = type });
             return this;
         }
 
-        public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs) {
+        public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
+        {
             return AddProduct(id, type);
         }
     }
@@ -156,7 +166,8 @@ namespace UnityEngine.Purchasing
     public static class UnityPurchasing
     {
         /// Initialises at once: the listener gets OnInitialized with the builder's products.
-        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder) {
+        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+        {
             var store = new StandinStoreController(listener, builder.definitions);
             listener.OnInitialized(store, store);
         }
@@ -171,14 +182,17 @@ namespace UnityEngine.Purchasing
         private readonly IStoreListener listener;
         private readonly ProductCollection collection;
 
-        internal StandinStoreController(IStoreListener listener, List<ProductDefinition> definitions) {
+        internal StandinStoreController(IStoreListener listener, List<ProductDefinition> definitions)
+        {
             this.listener = listener;
             var products = new List<Product>();
             foreach (var definition in definitions)
-                products.Add(new Product {
+                products.Add(new Product
+                {
                     definition = definition,
                     availableToPurchase = true,
-                    metadata = new ProductMetadata {
+                    metadata = new ProductMetadata
+                    {
                         localizedTitle = definition.id,
                         localizedDescription = "",
                         localizedPriceString = "",
@@ -188,31 +202,38 @@ namespace UnityEngine.Purchasing
             collection = new ProductCollection(products);
         }
 
-        public ProductCollection products {
+        public ProductCollection products
+        {
             get { return collection; }
         }
 
-        public void InitiatePurchase(string productId) {
-            var product = collection.WithID(productId) ?? new Product {
+        public void InitiatePurchase(string productId)
+        {
+            var product = collection.WithID(productId) ?? new Product
+            {
                 definition = new ProductDefinition { id = productId, storeSpecificId = productId },
                 metadata = new ProductMetadata()
             };
             InitiatePurchase(product);
         }
 
-        public void InitiatePurchase(Product product) {
+        public void InitiatePurchase(Product product)
+        {
             bool known = collection.WithID(product.definition.id) != null;
-            PluginClock.After(AnswerDelay, () => {
+            PluginClock.After(AnswerDelay, () =>
+            {
                 listener.OnPurchaseFailed(product, known
                     ? PurchaseFailureReason.PurchasingUnavailable : PurchaseFailureReason.ProductUnavailable);
             });
         }
 
-        public T GetExtension<T>() where T : IStoreExtension {
+        public T GetExtension<T>() where T : IStoreExtension
+        {
             return this is T extension ? extension : default(T);
         }
 
-        public void RestoreTransactions(Action<bool> callback) {
+        public void RestoreTransactions(Action<bool> callback)
+        {
             PluginClock.After(AnswerDelay, () => callback(false));
         }
     }

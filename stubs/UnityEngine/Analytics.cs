@@ -11,11 +11,13 @@ namespace UnityEngine.Analytics
     {
 
         /// <summary>Prints "Analytics: name {k=v,...}".</summary>
-        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) {
+        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
+        {
             var sb = new StringBuilder("Analytics: ").Append(customEventName).Append(" {");
             bool first = true;
             if (eventData != null)
-                foreach (var kv in eventData) {
+                foreach (var kv in eventData)
+                {
                     if (!first) sb.Append(',');
                     first = false;
                     sb.Append(kv.Key).Append('=').Append(kv.Value is System.IFormattable ? ((System.IFormattable)kv.Value).ToString(null, CultureInfo.InvariantCulture) : kv.Value);

@@ -5,11 +5,13 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform {
+    public enum RuntimePlatform
+    {
         WindowsPlayer = 2
     }
 
-    public enum SystemLanguage {
+    public enum SystemLanguage
+    {
         English = 10
     }
 
@@ -17,9 +19,12 @@ namespace UnityEngine
     {
         static string dataPath_;
 
-        public static string persistentDataPath {
-            get {
-                if (dataPath_ == null) {
+        public static string persistentDataPath
+        {
+            get
+            {
+                if (dataPath_ == null)
+                {
                     string env = Environment.GetEnvironmentVariable("GARDEN_DATA_PATH");
                     dataPath_ = string.IsNullOrEmpty(env) ? Path.Combine(Directory.GetCurrentDirectory(), "data") : env;
                 }
@@ -29,7 +34,8 @@ namespace UnityEngine
         }
 
         /// <summary>Host/tests: where save data and PlayerPrefs live.</summary>
-        public static void SetPersistentDataPath(string path) {
+        public static void SetPersistentDataPath(string path)
+        {
             dataPath_ = path;
             PlayerPrefs.Reload();
         }
@@ -46,7 +52,8 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
 
-        internal static void ResetSettings() {
+        internal static void ResetSettings()
+        {
             isEditor = false;
             isMobilePlatform = false;
             platform = RuntimePlatform.WindowsPlayer;
@@ -58,9 +65,11 @@ namespace UnityEngine
         public static void OpenURL(string url) { Console.Out.WriteLine("OpenURL: " + url); }
 
         public static void Quit() { Quit(0); }
-        public static void Quit(int exitCode) {
+        public static void Quit(int exitCode)
+        {
             Console.Out.WriteLine("Application.Quit");
-            if (!Engine.QuitRequested) {
+            if (!Engine.QuitRequested)
+            {
                 Engine.QuitRequested = true;
                 Engine.CallOnAll("OnApplicationQuit");
             }

@@ -31,7 +31,8 @@ namespace UnityEngine
         public byte r, g, b, a;
         public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
-        public static implicit operator Color32(Color c) {
+        public static implicit operator Color32(Color c)
+        {
             return new Color32(B(c.r), B(c.g), B(c.b), B(c.a));
         }
         static byte B(float f) { return (byte)Math.Round(Mathf.Clamp01(f) * 255f); }
@@ -93,7 +94,8 @@ namespace UnityEngine
 
         public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
 
-        public static int NameToLayer(string layerName) {
+        public static int NameToLayer(string layerName)
+        {
             for (int i = 0; i < builtin.Length; i++) if (builtin[i] == layerName && layerName != "") return i;
             int l;
             return layerName != null && extra.TryGetValue(layerName, out l) ? l : -1;

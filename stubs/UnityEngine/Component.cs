@@ -11,11 +11,13 @@ namespace UnityEngine
         public GameObject gameObject { get { Check(); return go; } }
         public Transform transform { get { Check(); return go == null ? null : go.TransformRef; } }
 
-        internal void Check() {
+        internal void Check()
+        {
             if (destroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
         }
 
-        public override string name {
+        public override string name
+        {
             get { return go == null ? base.name : go.name; }
             set { if (go == null) base.name = value; else go.name = value; }
         }
@@ -30,9 +32,11 @@ namespace UnityEngine
     {
         [SerializeField] bool m_Enabled = true;
 
-        public bool enabled {
+        public bool enabled
+        {
             get { return m_Enabled; }
-            set {
+            set
+            {
                 if (m_Enabled == value) return;
                 m_Enabled = value;
                 Engine.EnabledChanged(this);

@@ -34,7 +34,8 @@ namespace UnityEngine
 
         public AsyncOperation() { allowSceneActivation = true; }
 
-        internal void Complete() {
+        internal void Complete()
+        {
             done = true;
             progressValue = 1f;
         }
@@ -63,8 +64,10 @@ namespace UnityEngine
 
         internal static void Clear() { running.Clear(); }
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName) {
-            if (owner.destroyed || owner.go == null || (!owner.go.activeInHierarchy && !owner.go.pending && !owner.go.isAsset)) {
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        {
+            if (owner.destroyed || owner.go == null || (!owner.go.activeInHierarchy && !owner.go.pending && !owner.go.isAsset))
+            {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
@@ -74,22 +77,26 @@ namespace UnityEngine
             return c;
         }
 
-        static void Finish(Coroutine c) {
+        static void Finish(Coroutine c)
+        {
             if (c.finished) return;
             c.finished = true;
             if (c.child != null) Finish(c.child);
             running.Remove(c);
             var ws = c.waiters.ToArray();
             c.waiters.Clear();
-            foreach (var w in ws) if (!w.finished && w.waitingOnCoroutine) {
+            foreach (var w in ws) if (!w.finished && w.waitingOnCoroutine)
+            {
                 w.waitingOnCoroutine = false;
                 w.child = null;
                 Advance(w);
             }
         }
 
-        static void Advance(Coroutine c) {
-            while (true) {
+        static void Advance(Coroutine c)
+        {
+            while (true)
+            {
                 if (c.finished) return;
                 if (c.owner.destroyed) { Finish(c); return; }
                 bool more;
@@ -101,7 +108,8 @@ namespace UnityEngine
                 c.waitFor = y;
                 c.yieldFrame = Time.frameCount;
                 var ie = y as IEnumerator;
-                if (ie != null && !(y is CustomYieldInstruction)) {
+                if (ie != null && !(y is CustomYieldInstruction))
+                {
                     var child = new Coroutine { owner = c.owner, routine = ie };
                     running.Add(child);
                     c.child = child;
@@ -111,7 +119,8 @@ namespace UnityEngine
                     return;   // resumed by the child's Finish (possibly already)
                 }
                 var co = y as Coroutine;
-                if (co != null) {
+                if (co != null)
+                {
                     if (co.finished) continue;
                     c.waitingOnCoroutine = true;
                     co.waiters.Add(c);
@@ -123,7 +132,8 @@ namespace UnityEngine
             }
         }
 
-        static bool IsReady(Coroutine c, Phase phase) {
+        static bool IsReady(Coroutine c, Phase phase)
+        {
             if (c.finished || c.waitingOnCoroutine) return false;
             object y = c.waitFor;
             if (y is WaitForEndOfFrame) return phase == Phase.EndOfFrame;
@@ -138,29 +148,35 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void Resume(Phase phase) {
-            foreach (var c in running.ToArray()) {
+        internal static void Resume(Phase phase)
+        {
+            foreach (var c in running.ToArray())
+            {
                 if (c.finished) continue;
                 if (c.owner.destroyed) { Finish(c); continue; }
                 if (IsReady(c, phase)) Advance(c);
             }
         }
 
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine, Coroutine co, string name) {
-            foreach (var c in running.ToArray()) {
+        internal static void Stop(MonoBehaviour owner, IEnumerator routine, Coroutine co, string name)
+        {
+            foreach (var c in running.ToArray())
+            {
                 if (c.finished || !ReferenceEquals(c.owner, owner)) continue;
                 if ((routine != null && ReferenceEquals(c.routine, routine)) || (co != null && ReferenceEquals(c, co)) || (name != null && c.methodName == name))
                     Kill(c);
             }
         }
 
-        internal static void StopAll(MonoBehaviour owner) {
+        internal static void StopAll(MonoBehaviour owner)
+        {
             foreach (var c in running.ToArray())
                 if (!c.finished && ReferenceEquals(c.owner, owner)) Kill(c);
         }
 
         // a stopped coroutine does not resume whoever waits on it (as Unity)
-        static void Kill(Coroutine c) {
+        static void Kill(Coroutine c)
+        {
             c.finished = true;
             running.Remove(c);
             if (c.child != null) Kill(c.child);
@@ -176,21 +192,26 @@ namespace UnityEngine
 
         internal static void Clear() { entries.Clear(); }
 
-        internal static void Add(MonoBehaviour owner, string name, float time, float rate) {
-            if (Messages.FindNoArg(owner.GetType(), name) == null) {
+        internal static void Add(MonoBehaviour owner, string name, float time, float rate)
+        {
+            if (Messages.FindNoArg(owner.GetType(), name) == null)
+            {
                 Debug.LogError("Trying to Invoke method: " + owner.GetType().Name + "." + name + " couldn't be called.");
                 return;
             }
             entries.Add(new Entry { owner = owner, name = name, at = Time.timeD + Math.Max(0f, time), rate = rate, frame = Time.frameCount });
         }
 
-        internal static void Cancel(MonoBehaviour owner, string name) {
+        internal static void Cancel(MonoBehaviour owner, string name)
+        {
             foreach (var e in entries) if (ReferenceEquals(e.owner, owner) && (name == null || e.name == name)) e.dead = true;
             entries.RemoveAll(e => e.dead);
         }
 
-        internal static void Process() {
-            foreach (var e in entries.ToArray()) {
+        internal static void Process()
+        {
+            foreach (var e in entries.ToArray())
+            {
                 if (e.dead) continue;
                 if (e.owner.destroyed) { e.dead = true; continue; }
                 if (Time.frameCount <= e.frame || Time.timeD + 1e-6 < e.at) continue;

@@ -23,7 +23,8 @@ namespace UnityEngine
         public static void SetKey(KeyCode key, bool down) { changes.Add(new Change { frame = frame + 1, key = key, down = down }); }
 
         /// <summary>GetKeyDown the next frame (GetKey during it), GetKeyUp the frame after.</summary>
-        public static void PressKey(KeyCode key) {
+        public static void PressKey(KeyCode key)
+        {
             changes.Add(new Change { frame = frame + 1, key = key, down = true });
             changes.Add(new Change { frame = frame + 2, key = key, down = false });
         }
@@ -32,11 +33,13 @@ namespace UnityEngine
         public static void ClickMouse(int button = 0) { PressKey(KeyCode.Mouse0 + button); }
         public static void SetMousePosition(Vector3 position) { mousePosition = position; }
 
-        internal static void BeginFrame(int frameCount) {
+        internal static void BeginFrame(int frameCount)
+        {
             frame = frameCount;
             downNow.Clear();
             upNow.Clear();
-            for (int i = 0; i < changes.Count; i++) {
+            for (int i = 0; i < changes.Count; i++)
+            {
                 var c = changes[i];
                 if (c.frame > frame) continue;
                 changes.RemoveAt(i--);
@@ -45,7 +48,8 @@ namespace UnityEngine
             }
         }
 
-        internal static void Reset() {
+        internal static void Reset()
+        {
             held.Clear(); downNow.Clear(); upNow.Clear(); changes.Clear();
             frame = 0;
             mousePosition = Vector3.zero;
@@ -63,7 +67,8 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return upNow.Contains(KeyCode.Mouse0 + button); }
 
         // Unity's key names the game asks for are letters ("n"), which match their KeyCode names.
-        static KeyCode KeyFromName(string name) {
+        static KeyCode KeyFromName(string name)
+        {
             string n = (name ?? "").Trim();
             KeyCode k;
             if (Enum.TryParse(n, true, out k)) return k;

@@ -11,9 +11,11 @@ namespace UnityEngine
     {
         class UnityFieldsResolver : DefaultContractResolver
         {
-            protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization) {
+            protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization)
+            {
                 var list = new List<JsonProperty>();
-                foreach (var f in UnitySerializer.Fields(type)) {
+                foreach (var f in UnitySerializer.Fields(type))
+                {
                     if (typeof(Object).IsAssignableFrom(f.FieldType) || f.DeclaringType == typeof(Behaviour)) continue;
                     var p = CreateProperty(f, memberSerialization);
                     p.Readable = true;
@@ -24,7 +26,8 @@ namespace UnityEngine
                 return list;
             }
 
-            protected override JsonObjectContract CreateObjectContract(Type objectType) {
+            protected override JsonObjectContract CreateObjectContract(Type objectType)
+            {
                 var c = base.CreateObjectContract(objectType);
                 if (c.DefaultCreator == null && !objectType.IsAbstract && !objectType.IsInterface)
                     c.DefaultCreator = () => objectType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null ? Activator.CreateInstance(objectType, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(objectType);
@@ -32,14 +35,16 @@ namespace UnityEngine
             }
         }
 
-        static readonly JsonSerializerSettings settings = new JsonSerializerSettings {
+        static readonly JsonSerializerSettings settings = new JsonSerializerSettings
+        {
             ContractResolver = new UnityFieldsResolver(),
             ObjectCreationHandling = ObjectCreationHandling.Replace,
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
             Culture = System.Globalization.CultureInfo.InvariantCulture
         };
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite) {
+        public static void FromJsonOverwrite(string json, object objectToOverwrite)
+        {
             if (string.IsNullOrEmpty(json) || objectToOverwrite == null) return;
             JsonConvert.PopulateObject(json, objectToOverwrite, settings);
         }

@@ -22,7 +22,8 @@ namespace UnityEngine
         public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
         public static float Clamp01(float value) { return value < 0f ? 0f : value > 1f ? 1f : value; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float SmoothStep(float from, float to, float t) {
+        public static float SmoothStep(float from, float to, float t)
+        {
             t = Clamp01(t);
             t = -2f * t * t * t + 3f * t * t;
             return to * t + from * (1f - t);
@@ -38,7 +39,8 @@ namespace UnityEngine
         static double Next() { return rng.NextDouble(); }
 
         /// <summary>min inclusive, max exclusive (as Unity; equal bounds give min).</summary>
-        public static int Range(int min, int max) {
+        public static int Range(int min, int max)
+        {
             if (max <= min) return min;
             return min + (int)Math.Floor(Next() * (max - min));
         }

@@ -12,12 +12,14 @@ namespace UnityEngine
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> noArgCache = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
 
         // a parameterless method of that name, most derived first, any access level
-        internal static MethodInfo FindNoArg(Type type, string name) {
+        internal static MethodInfo FindNoArg(Type type, string name)
+        {
             var key = new KeyValuePair<Type, string>(type, name);
             MethodInfo m;
             if (noArgCache.TryGetValue(key, out m)) return m;
             m = null;
-            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType) {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+            {
                 m = t.GetMethod(name, Declared, null, Type.EmptyTypes, null);
                 if (m != null) break;
             }
@@ -26,10 +28,13 @@ namespace UnityEngine
         }
 
         // a method of that name taking no argument or one (the value is passed only to a method that takes one)
-        internal static MethodInfo FindMethod(Type type, string name, object value, bool enumeratorOnly) {
-            for (Type t = type; t != null && t != typeof(object); t = t.BaseType) {
+        internal static MethodInfo FindMethod(Type type, string name, object value, bool enumeratorOnly)
+        {
+            for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+            {
                 MethodInfo none = null, one = null;
-                foreach (var m in t.GetMethods(Declared)) {
+                foreach (var m in t.GetMethods(Declared))
+                {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     if (enumeratorOnly && !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) continue;
                     var ps = m.GetParameters();
@@ -44,19 +49,22 @@ namespace UnityEngine
             return null;
         }
 
-        internal static object[] ArgsFor(MethodInfo m, object value) {
+        internal static object[] ArgsFor(MethodInfo m, object value)
+        {
             var ps = m.GetParameters();
             if (ps.Length == 0) return new object[0];
             object v = value;
             if (v == null && ps[0].ParameterType.IsValueType) v = Activator.CreateInstance(ps[0].ParameterType);
-            else if (v != null && !ps[0].ParameterType.IsInstanceOfType(v)) {
+            else if (v != null && !ps[0].ParameterType.IsInstanceOfType(v))
+            {
                 try { v = Convert.ChangeType(v, ps[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture); }
                 catch (Exception) { }
             }
             return new object[] { v };
         }
 
-        internal static object Call(MonoBehaviour b, string name) {
+        internal static object Call(MonoBehaviour b, string name)
+        {
             var m = FindNoArg(b.GetType(), name);
             if (m == null) return null;
             try { return m.Invoke(b, null); }
@@ -64,25 +72,30 @@ namespace UnityEngine
         }
 
         // Start may be a coroutine
-        internal static void CallStart(MonoBehaviour b) {
+        internal static void CallStart(MonoBehaviour b)
+        {
             var r = Call(b, "Start") as IEnumerator;
             if (r != null && !b.destroyed && b.go.activeInHierarchy) Coroutines.Start(b, r, "Start");
         }
 
         // SendMessage to every script of the object (only an active object receives messages)
-        internal static bool Send(GameObject go, string name, object value) {
+        internal static bool Send(GameObject go, string name, object value)
+        {
             if (go == null || !go.activeInHierarchy) return false;
             bool received = false;
-            foreach (var c in go.components.ToArray()) {
+            foreach (var c in go.components.ToArray())
+            {
                 var mb = c as MonoBehaviour;
                 if (mb == null || mb.destroyed) continue;
                 var m = FindMethod(mb.GetType(), name, value, false);
                 if (m == null) continue;
                 received = true;
-                try {
+                try
+                {
                     var r = m.Invoke(mb, ArgsFor(m, value)) as IEnumerator;
                     if (r != null && go.activeInHierarchy) Coroutines.Start(mb, r, name);
-                } catch (Exception e) { Engine.ReportException(e); }
+                }
+                catch (Exception e) { Engine.ReportException(e); }
             }
             return received;
         }

@@ -12,16 +12,19 @@ namespace UnityEngine
         [NonSerialized] internal bool started;
 
         // ---- coroutines ----
-        public Coroutine StartCoroutine(IEnumerator routine) {
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
             if (routine == null) throw new NullReferenceException("routine is null");
             return Coroutines.Start(this, routine, null);
         }
 
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
-        public Coroutine StartCoroutine(string methodName, object value) {
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
             MethodInfo m = Messages.FindMethod(GetType(), methodName, value, true);
-            if (m == null) {
+            if (m == null)
+            {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }

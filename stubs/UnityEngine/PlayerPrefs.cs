@@ -15,13 +15,17 @@ namespace UnityEngine
 
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
-        static Dictionary<string, Entry> Prefs {
-            get {
+        static Dictionary<string, Entry> Prefs
+        {
+            get
+            {
                 string path = FilePath;
-                if (prefs == null || loadedFrom != path) {
+                if (prefs == null || loadedFrom != path)
+                {
                     loadedFrom = path;
                     prefs = null;
-                    if (File.Exists(path)) {
+                    if (File.Exists(path))
+                    {
                         try { prefs = JsonConvert.DeserializeObject<Dictionary<string, Entry>>(File.ReadAllText(path)); }
                         catch (JsonException) { prefs = null; }
                     }
@@ -33,12 +37,14 @@ namespace UnityEngine
 
         internal static void Reload() { prefs = null; }
 
-        static void Set(string key, string type, string value) {
+        static void Set(string key, string type, string value)
+        {
             Prefs[key] = new Entry { type = type, value = value };
             Save();
         }
 
-        static Entry Get(string key, string type) {
+        static Entry Get(string key, string type)
+        {
             Entry e;
             return Prefs.TryGetValue(key, out e) && e.type == type ? e : null;
         }
@@ -46,16 +52,19 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, "int", value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "string", value ?? ""); }
 
-        public static int GetInt(string key, int defaultValue) {
+        public static int GetInt(string key, int defaultValue)
+        {
             var e = Get(key, "int");
             return e == null ? defaultValue : int.Parse(e.value, System.Globalization.CultureInfo.InvariantCulture);
         }
-        public static string GetString(string key, string defaultValue) {
+        public static string GetString(string key, string defaultValue)
+        {
             var e = Get(key, "string");
             return e == null ? defaultValue : e.value;
         }
 
-        public static void Save() {
+        public static void Save()
+        {
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(Prefs, Formatting.Indented));
         }
     }

@@ -12,13 +12,15 @@ namespace UnityEngine
 
         public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-        internal Quaternion Normalized() {
+        internal Quaternion Normalized()
+        {
             double m = Math.Sqrt((double)x * x + (double)y * y + (double)z * z + (double)w * w);
             if (m < 1e-12) return identity;
             return new Quaternion((float)(x / m), (float)(y / m), (float)(z / m), (float)(w / m));
         }
 
-        public static Quaternion operator *(Quaternion l, Quaternion r) {
+        public static Quaternion operator *(Quaternion l, Quaternion r)
+        {
             return new Quaternion(
                 l.w * r.x + l.x * r.w + l.y * r.z - l.z * r.y,
                 l.w * r.y + l.y * r.w + l.z * r.x - l.x * r.z,
@@ -26,7 +28,8 @@ namespace UnityEngine
                 l.w * r.w - l.x * r.x - l.y * r.y - l.z * r.z);
         }
 
-        public static Vector3 operator *(Quaternion q, Vector3 v) {
+        public static Vector3 operator *(Quaternion q, Vector3 v)
+        {
             float x2 = q.x * 2f, y2 = q.y * 2f, z2 = q.z * 2f;
             float xx = q.x * x2, yy = q.y * y2, zz = q.z * z2, xy = q.x * y2, xz = q.x * z2, yz = q.y * z2;
             float wx = q.w * x2, wy = q.w * y2, wz = q.w * z2;
@@ -36,13 +39,15 @@ namespace UnityEngine
                 (xz - wy) * v.x + (yz + wx) * v.y + (1f - (xx + yy)) * v.z);
         }
 
-        public static Quaternion Inverse(Quaternion q) {
+        public static Quaternion Inverse(Quaternion q)
+        {
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;
             if (n < 1e-12f) return identity;
             return new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n);
         }
 
-        public static Quaternion AngleAxis(float angle, Vector3 axis) {
+        public static Quaternion AngleAxis(float angle, Vector3 axis)
+        {
             Vector3 n = axis.normalized;
             double h = angle * Mathf.Deg2Rad * 0.5;
             float s = (float)Math.Sin(h);
@@ -50,13 +55,16 @@ namespace UnityEngine
         }
 
         // rotates z degrees around z, then x around x, then y around y
-        public static Quaternion Euler(float x, float y, float z) {
+        public static Quaternion Euler(float x, float y, float z)
+        {
             return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
         }
         public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
-        public Vector3 eulerAngles {
-            get {
+        public Vector3 eulerAngles
+        {
+            get
+            {
                 var q = Normalized();
                 // rotation matrix elements (row, column)
                 double m02 = 2 * (q.x * q.z + q.w * q.y), m12 = 2 * (q.y * q.z - q.w * q.x), m22 = 1 - 2 * (q.x * q.x + q.y * q.y);
@@ -64,10 +72,13 @@ namespace UnityEngine
                 double m00 = 1 - 2 * (q.y * q.y + q.z * q.z), m20 = 2 * (q.x * q.z - q.w * q.y);
                 double sx = Math.Max(-1, Math.Min(1, -m12));
                 double ax = Math.Asin(sx), ay, az;
-                if (Math.Abs(sx) < 0.9999999) {
+                if (Math.Abs(sx) < 0.9999999)
+                {
                     ay = Math.Atan2(m02, m22);
                     az = Math.Atan2(m10, m11);
-                } else {
+                }
+                else
+                {
                     ay = Math.Atan2(-m20, m00);
                     az = 0;
                 }
@@ -76,7 +87,8 @@ namespace UnityEngine
             set { this = Euler(value); }
         }
 
-        static float Wrap(double rad) {
+        static float Wrap(double rad)
+        {
             double d = rad * (180.0 / Math.PI);
             d %= 360.0;
             if (d < 0) d += 360.0;

@@ -14,8 +14,10 @@ namespace UnityEngine
         public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(byte[] bytes) { data = bytes; }
 
-        public string text {
-            get {
+        public string text
+        {
+            get
+            {
                 // a UTF-8 byte order mark is not part of the text
                 if (data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF)
                     return Encoding.UTF8.GetString(data, 3, data.Length - 3);
@@ -42,11 +44,13 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-        public static Object Load(string path, Type systemTypeInstance) {
+        public static Object Load(string path, Type systemTypeInstance)
+        {
             if (string.IsNullOrEmpty(path)) return null;
             path = path.Replace('\\', '/').Trim('/');
             var prefab = Engine.LoadPrefab(path);
-            if (prefab != null) {
+            if (prefab != null)
+            {
                 if (systemTypeInstance.IsInstanceOfType(prefab)) return prefab;
                 if (typeof(Component).IsAssignableFrom(systemTypeInstance)) return prefab.GetComponent(systemTypeInstance);
                 return null;
@@ -61,7 +65,8 @@ namespace UnityEngine
             return o;
         }
 
-        static Object FromFile(string file, Type type) {
+        static Object FromFile(string file, Type type)
+        {
             byte[] bytes = File.ReadAllBytes(file);
             string name = Path.GetFileNameWithoutExtension(file);
             if (!type.IsAssignableFrom(typeof(TextAsset))) return null;
@@ -71,14 +76,16 @@ namespace UnityEngine
         }
 
         // "Dir/name": a file in Resources/Dir named "name" plus an extension (or exactly "name")
-        static string FindFile(string path) {
+        static string FindFile(string path)
+        {
             string dir = Folder;
             string rel = Path.GetDirectoryName(path.Replace('/', Path.DirectorySeparatorChar));
             if (!string.IsNullOrEmpty(rel)) dir = Path.Combine(dir, rel);
             if (!Directory.Exists(dir)) return null;
             string leaf = Path.GetFileName(path);
             string exact = null;
-            foreach (var f in Directory.GetFiles(dir)) {
+            foreach (var f in Directory.GetFiles(dir))
+            {
                 if (string.Equals(Path.GetFileNameWithoutExtension(f), leaf, StringComparison.OrdinalIgnoreCase)) return f;
                 if (string.Equals(Path.GetFileName(f), leaf, StringComparison.OrdinalIgnoreCase)) exact = f;
             }

@@ -13,7 +13,8 @@ namespace UnityEngine.SceneManagement
 
         internal Scene(int handle) { this.handle = handle; }
 
-        internal SceneManager.SceneData Data {
+        internal SceneManager.SceneData Data
+        {
             get { SceneManager.SceneData d; return SceneManager.scenes.TryGetValue(handle, out d) ? d : null; }
         }
 
@@ -39,13 +40,15 @@ namespace UnityEngine.SceneManagement
 
         static SceneManager() { Reset(); }
 
-        internal static void Register(string name, Action build) {
+        internal static void Register(string name, Action build)
+        {
             for (int i = 0; i < builders.Count; i++)
                 if (builders[i].Key == name) { builders[i] = new KeyValuePair<string, Action>(name, build); return; }
             builders.Add(new KeyValuePair<string, Action>(name, build));
         }
 
-        internal static void Reset() {
+        internal static void Reset()
+        {
             scenes.Clear();
             requests.Clear();
             nextHandle = 0;
@@ -55,7 +58,8 @@ namespace UnityEngine.SceneManagement
             building = default(Scene);
         }
 
-        static Scene NewScene(string name, int index) {
+        static Scene NewScene(string name, int index)
+        {
             var s = new Scene(++nextHandle);
             scenes[s.handle] = new SceneData { name = name, buildIndex = index, loaded = true };
             return s;
@@ -66,26 +70,30 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() { return active; }
 
-        static int IndexOf(string name) {
+        static int IndexOf(string name)
+        {
             for (int i = 0; i < builders.Count; i++) if (builders[i].Key == name) return i;
             // Unity also accepts the last part of a path
             for (int i = 0; i < builders.Count; i++) if (name != null && name.EndsWith("/" + builders[i].Key)) return i;
             return -1;
         }
 
-        static bool Check(string name) {
+        static bool Check(string name)
+        {
             if (IndexOf(name) >= 0) return true;
             Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
             return false;
         }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(string sceneName, LoadSceneMode mode) {
+        public static void LoadScene(string sceneName, LoadSceneMode mode)
+        {
             if (!Check(sceneName)) return;
             requests.Add(new Request { name = builders[IndexOf(sceneName)].Key, mode = mode });
         }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) {
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        {
             if (!Check(sceneName)) return null;
             var op = new AsyncOperation();
             requests.Add(new Request { name = builders[IndexOf(sceneName)].Key, mode = mode, op = op });
@@ -93,11 +101,15 @@ namespace UnityEngine.SceneManagement
         }
 
         // start of a frame: sync loads apply now; async ones rise to 0.9 and apply once allowed
-        internal static void ProcessLoads() {
-            while (requests.Count > 0) {
+        internal static void ProcessLoads()
+        {
+            while (requests.Count > 0)
+            {
                 var r = requests[0];
-                if (r.op != null) {
-                    if (r.op.progressValue < 0.9f) {
+                if (r.op != null)
+                {
+                    if (r.op.progressValue < 0.9f)
+                    {
                         r.op.progressValue = Math.Min(0.9f, r.op.progressValue + 0.45f);
                         return;
                     }
@@ -108,17 +120,21 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        static void Apply(Request r) {
+        static void Apply(Request r)
+        {
             Console.Out.WriteLine("Scene: " + r.name);
-            if (r.mode == LoadSceneMode.Single) {
+            if (r.mode == LoadSceneMode.Single)
+            {
                 Engine.DestroyScenes(s => s.handle != ddol.handle);
-                foreach (var kv in new List<KeyValuePair<int, SceneData>>(scenes)) {
+                foreach (var kv in new List<KeyValuePair<int, SceneData>>(scenes))
+                {
                     if (kv.Key == ddol.handle || !kv.Value.loaded) continue;
                     kv.Value.loaded = false;
                 }
             }
             var scene = NewScene(r.name, IndexOf(r.name));
-            if (r.mode == LoadSceneMode.Single) {
+            if (r.mode == LoadSceneMode.Single)
+            {
                 active = scene;
                 Time.SceneLoaded();
             }
@@ -127,13 +143,15 @@ namespace UnityEngine.SceneManagement
             building = scene; isBuilding = true;
             try { builders[IndexOf(r.name)].Value(); }
             catch (Exception e) { Engine.ReportException(e); }
-            finally {
+            finally
+            {
                 building = prevBuilding; isBuilding = prevFlag;
                 Engine.EndDefer();
             }
             if (r.op != null) r.op.Complete();
             if (sceneLoaded != null)
-                foreach (UnityAction<Scene, LoadSceneMode> h in sceneLoaded.GetInvocationList()) {
+                foreach (UnityAction<Scene, LoadSceneMode> h in sceneLoaded.GetInvocationList())
+                {
                     try { h(scene, r.mode); }
                     catch (Exception e) { Engine.ReportException(e); }
                 }

@@ -12,7 +12,8 @@ namespace UnityEngine
         public static float fixedDeltaTime { get { return fixedStep; } set { fixedStep = value > 0.0001f ? value : 0.0001f; } }
         public static int frameCount { get; private set; }
 
-        internal static void BeginFrame() {
+        internal static void BeginFrame()
+        {
             frameCount++;
             timeD += Engine.FrameTime * (double)scale;
             unscaledTimeD += Engine.FrameTime;
@@ -21,7 +22,8 @@ namespace UnityEngine
 
         internal static void SceneLoaded() { levelLoadTimeD = timeD; }
 
-        internal static void Reset() {
+        internal static void Reset()
+        {
             timeD = unscaledTimeD = fixedTimeD = realtimeD = levelLoadTimeD = 0;
             inFixedStep = false;
             scale = 1f;

@@ -10,10 +10,12 @@ namespace DG.Tweening.Core.Easing
         private const float PiOver2 = (float)(Math.PI / 2);
         private const float TwoPi = (float)(Math.PI * 2);
 
-        public static float Evaluate(Ease ease, float t) {
+        public static float Evaluate(Ease ease, float t)
+        {
             if (t <= 0f) return 0f;
             if (t >= 1f) return 1f;
-            switch (ease) {
+            switch (ease)
+            {
                 case Ease.Linear: return t;
                 case Ease.InSine: return 1f - (float)Math.Cos(t * PiOver2);
                 case Ease.OutSine: return (float)Math.Sin(t * PiOver2);
@@ -50,27 +52,33 @@ namespace DG.Tweening.Core.Easing
         }
 
         // The "out" curve mirrors the "in" one; "in-out" runs "in" on the first half, "out" on the second.
-        private static float Out(float t, Func<float, float> easeIn) {
+        private static float Out(float t, Func<float, float> easeIn)
+        {
             return 1f - easeIn(1f - t);
         }
 
-        private static float InOut(float t, Func<float, float> easeIn) {
+        private static float InOut(float t, Func<float, float> easeIn)
+        {
             return t < 0.5f ? easeIn(t * 2f) / 2f : 1f - easeIn((1f - t) * 2f) / 2f;
         }
 
-        private static float ExpoIn(float t) {
+        private static float ExpoIn(float t)
+        {
             return t <= 0f ? 0f : (float)Math.Pow(2, 10 * (t - 1f));
         }
 
-        private static float CircIn(float t) {
+        private static float CircIn(float t)
+        {
             return 1f - (float)Math.Sqrt(1f - t * t);
         }
 
-        private static float BackIn(float t) {
+        private static float BackIn(float t)
+        {
             return t * t * ((BackOvershoot + 1f) * t - BackOvershoot);
         }
 
-        private static float ElasticIn(float t) {
+        private static float ElasticIn(float t)
+        {
             if (t <= 0f) return 0f;
             if (t >= 1f) return 1f;
             const float period = 0.3f;
@@ -79,7 +87,8 @@ namespace DG.Tweening.Core.Easing
             return -(float)(Math.Pow(2, 10 * x) * Math.Sin((x - shift) * TwoPi / period));
         }
 
-        private static float BounceOut(float t) {
+        private static float BounceOut(float t)
+        {
             const float n = 7.5625f;
             const float d = 2.75f;
             if (t < 1f / d) return n * t * t;

@@ -54,7 +54,8 @@ namespace DG.Tweening
         internal bool killed;
         internal TweenCallback onComplete;
 
-        internal Tween() {
+        internal Tween()
+        {
             TweenScheduler.Add(this);
         }
 
@@ -65,13 +66,15 @@ namespace DG.Tweening
         /// of whole changes already added by Incremental loops.
         internal abstract void Apply(float eased, int increments);
 
-        public bool IsPlaying() {
+        public bool IsPlaying()
+        {
             return !killed && playing && !completed;
         }
 
         /// Kills the tween; with complete, first sends it to its end and calls OnComplete
         /// (a tween with infinite loops has no end and is only killed).
-        public void Kill(bool complete = false) {
+        public void Kill(bool complete = false)
+        {
             if (killed) return;
             if (complete) Complete();
             if (killed) return;
@@ -79,24 +82,30 @@ namespace DG.Tweening
         }
 
         /// Sends the tween to its end value and calls OnComplete (ignored for infinite loops).
-        public void Complete() {
+        public void Complete()
+        {
             if (killed || completed || loops < 0) return;
             if (!SafeStart()) return;
             elapsed = duration * loops;
             Evaluate();
         }
 
-        internal bool TargetGone() {
+        internal bool TargetGone()
+        {
             var unityTarget = target as UnityEngine.Object;
             return !ReferenceEquals(unityTarget, null) && unityTarget == null;
         }
 
-        private bool SafeStart() {
+        private bool SafeStart()
+        {
             if (started) return true;
             started = true;
-            try {
+            try
+            {
                 Startup();
-            } catch (Exception e) {
+            }
+            catch (Exception e)
+            {
                 Fail(e);
                 return false;
             }
@@ -105,24 +114,29 @@ namespace DG.Tweening
 
         /// The getter or setter threw: the tween is killed; unless its object is simply gone
         /// (destroyed), the exception is reported as the engine reports script exceptions.
-        private void Fail(Exception e) {
+        private void Fail(Exception e)
+        {
             KillQuietly();
             if (!(e is MissingReferenceException) && !TargetGone()) Engine.ReportException(e);
         }
 
-        internal void KillQuietly() {
+        internal void KillQuietly()
+        {
             if (killed) return;
             killed = true;
         }
 
         /// One frame of dt seconds.
-        internal void Update(float dt) {
+        internal void Update(float dt)
+        {
             if (killed || completed || !playing) return;
-            if (TargetGone()) {
+            if (TargetGone())
+            {
                 KillQuietly();
                 return;
             }
-            if (delayElapsed < delay) {
+            if (delayElapsed < delay)
+            {
                 delayElapsed += dt;
                 if (delayElapsed < delay) return;
                 dt = (float)(delayElapsed - delay);
@@ -133,42 +147,56 @@ namespace DG.Tweening
             Evaluate();
         }
 
-        private void Evaluate() {
+        private void Evaluate()
+        {
             int loopCount = loops == 0 ? 1 : loops;
             bool finished = loopCount > 0 && (duration <= 0f || elapsed >= duration * loopCount - 0.00001f);
             int loopIndex;
             float t;
-            if (finished) {
+            if (finished)
+            {
                 loopIndex = loopCount - 1;
                 t = 1f;
-            } else if (duration <= 0f) {
+            }
+            else if (duration <= 0f)
+            {
                 loopIndex = 0;
                 t = 1f;
-            } else {
+            }
+            else
+            {
                 loopIndex = (int)(elapsed / duration);
                 t = (float)((elapsed - loopIndex * (double)duration) / duration);
             }
             bool backwards = loopType == LoopType.Yoyo && loopIndex % 2 == 1;
             float eased = EaseFunctions.Evaluate(ease, backwards ? 1f - t : t);
             int increments = loopType == LoopType.Incremental ? loopIndex : 0;
-            try {
+            try
+            {
                 Apply(eased, increments);
-            } catch (Exception e) {
+            }
+            catch (Exception e)
+            {
                 Fail(e);
                 return;
             }
-            if (finished && !killed) {
+            if (finished && !killed)
+            {
                 completed = true;
                 Invoke(onComplete);
                 if (autoKill) Kill();
             }
         }
 
-        internal static void Invoke(TweenCallback callback) {
+        internal static void Invoke(TweenCallback callback)
+        {
             if (callback == null) return;
-            try {
+            try
+            {
                 callback();
-            } catch (Exception e) {
+            }
+            catch (Exception e)
+            {
                 Engine.ReportException(e);
             }
         }
@@ -183,23 +211,27 @@ namespace DG.Tweening
     {
         private static readonly List<Tween> tweens = new List<Tween>();
 
-        static TweenScheduler() {
+        static TweenScheduler()
+        {
             Engine.OnFrameUpdate += Tick;
             Engine.OnReset += () => tweens.Clear();
         }
 
-        internal static void Add(Tween tween) {
+        internal static void Add(Tween tween)
+        {
             tweens.Add(tween);
         }
 
-        internal static void Tick() {
+        internal static void Tick()
+        {
             if (tweens.Count == 0) return;
             float dt = Time.deltaTime;
             foreach (var tween in tweens.ToArray()) tween.Update(dt);
             tweens.RemoveAll(t => t.killed);
         }
 
-        internal static List<Tween> Live(object target) {
+        internal static List<Tween> Live(object target)
+        {
             var found = new List<Tween>();
             if (target == null) return found;
             foreach (var tween in tweens)
@@ -211,34 +243,40 @@ namespace DG.Tweening
     /// Chained settings, typed so a chain keeps the tween's own type.
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween {
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween
+        {
             t.ease = ease == Ease.Unset ? Ease.OutQuad : ease;
             return t;
         }
 
-        public static T SetDelay<T>(this T t, float delay) where T : Tween {
+        public static T SetDelay<T>(this T t, float delay) where T : Tween
+        {
             t.delay = delay;
             return t;
         }
 
-        public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween {
+        public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween
+        {
             t.isRelative = isRelative;
             return t;
         }
 
         /// loops: -1 for infinite.
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween {
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
+        {
             t.loops = loops < 0 ? -1 : loops;
             t.loopType = loopType;
             return t;
         }
 
-        public static T SetTarget<T>(this T t, object target) where T : Tween {
+        public static T SetTarget<T>(this T t, object target) where T : Tween
+        {
             t.target = target;
             return t;
         }
 
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween {
+        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
+        {
             t.onComplete = action;
             return t;
         }

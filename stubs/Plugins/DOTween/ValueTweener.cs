@@ -19,15 +19,24 @@ namespace DG.Tweening.Core
 
     internal static class ValueOps
     {
-        public static readonly ValueOps<float> Float = new ValueOps<float> {
-            Add = (a, b) => a + b, Sub = (a, b) => a - b, Scale = (a, f) => a * f, Snap = a => (float)Math.Round(a)
+        public static readonly ValueOps<float> Float = new ValueOps<float>
+        {
+            Add = (a, b) => a + b,
+            Sub = (a, b) => a - b,
+            Scale = (a, f) => a * f,
+            Snap = a => (float)Math.Round(a)
         };
 
-        public static readonly ValueOps<int> Int = new ValueOps<int> {
-            Add = (a, b) => a + b, Sub = (a, b) => a - b, Scale = (a, f) => (int)Math.Round(a * f), Snap = a => a
+        public static readonly ValueOps<int> Int = new ValueOps<int>
+        {
+            Add = (a, b) => a + b,
+            Sub = (a, b) => a - b,
+            Scale = (a, f) => (int)Math.Round(a * f),
+            Snap = a => a
         };
 
-        public static readonly ValueOps<Vector3> Vector3 = new ValueOps<Vector3> {
+        public static readonly ValueOps<Vector3> Vector3 = new ValueOps<Vector3>
+        {
             Add = (a, b) => new UnityEngine.Vector3(a.x + b.x, a.y + b.y, a.z + b.z),
             Sub = (a, b) => new UnityEngine.Vector3(a.x - b.x, a.y - b.y, a.z - b.z),
             Scale = (a, f) => new UnityEngine.Vector3(a.x * f, a.y * f, a.z * f),
@@ -49,7 +58,8 @@ namespace DG.Tweening.Core
         /// Optional: turns (start, end) into the end actually used (shortest rotation).
         internal Func<T, T, T> adjustEnd;
 
-        internal ValueTweener(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, ValueOps<T> ops) {
+        internal ValueTweener(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, ValueOps<T> ops)
+        {
             this.getter = getter;
             this.setter = setter;
             this.endValue = endValue;
@@ -57,14 +67,16 @@ namespace DG.Tweening.Core
             this.ops = ops;
         }
 
-        internal override void Startup() {
+        internal override void Startup()
+        {
             startValue = getter();
             end = isRelative ? ops.Add(startValue, endValue) : endValue;
             if (!isRelative && adjustEnd != null) end = adjustEnd(startValue, end);
             change = ops.Sub(end, startValue);
         }
 
-        internal override void Apply(float eased, int increments) {
+        internal override void Apply(float eased, int increments)
+        {
             T value;
             if (increments == 0 && eased == 1f) value = end;
             else if (increments == 0 && eased == 0f) value = startValue;

@@ -8,19 +8,24 @@ public class tk2dCamera : MonoBehaviour
 {
     private static readonly List<tk2dCamera> cameras = new List<tk2dCamera>();
 
-    static tk2dCamera() {
+    static tk2dCamera()
+    {
         Engine.OnReset += () => cameras.Clear();
     }
 
-    public static tk2dCamera Instance {
-        get {
+    public static tk2dCamera Instance
+    {
+        get
+        {
             cameras.RemoveAll(c => c == null);
             return cameras.Count > 0 ? cameras[0] : null;
         }
     }
 
-    public Rect ScreenExtents {
-        get {
+    public Rect ScreenExtents
+    {
+        get
+        {
             var cam = GetComponent<Camera>();
             float height = cam != null ? cam.orthographicSize * 2f : Screen.height;
             float width = cam != null ? height * cam.aspect : Screen.width;
@@ -28,11 +33,13 @@ public class tk2dCamera : MonoBehaviour
         }
     }
 
-    private void Awake() {
+    private void Awake()
+    {
         if (!cameras.Contains(this)) cameras.Add(this);
     }
 
-    private void OnDestroy() {
+    private void OnDestroy()
+    {
         cameras.Remove(this);
     }
 }

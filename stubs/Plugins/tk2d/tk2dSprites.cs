@@ -26,32 +26,38 @@ public class tk2dBaseSprite : MonoBehaviour
     [SerializeField] private int _sortingOrder;
 
     /// The sprite shown now (a fresh definition carrying its name).
-    public tk2dSpriteDefinition CurrentSprite {
+    public tk2dSpriteDefinition CurrentSprite
+    {
         get { return new tk2dSpriteDefinition { name = spriteName }; }
     }
 
-    public Color color {
+    public Color color
+    {
         get { return _color; }
         set { _color = value; }
     }
 
-    public Vector3 scale {
+    public Vector3 scale
+    {
         get { return _scale; }
         set { _scale = value; }
     }
 
-    public bool FlipX {
+    public bool FlipX
+    {
         get { return _scale.x < 0f; }
         set { if (value != FlipX) _scale = new Vector3(-_scale.x, _scale.y, _scale.z); }
     }
 
-    public int SortingOrder {
+    public int SortingOrder
+    {
         get { return _sortingOrder; }
         set { _sortingOrder = value; }
     }
 
     /// Shows the sprite of that name.
-    public void SetSprite(string name) {
+    public void SetSprite(string name)
+    {
         spriteName = name ?? "";
     }
 }
@@ -65,7 +71,8 @@ public class tk2dSlicedSprite : tk2dBaseSprite
     [SerializeField] private Vector2 _dimensions = new Vector2(50f, 50f);
 
     /// Size in pixels.
-    public Vector2 dimensions {
+    public Vector2 dimensions
+    {
         get { return _dimensions; }
         set { _dimensions = value; }
     }
@@ -77,9 +84,11 @@ public class tk2dClippedSprite : tk2dBaseSprite
     [SerializeField] private Vector2 _clipTopRight = new Vector2(1f, 1f);
 
     /// The shown part, in 0..1 of the sprite: x, y from bottom left, then width and height.
-    public Rect ClipRect {
+    public Rect ClipRect
+    {
         get { return new Rect(_clipBottomLeft.x, _clipBottomLeft.y, _clipTopRight.x - _clipBottomLeft.x, _clipTopRight.y - _clipBottomLeft.y); }
-        set {
+        set
+        {
             _clipBottomLeft = new Vector2(value.x, value.y);
             _clipTopRight = new Vector2(value.x + value.width, value.y + value.height);
         }
@@ -91,7 +100,8 @@ public class tk2dTextMesh : MonoBehaviour
 {
     [SerializeField] private string _text = "";
 
-    public string text {
+    public string text
+    {
         get { return _text; }
         set { _text = value ?? ""; }
     }
@@ -121,22 +131,27 @@ public class tk2dSpriteAnimator : MonoBehaviour
     [NonSerialized] private float clipTime;
     [NonSerialized] private bool playing;
 
-    public void Play() {
+    public void Play()
+    {
         Play(DefaultClip ?? new tk2dSpriteAnimationClip());
     }
 
-    public void Play(tk2dSpriteAnimationClip clip) {
+    public void Play(tk2dSpriteAnimationClip clip)
+    {
         currentClip = clip;
         clipTime = 0f;
         playing = true;
     }
 
-    private void Update() {
+    private void Update()
+    {
         if (!playing || currentClip == null) return;
         clipTime += Time.deltaTime;
-        if (currentClip.wrapMode == tk2dSpriteAnimationClip.WrapMode.Once) {
+        if (currentClip.wrapMode == tk2dSpriteAnimationClip.WrapMode.Once)
+        {
             float length = currentClip.fps > 0f ? currentClip.frameCount / currentClip.fps : 0f;
-            if (clipTime >= length) {
+            if (clipTime >= length)
+            {
                 playing = false;
                 if (AnimationCompleted != null) AnimationCompleted(this, currentClip);
             }

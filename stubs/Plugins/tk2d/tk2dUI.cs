@@ -30,29 +30,35 @@ public class tk2dUIItem : MonoBehaviour
     /// Otherwise raises OnDown, OnDownUIItem, OnUp, OnUpUIItem, OnClick, OnClickUIItem, OnRelease,
     /// OnReleaseUIItem, each pair followed by its wired message, and returns true. An exception in a
     /// handler stops the rest and is reported as the engine reports script exceptions.
-    public bool SimulateClick() {
+    public bool SimulateClick()
+    {
         if (!CanBeTouched()) return false;
-        try {
+        try
+        {
             IsPressed = true;
             Raise(OnDown, OnDownUIItem, SendMessageOnDownMethodName);
             IsPressed = false;
             Raise(OnUp, OnUpUIItem, SendMessageOnUpMethodName);
             Raise(OnClick, OnClickUIItem, SendMessageOnClickMethodName);
             Raise(OnRelease, OnReleaseUIItem, SendMessageOnReleaseMethodName);
-        } catch (Exception e) {
+        }
+        catch (Exception e)
+        {
             IsPressed = false;
             Engine.ReportException(e);
         }
         return true;
     }
 
-    private bool CanBeTouched() {
+    private bool CanBeTouched()
+    {
         if (this == null || !enabled || !gameObject.activeInHierarchy) return false;
         var collider = GetComponent<Collider>();
         return collider == null || collider.enabled;
     }
 
-    private void Raise(Action plain, Action<tk2dUIItem> withItem, string message) {
+    private void Raise(Action plain, Action<tk2dUIItem> withItem, string message)
+    {
         if (plain != null) plain();
         if (withItem != null) withItem(this);
         if (sendMessageTarget != null && !string.IsNullOrEmpty(message))
@@ -72,14 +78,17 @@ public class tk2dUIBaseItemControl : MonoBehaviour
     public tk2dUIItem uiItem;
     public GameObject sendMessageTarget;
 
-    protected tk2dUIItem Item {
-        get {
+    protected tk2dUIItem Item
+    {
+        get
+        {
             if (uiItem == null) uiItem = GetComponent<tk2dUIItem>();
             return uiItem;
         }
     }
 
-    protected void DoSendMessage(string methodName, object argument) {
+    protected void DoSendMessage(string methodName, object argument)
+    {
         if (sendMessageTarget != null && !string.IsNullOrEmpty(methodName))
             sendMessageTarget.SendMessage(methodName, argument);
     }
@@ -102,9 +111,11 @@ public class tk2dUIToggleButton : tk2dUIBaseItemControl
     /// Set by the group that holds the button.
     public bool IsInToggleGroup { get; set; }
 
-    public bool IsOn {
+    public bool IsOn
+    {
         get { return isOn; }
-        set {
+        set
+        {
             if (isOn == value) return;
             isOn = value;
             SetState();
@@ -113,26 +124,31 @@ public class tk2dUIToggleButton : tk2dUIBaseItemControl
         }
     }
 
-    protected virtual void OnEnable() {
+    protected virtual void OnEnable()
+    {
         var item = Item;
-        if (item != null && subscribed != item) {
+        if (item != null && subscribed != item)
+        {
             item.OnClick += ButtonClick;
             subscribed = item;
         }
         SetState();
     }
 
-    protected virtual void OnDisable() {
+    protected virtual void OnDisable()
+    {
         if (subscribed != null) subscribed.OnClick -= ButtonClick;
         subscribed = null;
     }
 
-    private void ButtonClick() {
+    private void ButtonClick()
+    {
         if (IsInToggleGroup && isOn) return;
         IsOn = !isOn;
     }
 
-    private void SetState() {
+    private void SetState()
+    {
         if (onStateGO != null) onStateGO.SetActive(isOn);
         if (offStateGO != null) offStateGO.SetActive(!isOn);
     }
@@ -157,15 +173,19 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
     [NonSerialized] private bool updating;
     [NonSerialized] private bool hooked;
 
-    public tk2dUIToggleButton SelectedToggleButton {
+    public tk2dUIToggleButton SelectedToggleButton
+    {
         get { return selectedIndex >= 0 && selectedIndex < toggleBtns.Length ? toggleBtns[selectedIndex] : null; }
     }
 
-    public int SelectedIndex {
+    public int SelectedIndex
+    {
         get { return selectedIndex; }
-        set {
+        set
+        {
             if (value < -1 || value >= toggleBtns.Length) value = -1;
-            if (value == selectedIndex) {
+            if (value == selectedIndex)
+            {
                 ApplyStates();
                 return;
             }
@@ -178,7 +198,8 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
     }
 
     /// Replaces the buttons (the host or code filling a list at run time).
-    public void AddNewToggleButtons(tk2dUIToggleButton[] newToggleBtns) {
+    public void AddNewToggleButtons(tk2dUIToggleButton[] newToggleBtns)
+    {
         Unhook();
         toggleBtns = newToggleBtns ?? new tk2dUIToggleButton[0];
         Hook();
@@ -186,43 +207,53 @@ public class tk2dUIToggleButtonGroup : MonoBehaviour
         ApplyStates();
     }
 
-    private void Awake() {
+    private void Awake()
+    {
         Hook();
         ApplyStates();
     }
 
-    private void OnDestroy() {
+    private void OnDestroy()
+    {
         Unhook();
     }
 
-    private void Hook() {
+    private void Hook()
+    {
         if (hooked) return;
         hooked = true;
-        foreach (var button in toggleBtns) {
+        foreach (var button in toggleBtns)
+        {
             if (button == null) continue;
             button.IsInToggleGroup = true;
             button.OnToggle += ButtonToggled;
         }
     }
 
-    private void Unhook() {
+    private void Unhook()
+    {
         if (!hooked) return;
         hooked = false;
         foreach (var button in toggleBtns)
             if (button != null) button.OnToggle -= ButtonToggled;
     }
 
-    private void ButtonToggled(tk2dUIToggleButton button) {
+    private void ButtonToggled(tk2dUIToggleButton button)
+    {
         if (updating || !button.IsOn) return;
         SelectedIndex = Array.IndexOf(toggleBtns, button);
     }
 
-    private void ApplyStates() {
+    private void ApplyStates()
+    {
         updating = true;
-        try {
+        try
+        {
             for (int i = 0; i < toggleBtns.Length; i++)
                 if (toggleBtns[i] != null) toggleBtns[i].IsOn = i == selectedIndex;
-        } finally {
+        }
+        finally
+        {
             updating = false;
         }
     }
@@ -237,9 +268,11 @@ public class tk2dUIScrollbar : MonoBehaviour
 
     public event Action<tk2dUIScrollbar> OnScroll;
 
-    public float Value {
+    public float Value
+    {
         get { return value; }
-        set {
+        set
+        {
             float v = Mathf.Clamp01(value);
             if (v == this.value) return;
             this.value = v;
@@ -263,23 +296,28 @@ public class tk2dUIScrollableArea : MonoBehaviour
     [SerializeField] private float visibleAreaLength;
     [SerializeField] private float value;
 
-    public float ContentLength {
+    public float ContentLength
+    {
         get { return contentLength; }
-        set {
+        set
+        {
             contentLength = value;
             PlaceContent();
         }
     }
 
-    public float VisibleAreaLength {
+    public float VisibleAreaLength
+    {
         get { return visibleAreaLength; }
-        set {
+        set
+        {
             visibleAreaLength = value;
             PlaceContent();
         }
     }
 
-    private void PlaceContent() {
+    private void PlaceContent()
+    {
         if (contentContainer == null) return;
         float offset = value * Mathf.Max(0f, contentLength - visibleAreaLength);
         Vector3 p = contentContainer.transform.localPosition;
@@ -295,9 +333,11 @@ public class tk2dUIProgressBar : MonoBehaviour
     public tk2dClippedSprite clippedSpriteBar;
     [SerializeField] private float percent;
 
-    public float Value {
+    public float Value
+    {
         get { return percent; }
-        set {
+        set
+        {
             percent = Mathf.Clamp01(value);
             if (clippedSpriteBar != null) clippedSpriteBar.ClipRect = new Rect(0f, 0f, percent, 1f);
         }
