@@ -103,9 +103,24 @@ public static class GardenShop
             toggles[i] = Obj<tk2dUIToggleButton>("tab" + names[i], tabs.gameObject);
             toggles[i].gameObject.AddComponent<tk2dUIItem>();
             toggles[i].onStateGO = scroll.gameObject;
-            if (i == 0) { store.ScrollAreaGardenPlants = scroll; store.ContentGardenPlants = scroll.contentContainer; store.GardenPlantsGroup = group; }
-            if (i == 1) { store.ScrollAreaManMade = scroll; store.ContentManMade = scroll.contentContainer; store.ManMadeGroup = group; }
-            if (i == 2) { store.ScrollAreaHaloween = scroll; store.ContentHaloween = scroll.contentContainer; store.HalloweenGroup = group; }
+            if (i == 0)
+            {
+                store.ScrollAreaGardenPlants = scroll;
+                store.ContentGardenPlants = scroll.contentContainer;
+                store.GardenPlantsGroup = group;
+            }
+            if (i == 1)
+            {
+                store.ScrollAreaManMade = scroll;
+                store.ContentManMade = scroll.contentContainer;
+                store.ManMadeGroup = group;
+            }
+            if (i == 2)
+            {
+                store.ScrollAreaHaloween = scroll;
+                store.ContentHaloween = scroll.contentContainer;
+                store.HalloweenGroup = group;
+            }
         }
         tabs.AddNewToggleButtons(toggles);
         tabs.SelectedIndex = 0;
@@ -234,7 +249,11 @@ public static class GardenShop
         foreach (var tile in CTile.CTileList)
         {
             float d = Vector2.Distance(Screen(tile.transform.position), screen);
-            if (d < nearest) { nearest = d; under = tile; }
+            if (d < nearest)
+            {
+                nearest = d;
+                under = tile;
+            }
         }
         return under;
     }

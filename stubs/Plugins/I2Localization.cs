@@ -99,9 +99,24 @@ namespace I2.Loc
                 if (c == '\\' && i + 1 < cell.Length)
                 {
                     char next = cell[i + 1];
-                    if (next == 'n') { result.Append('\n'); i++; continue; }
-                    if (next == 't') { result.Append('\t'); i++; continue; }
-                    if (next == '\\') { result.Append('\\'); i++; continue; }
+                    if (next == 'n')
+                    {
+                        result.Append('\n');
+                        i++;
+                        continue;
+                    }
+                    if (next == 't')
+                    {
+                        result.Append('\t');
+                        i++;
+                        continue;
+                    }
+                    if (next == '\\')
+                    {
+                        result.Append('\\');
+                        i++;
+                        continue;
+                    }
                 }
                 result.Append(c);
             }

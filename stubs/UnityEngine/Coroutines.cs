@@ -98,12 +98,28 @@ namespace UnityEngine
             while (true)
             {
                 if (c.finished) return;
-                if (c.owner.destroyed) { Finish(c); return; }
+                if (c.owner.destroyed)
+                {
+                    Finish(c);
+                    return;
+                }
                 bool more;
-                try { more = c.routine.MoveNext(); }
-                catch (Exception e) { Engine.ReportException(e); Finish(c); return; }
+                try
+                {
+                    more = c.routine.MoveNext();
+                }
+                catch (Exception e)
+                {
+                    Engine.ReportException(e);
+                    Finish(c);
+                    return;
+                }
                 if (c.finished) return;      // stopped from inside
-                if (!more) { Finish(c); return; }
+                if (!more)
+                {
+                    Finish(c);
+                    return;
+                }
                 object y = c.routine.Current;
                 c.waitFor = y;
                 c.yieldFrame = Time.frameCount;
@@ -153,7 +169,11 @@ namespace UnityEngine
             foreach (var c in running.ToArray())
             {
                 if (c.finished) continue;
-                if (c.owner.destroyed) { Finish(c); continue; }
+                if (c.owner.destroyed)
+                {
+                    Finish(c);
+                    continue;
+                }
                 if (IsReady(c, phase)) Advance(c);
             }
         }
@@ -213,7 +233,11 @@ namespace UnityEngine
             foreach (var e in entries.ToArray())
             {
                 if (e.dead) continue;
-                if (e.owner.destroyed) { e.dead = true; continue; }
+                if (e.owner.destroyed)
+                {
+                    e.dead = true;
+                    continue;
+                }
                 if (Time.frameCount <= e.frame || Time.timeD + 1e-6 < e.at) continue;
                 if (e.rate > 0) e.at += e.rate; else e.dead = true;
                 e.frame = Time.frameCount;

@@ -41,8 +41,14 @@ namespace UnityEngine
             Func<GameObject> build;
             if (!prefabBuilders.TryGetValue(path, out build)) return null;
             assetDepth++;
-            try { go = build(); }
-            finally { assetDepth--; }
+            try
+            {
+                go = build();
+            }
+            finally
+            {
+                assetDepth--;
+            }
             if (go != null) prefabCache[path] = go;
             return go;
         }
@@ -51,16 +57,28 @@ namespace UnityEngine
         public static void Build(Action build)
         {
             BeginDefer();
-            try { build(); }
-            finally { EndDefer(); }
+            try
+            {
+                build();
+            }
+            finally
+            {
+                EndDefer();
+            }
         }
 
         /// <summary>Runs the action with every object it creates made an asset (no messages), as a prefab builder does.</summary>
         public static T BuildAsset<T>(Func<T> build)
         {
             assetDepth++;
-            try { return build(); }
-            finally { assetDepth--; }
+            try
+            {
+                return build();
+            }
+            finally
+            {
+                assetDepth--;
+            }
         }
 
         public static void Reset()
@@ -119,7 +137,10 @@ namespace UnityEngine
                 {
                     foreach (var b in Snapshot()) if (b.started && Ready(b)) Messages.Call(b, "FixedUpdate");
                 }
-                finally { Time.inFixedStep = false; }
+                finally
+                {
+                    Time.inFixedStep = false;
+                }
                 Coroutines.Resume(Coroutines.Phase.Fixed);
             }
 
@@ -134,8 +155,14 @@ namespace UnityEngine
             if (OnFrameUpdate != null)
                 foreach (Action a in OnFrameUpdate.GetInvocationList())
                 {
-                    try { a(); }
-                    catch (Exception e) { ReportException(e); }
+                    try
+                    {
+                        a();
+                    }
+                    catch (Exception e)
+                    {
+                        ReportException(e);
+                    }
                 }
             foreach (var b in Snapshot()) if (b.started && Ready(b)) Messages.Call(b, "LateUpdate");
             Coroutines.Resume(Coroutines.Phase.EndOfFrame);
@@ -163,10 +190,18 @@ namespace UnityEngine
         // ---- object registry ----
         internal static void Register(GameObject go)
         {
-            if (assetDepth > 0) { go.isAsset = true; return; }
+            if (assetDepth > 0)
+            {
+                go.isAsset = true;
+                return;
+            }
             go.sceneRef = SceneManager.SceneForNewObjects;
             objects.Add(go);
-            if (deferDepth > 0) { go.pending = true; pendingObjects.Add(go); }
+            if (deferDepth > 0)
+            {
+                go.pending = true;
+                pendingObjects.Add(go);
+            }
         }
 
         /// <summary>The live root objects of every loaded scene (DontDestroyOnLoad ones included), in creation order.</summary>
@@ -187,7 +222,11 @@ namespace UnityEngine
             foreach (var go in objects.ToArray())
             {
                 if (go.destroyed || (!includeInactive && !go.activeInHierarchy)) continue;
-                if (type.IsInstanceOfType(go)) { yield return go; continue; }
+                if (type.IsInstanceOfType(go))
+                {
+                    yield return go;
+                    continue;
+                }
                 foreach (var c in go.components.ToArray())
                     if (!c.destroyed && type.IsInstanceOfType(c)) yield return c;
             }
@@ -281,7 +320,11 @@ namespace UnityEngine
             if (!mb.go.activeInHierarchy) return;
             if (mb.enabled && !mb.enabledCalled)
             {
-                if (!mb.awoken) { mb.awoken = true; Messages.Call(mb, "Awake"); }
+                if (!mb.awoken)
+                {
+                    mb.awoken = true;
+                    Messages.Call(mb, "Awake");
+                }
                 mb.enabledCalled = true;
                 Messages.Call(mb, "OnEnable");
             }
@@ -319,9 +362,17 @@ namespace UnityEngine
         {
             if (obj.destroyed) return;
             var go = obj as GameObject;
-            if (go != null) { DestroyGameObject(go); return; }
+            if (go != null)
+            {
+                DestroyGameObject(go);
+                return;
+            }
             var c = obj as Component;
-            if (c == null) { obj.destroyed = true; return; }
+            if (c == null)
+            {
+                obj.destroyed = true;
+                return;
+            }
             if (c is Transform)
             {
                 Debug.LogError("Can't destroy Transform component of '" + c.name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
@@ -330,7 +381,11 @@ namespace UnityEngine
             var mb = c as MonoBehaviour;
             if (mb != null)
             {
-                if (mb.enabledCalled) { mb.enabledCalled = false; Messages.Call(mb, "OnDisable"); }
+                if (mb.enabledCalled)
+                {
+                    mb.enabledCalled = false;
+                    Messages.Call(mb, "OnDisable");
+                }
                 if (mb.awoken) Messages.Call(mb, "OnDestroy");
                 Coroutines.StopAll(mb);
                 Invokes.Cancel(mb, null);
@@ -351,7 +406,11 @@ namespace UnityEngine
                 {
                     var mb = c as MonoBehaviour;
                     if (mb == null || mb.destroyed) continue;
-                    if (mb.enabledCalled) { mb.enabledCalled = false; Messages.Call(mb, "OnDisable"); }
+                    if (mb.enabledCalled)
+                    {
+                        mb.enabledCalled = false;
+                        Messages.Call(mb, "OnDisable");
+                    }
                 }
             }
             foreach (var g in all)

@@ -128,7 +128,11 @@ namespace UnityEngine
             tr = rt;
             rt.parentRef = old.parentRef;
             if (old.parentRef != null) old.parentRef.children[old.parentRef.children.IndexOf(old)] = rt;
-            foreach (var c in old.children) { c.parentRef = rt; rt.children.Add(c); }
+            foreach (var c in old.children)
+            {
+                c.parentRef = rt;
+                rt.children.Add(c);
+            }
             old.children.Clear();
             old.destroyed = true;
         }

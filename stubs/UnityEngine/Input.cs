@@ -43,7 +43,10 @@ namespace UnityEngine
                 var c = changes[i];
                 if (c.frame > frame) continue;
                 changes.RemoveAt(i--);
-                if (c.down) { if (held.Add(c.key)) downNow.Add(c.key); }
+                if (c.down)
+                {
+                    if (held.Add(c.key)) downNow.Add(c.key);
+                }
                 else if (held.Remove(c.key)) upNow.Add(c.key);
             }
         }

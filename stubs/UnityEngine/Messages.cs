@@ -57,7 +57,10 @@ namespace UnityEngine
             if (v == null && ps[0].ParameterType.IsValueType) v = Activator.CreateInstance(ps[0].ParameterType);
             else if (v != null && !ps[0].ParameterType.IsInstanceOfType(v))
             {
-                try { v = Convert.ChangeType(v, ps[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture); }
+                try
+                {
+                    v = Convert.ChangeType(v, ps[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture);
+                }
                 catch (Exception) { }
             }
             return new object[] { v };
@@ -67,8 +70,15 @@ namespace UnityEngine
         {
             var m = FindNoArg(b.GetType(), name);
             if (m == null) return null;
-            try { return m.Invoke(b, null); }
-            catch (Exception e) { Engine.ReportException(e); return null; }
+            try
+            {
+                return m.Invoke(b, null);
+            }
+            catch (Exception e)
+            {
+                Engine.ReportException(e);
+                return null;
+            }
         }
 
         // Start may be a coroutine
@@ -95,7 +105,10 @@ namespace UnityEngine
                     var r = m.Invoke(mb, ArgsFor(m, value)) as IEnumerator;
                     if (r != null && go.activeInHierarchy) Coroutines.Start(mb, r, name);
                 }
-                catch (Exception e) { Engine.ReportException(e); }
+                catch (Exception e)
+                {
+                    Engine.ReportException(e);
+                }
             }
             return received;
         }

@@ -61,14 +61,22 @@ namespace UnityEngine
         public static void Destroy(Object obj, float t)
         {
             if (!IsAlive(obj)) return;
-            if (IsAsset(obj)) { Debug.LogError("Destroying assets is not permitted to avoid data loss."); return; }
+            if (IsAsset(obj))
+            {
+                Debug.LogError("Destroying assets is not permitted to avoid data loss.");
+                return;
+            }
             Engine.QueueDestroy(obj, t);
         }
         public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
         {
             if (!IsAlive(obj)) return;
-            if (IsAsset(obj) && !allowDestroyingAssets) { Debug.LogError("Destroying assets is not permitted to avoid data loss."); return; }
+            if (IsAsset(obj) && !allowDestroyingAssets)
+            {
+                Debug.LogError("Destroying assets is not permitted to avoid data loss.");
+                return;
+            }
             Engine.DestroyNow(obj);
         }
         static bool IsAsset(Object obj)

@@ -26,8 +26,14 @@ namespace UnityEngine
                     prefs = null;
                     if (File.Exists(path))
                     {
-                        try { prefs = JsonConvert.DeserializeObject<Dictionary<string, Entry>>(File.ReadAllText(path)); }
-                        catch (JsonException) { prefs = null; }
+                        try
+                        {
+                            prefs = JsonConvert.DeserializeObject<Dictionary<string, Entry>>(File.ReadAllText(path));
+                        }
+                        catch (JsonException)
+                        {
+                            prefs = null;
+                        }
                     }
                     if (prefs == null) prefs = new Dictionary<string, Entry>();
                 }

@@ -79,7 +79,12 @@ namespace UnityEngine
         public bool LoadImage(byte[] data, bool markNonReadable)
         {
             int w, h;
-            if (ImageSize(data, out w, out h)) { width = w; height = h; return true; }
+            if (ImageSize(data, out w, out h))
+            {
+                width = w;
+                height = h;
+                return true;
+            }
             width = 8; height = 8;
             return false;
         }
@@ -99,7 +104,11 @@ namespace UnityEngine
                 int i = 2;
                 while (i + 9 < d.Length)
                 {
-                    if (d[i] != 0xFF) { i++; continue; }
+                    if (d[i] != 0xFF)
+                    {
+                        i++;
+                        continue;
+                    }
                     byte marker = d[i + 1];
                     int len = (d[i + 2] << 8) | d[i + 3];
                     if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
@@ -164,7 +173,11 @@ namespace UnityEngine
 
         void Each(bool withChildren, Action<ParticleSystem> a)
         {
-            if (!withChildren) { a(this); return; }
+            if (!withChildren)
+            {
+                a(this);
+                return;
+            }
             foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) a(p);
         }
     }

@@ -43,7 +43,11 @@ namespace UnityEngine.SceneManagement
         internal static void Register(string name, Action build)
         {
             for (int i = 0; i < builders.Count; i++)
-                if (builders[i].Key == name) { builders[i] = new KeyValuePair<string, Action>(name, build); return; }
+                if (builders[i].Key == name)
+                {
+                    builders[i] = new KeyValuePair<string, Action>(name, build);
+                    return;
+                }
             builders.Add(new KeyValuePair<string, Action>(name, build));
         }
 
@@ -141,8 +145,14 @@ namespace UnityEngine.SceneManagement
             Engine.BeginDefer();
             var prevBuilding = building; var prevFlag = isBuilding;
             building = scene; isBuilding = true;
-            try { builders[IndexOf(r.name)].Value(); }
-            catch (Exception e) { Engine.ReportException(e); }
+            try
+            {
+                builders[IndexOf(r.name)].Value();
+            }
+            catch (Exception e)
+            {
+                Engine.ReportException(e);
+            }
             finally
             {
                 building = prevBuilding; isBuilding = prevFlag;
@@ -152,8 +162,14 @@ namespace UnityEngine.SceneManagement
             if (sceneLoaded != null)
                 foreach (UnityAction<Scene, LoadSceneMode> h in sceneLoaded.GetInvocationList())
                 {
-                    try { h(scene, r.mode); }
-                    catch (Exception e) { Engine.ReportException(e); }
+                    try
+                    {
+                        h(scene, r.mode);
+                    }
+                    catch (Exception e)
+                    {
+                        Engine.ReportException(e);
+                    }
                 }
         }
     }

@@ -76,8 +76,14 @@ namespace UnityEngine
 
         static object NewInstance(Type t)
         {
-            try { return Activator.CreateInstance(t, true); }
-            catch (MissingMethodException) { return RuntimeHelpers.GetUninitializedObject(t); }
+            try
+            {
+                return Activator.CreateInstance(t, true);
+            }
+            catch (MissingMethodException)
+            {
+                return RuntimeHelpers.GetUninitializedObject(t);
+            }
         }
 
         // AddComponent: null serialized fields of a [Serializable] class or a list become new instances

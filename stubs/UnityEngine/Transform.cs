@@ -140,7 +140,11 @@ namespace UnityEngine
                 if (part.Length == 0) continue;
                 Transform next = null;
                 if (part == "..") next = cur.parentRef;
-                else foreach (var c in cur.children) if (c.go.name == part) { next = c; break; }
+                else foreach (var c in cur.children) if (c.go.name == part)
+                {
+                    next = c;
+                    break;
+                }
                 if (next == null) return null;
                 cur = next;
             }
