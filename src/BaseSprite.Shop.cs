@@ -13,7 +13,11 @@ public partial class BaseSprite
 {
     public void SnapToGridHoverPosition()
     {
-        var tile = IsoManager.instance.tileHoverObject;
+        SnapTo(IsoManager.instance.tileHoverObject);
+    }
+
+    private void SnapTo(CTile tile)
+    {
         if (placed)
         {
             if (Runtime.GridPositionBeforeMoving == null)
@@ -36,12 +40,7 @@ public partial class BaseSprite
     private void EndMove()
     {
         if (Runtime.Blocked && Runtime.GridPositionBeforeMoving != null)
-        {
-            Runtime.GridPosition.GridCTile = Runtime.GridPositionBeforeMoving;
-            transform.position = Runtime.GridPosition.Data.TransformPosition();
-            Runtime.Blocked = false;
-            Place(false);
-        }
+            SnapTo(Runtime.GridPositionBeforeMoving);
         Runtime.GridPositionBeforeMoving = null;
     }
 
