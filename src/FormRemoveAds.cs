@@ -46,6 +46,7 @@ public class formRemoveAds : MonoBehaviour
 
     public void OnDisable()
     {
+        btRemoveAds.transform.DORewind();
         btRemoveAds.transform.DOKill();
         MyIAPManager.instance.OnPurchaseSucceededEvent -= OnPurchaseSucceededEvent;
         MyIAPManager.instance.OnPurchaseFailedEvent -= OnPurchaseFailedEvent;
@@ -83,7 +84,7 @@ public class formRemoveAds : MonoBehaviour
     private void OnPurchaseFailedRestoredEvent()
     {
         labelPleaseWait.text = LocalizationManager.GetTranslation("nopurchase");
-        StopCoroutine(UpdatePleaseWaitLabel());
+        StopCoroutine("UpdatePleaseWaitLabel");
         AnimatingPleaseWait = false;
         Invoke("StopPleaseWait",3f);
     }
@@ -102,16 +103,16 @@ public class formRemoveAds : MonoBehaviour
         PleaseWaitCanvasGroup.gameObject.SetActive(true);
         PleaseWaitCanvasGroup.DOFade(1,0.5f).SetDelay(0.5f);
 
-        StartCoroutine(UpdatePleaseWaitLabel());
+        StartCoroutine("UpdatePleaseWaitLabel");
     }
 
     public void StopPleaseWait()
     {
-        PleaseWaitCanvasGroup.transform.DOKill(true);
-        RemoveAdsCanvasGroup.transform.DOKill(true);
+        PleaseWaitCanvasGroup.DOKill();
+        RemoveAdsCanvasGroup.DOKill();
 
         labelPleaseWait.maxVisibleCharacters = -1;
-        StopCoroutine(UpdatePleaseWaitLabel());
+        StopCoroutine("UpdatePleaseWaitLabel");
         AnimatingPleaseWait = false;
 
         PleaseWaitCanvasGroup.alpha = 1;

@@ -60,7 +60,7 @@ public class Main : MainBase {
             SetFullScreen(SaveData.FullScreen);
             SetMusicVolume(SaveData.MusicVolume);
             SetSFXVolume(SaveData.SfxVolume);
-            // Save writes the data as BSON save.dat, when playerList has entries, before the old
+            // Save writes the data as BSON save.dat, even with an empty playerList, before the old
             // JSON file is deleted.
             Save();
             File.Delete(Path.Combine(SaveFolder, "save.sav"));
@@ -154,8 +154,8 @@ public class Main : MainBase {
             this.player.UpdateSaveGarden();
         }
 
-        // Nothing is written while playerList is empty.
-        if (SaveData.playerList.Count > 0) {
+        // Nothing is written while playerList is empty, unless an old save.sav is being converted.
+        if (SaveData.playerList.Count > 0 || File.Exists(Path.Combine(SaveFolder, "save.sav"))) {
             Stopwatch sw = new Stopwatch();
             sw.Start();
             // IndexOf gives -1 when the current player is not in the list.

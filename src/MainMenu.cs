@@ -138,11 +138,11 @@ public class MainMenu : MonoBehaviour
         SceneManager.LoadScene("loadingscreen");
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (Main.main.player != null)
         {
-            // The welcome text is rebuilt every fixed step, so a change of player or language
+            // The welcome text is rebuilt every frame, so a change of player or language
             // shows without any extra call.
             edWelcome.text = string.Format(I2.Loc.LocalizationManager.GetTranslation("welcome"), Main.main.player.Name);
             edWelcomeMobile.text = string.Format(I2.Loc.LocalizationManager.GetTranslation("welcome"), Main.main.player.Name);

@@ -52,7 +52,7 @@ public class crosspromotion : MonoBehaviour
 		if ( Closing )
 			CrossGroup.alpha -= Time.deltaTime * 2;
 
-		if ( CrossGroup.alpha < 0 )
+		if ( Closing && CrossGroup.alpha <= 0 )
 			CrossGroup.gameObject.SetActive( false );
 	}
 
@@ -114,7 +114,8 @@ public class crosspromotion : MonoBehaviour
                     yield return imageDownload;
                     try
                     {						
-                        File.WriteAllBytes(imageName, imageDownload.bytes);
+                        if (string.IsNullOrEmpty(imageDownload.error))
+                            File.WriteAllBytes(imageName, imageDownload.bytes);
                     }
                     catch (Exception ex)
                     {
@@ -131,7 +132,8 @@ public class crosspromotion : MonoBehaviour
                     yield return imageDownload;
                     try
                     {
-                        File.WriteAllBytes(imageName, imageDownload.bytes);
+                        if (string.IsNullOrEmpty(imageDownload.error))
+                            File.WriteAllBytes(imageName, imageDownload.bytes);
                     }
                     catch (Exception ex)
                     {
@@ -146,6 +148,7 @@ public class crosspromotion : MonoBehaviour
         }
         else
             Debug.Log("CrossPromotion - Update Failed");        
+        www.Dispose();
     }
 
     private static bool IsInsideIconsFolder(string path)

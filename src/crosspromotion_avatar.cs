@@ -55,6 +55,7 @@ public class crosspromotion_avatar : MonoBehaviour
         var localFile = new WWW(finalPath);
         yield return localFile;
         Texture texture = localFile.texture;
+        localFile.Dispose();
 
 		if ( texture != null )
         {            
@@ -105,6 +106,7 @@ public class crosspromotion_avatar : MonoBehaviour
 				crosspromotion_games.instance.FadeInBanner();
 			}
         }
+        localFile.Dispose();
     }
 
     public Texture2D LoadPNG(string filePath)

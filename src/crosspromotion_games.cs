@@ -226,6 +226,8 @@ public class crosspromotion_games : MonoBehaviour
             CurrentAvatar = Avatars[CurrentAvatarPos];
             this.Banner.sprite = CurrentAvatar.BannerSprite;
         }
+        else
+            return;
 
         this.btPlayFree.gameObject.SetActive( SameName() == false && CurrentAvatar.Game.IsFree() );
         this.btMoreInfo.gameObject.SetActive( SameName() == false && CurrentAvatar.Game.IsFree() == false);

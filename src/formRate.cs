@@ -29,6 +29,7 @@ public class formRate : MonoBehaviour
 
 	public void OnDisable()
 	{
+		btRateNow.transform.DORewind();
 		btRateNow.transform.DOKill( true );
 	}
 

@@ -166,8 +166,8 @@ public class interfaceOptions : MonoBehaviour {
         }
 
         // The flag index order differs from the GroupLanguage order: French 1, German 2,
-        // Portuguese 3, Italian 4, and 0 for the English fallback. FlagSprites needs at least six
-        // entries.
+        // Portuguese 3, Italian 4, Dutch 5, Spanish 6, and 0 for the English fallback. FlagSprites
+        // needs at least seven entries.
         if (Main.main.SaveData.GameLanguage.Contains("French")) {
             FlagText.text = LocalizationManager.GetTranslation("french");
             Flag.sprite = FlagSprites[1];
@@ -185,7 +185,7 @@ public class interfaceOptions : MonoBehaviour {
             Flag.sprite = FlagSprites[5];
         } else if (Main.main.SaveData.GameLanguage.Contains("Spanish")) {
             FlagText.text = LocalizationManager.GetTranslation("spanish");
-            Flag.sprite = FlagSprites[5];
+            Flag.sprite = FlagSprites[6];
         } else {
             FlagText.text = LocalizationManager.GetTranslation("english");
             Flag.sprite = FlagSprites[0];

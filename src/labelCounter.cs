@@ -29,6 +29,8 @@ public class labelCounter : MonoBehaviour
       }
       else
       {
+        // A tween still running is stopped, so only the newest one writes the label.
+        DOTween.Kill(this);
         // The same value set twice starts no tween.
         if (_oldvalue == (double) _value)
           return;
@@ -36,7 +38,7 @@ public class labelCounter : MonoBehaviour
         {
           _value = x;
           updatelabel(x);
-        }, _value, 1f).SetEase(Ease.InOutSine);
+        }, _value, 1f).SetEase(Ease.InOutSine).SetTarget(this);
       }
     }
   }

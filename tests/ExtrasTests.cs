@@ -142,7 +142,11 @@ public class ExtrasTests
         game.Run("click frameRemoveAds/btRemoveAds", "wait 1", "click frameRemoveAds/btClose", "wait 2.1");
         Assert.False(Active("frameRemoveAds"));
         Assert.True(Active(Ads + "/RemoveAds/btAlreadyBought"));
-        game.Run("send " + Ads + " AlreadyBought", "wait 1");
+        game.Run("send " + Ads + " AlreadyBought", "wait 0.2");
+        // A store answer that comes while the offer is still fading out leaves the offer shown.
+        MyIAPManager.instance.OnPurchaseFailed(new Product(), PurchaseFailureReason.PurchasingUnavailable);
+        game.Run("wait 1");
+        Assert.True(Active(Ads + "/RemoveAds"));
         Assert.Equal("No earlier purchase was found.", Text(Wait));
         Assert.False(Main.main.SaveData.UnlockedGame);
     }
@@ -210,14 +214,19 @@ public class ExtrasTests
         string server = New();
         Directory.CreateDirectory(Path.Combine(server, "iconsbanners"));
         File.WriteAllText(Path.Combine(server, "games.txt"), "{\"Games\":[{\"Name\":\"Fern Hill\",\"AvatarImageName\":\"fern\","
-            + "\"BannerImageName\":\"fern\",\"Platforms\":[{\"GamePlatform\":8,\"Link\":\"market://fern\"}]}]}");
+            + "\"BannerImageName\":\"fern_banner\",\"Platforms\":[{\"GamePlatform\":8,\"Link\":\"market://fern\"}]}]}");
         File.WriteAllBytes(Path.Combine(server, "iconsbanners/fern.png"), new byte[1]);
         Environment.SetEnvironmentVariable("GARDEN_CROSSPROMOTION_URL", server + "/");
         try
         {
             string folder = New();
             Assert.Contains("CrossPromotion - Update Completed", ToCross(folder).Output);
+            // A banner the server lacks is not cached, so the next update fetches it.
+            string banner = Path.Combine(folder, "crosspromotion/iconsbanners/fern_banner.png");
+            Assert.False(File.Exists(banner));
+            File.WriteAllBytes(Path.Combine(server, "iconsbanners/fern_banner.png"), new byte[1]);
             var game = ToCross(folder);
+            Assert.Equal(1, new FileInfo(banner).Length);
             Assert.Equal(new[] { "Fern Hill" }, Avatars());
             Assert.Contains("OpenURL: market://fern", game.Run(Send + "PlayItFree"));
             game = ToCross(folder, "iOSFree");

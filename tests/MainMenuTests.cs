@@ -121,6 +121,8 @@ public class MainMenuTests
         Assert.Equal("French", LocalizationManager.CurrentLanguage);
         Assert.Equal("flag_french", Flag());
         Assert.False(Active(O + "PanelLanguage"));
+        game.Run(CO + "btLanguage", "wait 1", CO + "PanelLanguage/GroupLanguage/Spanish", CO + "PanelLanguage/btLanguageOk", "wait 1");
+        Assert.Equal("flag_spanish", Flag());
         Assert.Contains(Saved, game.Run(CO + "btOk"));
     }
 

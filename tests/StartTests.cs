@@ -71,6 +71,12 @@ public class StartTests
         Assert.Equal(0.5f, Main.main.SaveData.SfxVolume);
         Assert.False(File.Exists(Path.Combine(folder, "save.sav")));
         Assert.True(File.Exists(Path.Combine(folder, "save.dat")));
+        // An old save with no players still keeps its settings.
+        folder = GameRun.NewDataFolder();
+        File.WriteAllText(Path.Combine(folder, "save.sav"), JsonConvert.SerializeObject(new SaveData { SfxVolume = 0.25f }));
+        new GameRun(folder);
+        new GameRun(folder);
+        Assert.Equal(0.25f, Main.main.SaveData.SfxVolume);
     }
 
     [Fact]

@@ -79,7 +79,7 @@ public static class MainDialogs
         o.btLanguage = Button("btLanguage", go, go, "Language").gameObject;
         o.Flag = Obj<SpriteRenderer>("Flag", o.btLanguage);
         o.FlagText = Obj<TextMeshPro>("FlagText", o.btLanguage);
-        foreach (string flag in new[] { "english", "french", "german", "portuguese", "italian", "dutch" })
+        foreach (string flag in new[] { "english", "french", "german", "portuguese", "italian", "dutch", "spanish" })
         {
             var sprite = Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero);
             sprite.name = "flag_" + flag;

@@ -166,5 +166,13 @@ namespace DG.Tweening
         {
             return DOTween.Kill(target, complete);
         }
+
+        /// Sends the tweens whose target is this component back to their start; returns how many.
+        public static int DORewind(this Component target)
+        {
+            var found = TweenScheduler.Live(target);
+            foreach (var tween in found) tween.Rewind();
+            return found.Count;
+        }
     }
 }

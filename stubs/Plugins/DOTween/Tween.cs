@@ -90,6 +90,17 @@ namespace DG.Tweening
             Evaluate();
         }
 
+        /// Sends the tween back to its start value and pauses it.
+        public void Rewind()
+        {
+            if (killed) return;
+            if (started) Apply(0f, 0);
+            elapsed = 0;
+            delayElapsed = 0;
+            completed = false;
+            playing = false;
+        }
+
         internal bool TargetGone()
         {
             var unityTarget = target as UnityEngine.Object;
