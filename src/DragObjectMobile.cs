@@ -22,7 +22,7 @@ public class DragObjectMobile : MonoBehaviour
     {
         // The grandparent is tried first; if it has no BaseSprite, the object falls back to
         // itself.
-        if (transform.parent != null)
+        if (transform.parent != null && transform.parent.parent != null)
         {
             myRoot = transform.parent.parent.gameObject;
             rootSprite = myRoot.transform.GetComponent<BaseSprite>();

@@ -195,7 +195,7 @@ public class Garden : MonoBehaviour
 
     /// <summary>
     /// Passes the job to the first gardener, in list order, whose LivrePraTrabalhar returns true,
-    /// then stops. If none qualifies nothing is called, including the second delegate.
+    /// then stops. If none qualifies the second delegate is called instead.
     /// </summary>
     public void GardenerDisponivel(Gardener.OperacaoGardenerVaiFazer proximoTrabalho, Gardener.OperacaoGardenerVaiFazerNaoTiver seNaoTiverFazOQue)
     {
@@ -208,6 +208,7 @@ public class Garden : MonoBehaviour
                 return;
             }
         }
+        seNaoTiverFazOQue();
     }
 
     /// <summary>
@@ -365,7 +366,7 @@ public class SaveLoadGarden
             CSprite.Loaded();
         }
 
-        GameObject ScenarioObject = GameObject.Instantiate(new GameObject());
+        GameObject ScenarioObject = new GameObject();
         ScenarioObject.transform.parent = Garden.garden.IsoManager.IsoObjectsWrapper.transform;
         ScenarioObject.name = "Scenario";
 

@@ -313,7 +313,7 @@ public class IsoManager : MonoBehaviour
         var mePosition1 = new Vector3(myHoverLastGoodPosition.x - .5f, myHoverLastGoodPosition.y, myHoverLastGoodPosition.z + .5f);
         var mePosition = new Vector3(myHoverLastGoodPosition.x, myHoverLastGoodPosition.y, myHoverLastGoodPosition.z);
         var cart = grid.GridToWorld(mePosition1);
-        var _prefab = Instantiate(Resources.Load(_myPrefabToBuildName)) as GameObject;
+        var _prefab = Instantiate(Resources.Load("Prefabs/" + _myPrefabToBuildName)) as GameObject;
         if (_prefab != null)
         {
             _prefab.transform.position = cart;

@@ -81,6 +81,14 @@ public class ShopTests
         game.Run(Shop, "click " + Cards + "boxwood", "wait 1", Cancel, "wait 1");
         Assert.Equal(0, (int)IsoManager.instance.ActiveOperation);
         Assert.Null(GameObject.Find("boxwood"));
+        // With every gardener busy, Confirm cancels the purchase.
+        game.Run(Shop, "click " + Cards + "boxwood", "wait 1");
+        Garden.garden.GardenerList.ForEach(g => g.ObjetoAcaoAtual = Ghost);
+        game.Run(Confirm, "wait 1");
+        Assert.Equal(0, (int)IsoManager.instance.ActiveOperation);
+        Assert.Null(GameObject.Find("boxwood"));
+        IsoManager.instance.prepareToBuildAndWaitPosition("Garden/prefab_rose");
+        Assert.True(IsoManager.instance.PlaceBuild(true));
     }
 
     [Fact]
@@ -107,6 +115,9 @@ public class ShopTests
         Assert.Equal(1, IsoManager.instance.GridObjectList.QtdeNaCena("rose"));
         game.Run(Cancel, "wait 1", "tap rose", "wait 1");
         Assert.Equal(Vector3.one, Host.Find("interfaceItemSelected").transform.localScale);
+        // A footprint part whose parent is a root falls back to itself.
+        new GameObject("part").AddComponent<DragObjectMobile>().transform.parent = new GameObject("top").transform;
+        Assert.DoesNotContain("Exception", game.Run("wait 1"));
     }
 
     [Fact]
