@@ -61,6 +61,7 @@ public class BaseGrid : MonoBehaviour {
 		Rows = 0;
 		Pivot = Vector2.zero;
 		GridObjects.Clear();
+		GridObjectsInfo.Clear();
 
 		int counter = -1;
 		foreach (string Line in Lines)
@@ -113,6 +114,7 @@ public class BaseGrid : MonoBehaviour {
 
 
 					GridObjects.Add (G.GetComponent<tk2dSprite>());
+					GridObjectsInfo.Add (G.GetComponent<DragObjectMobile>());
 				}
 				
 			}

@@ -28,12 +28,13 @@ public class CBuildProgressBar : MonoBehaviour {
 
 		TimeSpan timeobj = TimeSpan.FromSeconds(timeLeft);
 
-		// Only the TimeSpan's hour, minute and second parts are tested: 3725 s shows "01h:02m:05
-		// s", days are dropped, and anything under one second, or negative, shows "completed".
-		if (timeobj.Hours > 0 || timeobj.Minutes > 0 || timeobj.Seconds > 0)
+		// Whole hours (days counted in them), minutes and seconds are tested: 3725 s shows
+		// "01h:02m:05 s", a day shows "24h:00m:00 s", and anything under one second, or negative,
+		// shows "completed".
+		if ((int)timeobj.TotalHours > 0 || timeobj.Minutes > 0 || timeobj.Seconds > 0)
 		{
-			if (timeobj.Hours > 0)
-				labelTime.text = string.Format("{0:D2}h:{1:D2}m:{2:D2} s", timeobj.Hours, timeobj.Minutes, timeobj.Seconds);
+			if ((int)timeobj.TotalHours > 0)
+				labelTime.text = string.Format("{0:D2}h:{1:D2}m:{2:D2} s", (int)timeobj.TotalHours, timeobj.Minutes, timeobj.Seconds);
 			else if (timeobj.Minutes > 0)
 				labelTime.text = string.Format("{0:D2}m:{1:D2} s", timeobj.Minutes, timeobj.Seconds);
 			else

@@ -290,7 +290,7 @@ public class UIScript : MonoBehaviour
 
     public void SomeCaveira()
     {
-        Caveira.transform.DOScale(Vector3.zero, 1).OnComplete(() => { Caveira.gameObject.SetActive(true); }).SetDelay(.5f);
+        Caveira.transform.DOScale(Vector3.zero, 1).OnComplete(() => { Caveira.gameObject.SetActive(false); }).SetDelay(.5f);
     }
 
     public void Night()
