@@ -49,12 +49,16 @@ public class LevelInterface : MonoBehaviour
     instance = this;
   }
 
-  public void FixedUpdate()
+  public void Update()
   {
     // Escape opens the menu only when no modal dialog is open, so it never stacks over another
     // dialog.
     if (GameUtils.ModalDialogs.Count <= 0 && Input.GetKeyDown(KeyCode.Escape))
       GameUtils.ShowDialog(formMenu);
+  }
+
+  public void FixedUpdate()
+  {
     TimeLeft.gameObject.SetActive(Main.main.player.GameMode == GameMode.gmTimed);
     RewardCoinLabel.SetValue(Board.board.Statistics.RewardsCoin);
     RewardGemLabel.SetValue(Board.board.Statistics.RewardsGem);
