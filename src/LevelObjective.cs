@@ -63,7 +63,7 @@ public class LevelObjective : MonoBehaviour
 
   public void Glow()
   {
-    if (DOTween.IsTweening(gameObject))
+    if (DOTween.IsTweening(transform))
       return;
     // The scale is reset first so each glow grows from normal size; two yoyo loops grow it to 1.1
     // and back once.
