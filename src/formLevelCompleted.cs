@@ -127,6 +127,7 @@ public class formLevelCompleted : MonoBehaviour {
             // played gives ceil(20/3) = 7 gold, spawned 50 units right of the time-limit label.
             var timeGold = Mathf.CeilToInt((Board.board.Info.TimeLimit - Board.board.Statistics.TimePlaying) / 3f);
             labelTimeGold.SetText("+{0}",timeGold);
+            labelTimeGold.gameObject.SetActive(true);
             MasterAudio.PlaySound("sfx-frame-show");
             CoinBonusLevelCompleted.Spawn(timeGold, GameUtils.Translate(lbTimeLimit.transform.position, 50, 0, 0), "gold");
         }
