@@ -1,6 +1,6 @@
 /*
  * Drives the in-level overlay: the top bar, the countdown timer, the reward counters and the menu,
- * time-over and relaxed-mode dialogs. FixedUpdate refreshes the labels every physics step from
+ * time-over and relaxed-mode dialogs. Update refreshes the labels every frame from
  * Board.board and Main.main.player, and it runs the timed-mode countdown until time runs out.
  * Playing starts true in Start and goes false once time is over, so the time-over path runs only
  * once. RelaxedMode switches to untimed and sets Playing again to resume the level. Navigation
@@ -26,7 +26,7 @@ public class LevelInterface : MonoBehaviour
   public GameObject GemLabel;
   public HintArrow HintArrow;
   /// <summary>
-  /// Gates the countdown in FixedUpdate; cleared when time runs out and set again by RelaxedMode.
+  /// Gates the countdown in Update; cleared when time runs out and set again by RelaxedMode.
   /// </summary>
   public bool Playing;
   public GameObject TimeLeft;
@@ -55,10 +55,6 @@ public class LevelInterface : MonoBehaviour
     // dialog.
     if (GameUtils.ModalDialogs.Count <= 0 && Input.GetKeyDown(KeyCode.Escape))
       GameUtils.ShowDialog(formMenu);
-  }
-
-  public void FixedUpdate()
-  {
     TimeLeft.gameObject.SetActive(Main.main.player.GameMode == GameMode.gmTimed);
     RewardCoinLabel.SetValue(Board.board.Statistics.RewardsCoin);
     RewardGemLabel.SetValue(Board.board.Statistics.RewardsGem);
@@ -145,7 +141,7 @@ public class LevelInterface : MonoBehaviour
 
   public void RelaxedMode()
   {
-    // Switching to untimed mode keeps the countdown branch in FixedUpdate from running again, and
+    // Switching to untimed mode keeps the countdown branch in Update from running again, and
     // Playing lets play go on.
     Main.main.player.GameMode = GameMode.gmUntimed;
     GameUtils.CloseDialog(formTimeOver);
