@@ -36,26 +36,26 @@ public class CameraBounds2D : MonoBehaviour
         Position = IsoCamera.WorldToViewportPoint(gameObject.transform.position);
         // A step budget shared by all four directions: at most 100 one-unit moves per frame in
         // total, so a large overshoot is corrected over several frames.
-        var a = 0;
+        var steps = 0;
         if (LockUp)
         {
             // LockUp needs the marker at viewport y of at least 1. At y 0.95 the camera moves down
             // one unit in its own space, and the position is measured again.
-            while (Position.y < 1f && a < 100)
+            while (Position.y < 1f && steps < 100)
             {
                 IsoManager.instance.isoCamera.GetComponent<Camera>().transform.Translate(0f, -1f, 0f);
                 Position = IsoManager.instance.isoCamera.GetComponent<Camera>().WorldToViewportPoint(gameObject.transform.position);
-                a++;
+                steps++;
                 CameraZoom.cameraZoom.swipeSpeed = 0f;
             }
         }
         if (LockDown)
         {
-            while (Position.y > 0f && a < 100)
+            while (Position.y > 0f && steps < 100)
             {
                 IsoManager.instance.isoCamera.GetComponent<Camera>().transform.Translate(0f, 1f, 0f);
                 Position = IsoManager.instance.isoCamera.GetComponent<Camera>().WorldToViewportPoint(gameObject.transform.position);
-                a++;
+                steps++;
                 CameraZoom.cameraZoom.swipeSpeed = 0f;
             }
         }
@@ -63,21 +63,21 @@ public class CameraBounds2D : MonoBehaviour
         {
             // LockRight needs the marker at viewport x of at least 1, right of the view; LockLeft
             // below needs x of at most 0.
-            while (Position.x < 1f && a < 100)
+            while (Position.x < 1f && steps < 100)
             {
                 IsoManager.instance.isoCamera.GetComponent<Camera>().transform.Translate(-1f, 0f, 0f);
                 Position = IsoManager.instance.isoCamera.GetComponent<Camera>().WorldToViewportPoint(gameObject.transform.position);
-                a++;
+                steps++;
                 CameraZoom.cameraZoom.swipeSpeed = 0f;
             }
         }
         if (LockLeft)
         {
-            while (Position.x > 0f && a < 100)
+            while (Position.x > 0f && steps < 100)
             {
                 IsoManager.instance.isoCamera.GetComponent<Camera>().transform.Translate(1f, 0f, 0f);
                 Position = IsoManager.instance.isoCamera.GetComponent<Camera>().WorldToViewportPoint(gameObject.transform.position);
-                a++;
+                steps++;
                 CameraZoom.cameraZoom.swipeSpeed = 0f;
             }
         }
