@@ -35,10 +35,10 @@ public class BaseGrid : MonoBehaviour {
 
 		GridObjects = new List<tk2dSprite>();
 		GridObjectsInfo = new List<DragObjectMobile>();
-		foreach (Transform childs in GridObject.transform )
+		foreach (Transform child in GridObject.transform )
 		{
-			GridObjects.Add (childs.GetComponent<tk2dSprite>());
-			GridObjectsInfo.Add (childs.GetComponent<DragObjectMobile>());
+			GridObjects.Add (child.GetComponent<tk2dSprite>());
+			GridObjectsInfo.Add (child.GetComponent<DragObjectMobile>());
 		}
 	}
 
@@ -63,58 +63,58 @@ public class BaseGrid : MonoBehaviour {
 		GridObjects.Clear();
 		GridObjectsInfo.Clear();
 
-		int counter = -1;
+		int row = -1;
 		foreach (string Line in Lines)
 		{
-			counter++;
+			row++;
 			// Rows ends as the index of the last line, so three lines give 2.
-			if (counter > Rows) Rows = counter;
+			if (row > Rows) Rows = row;
 			
 			for (int i = 0; i <= Line.Length - 1; i++)
 			{
 				if ((i + 1) > Cols) Cols = i + 1;
 				// If several '2's appear, the last one scanned becomes the pivot.
 				if (Line[i].Equals('2'))
-					Pivot = new Vector2(i, counter);
+					Pivot = new Vector2(i, row);
 			}			
 		}
 
 
-		counter = -1;
+		row = -1;
 		foreach (string Line in Lines)
 		{
-			counter++;
+			row++;
 			for (int i = 0; i <= Line.Length - 1; i++)
 			{				
                 if (Line[i].Equals('1') | Line[i].Equals('2'))
                 {
-					GameObject G = Instantiate(Resources.Load("Grid")) as GameObject;
-					G.transform.parent = GridObject.transform;
+					GameObject tile = Instantiate(Resources.Load("Grid")) as GameObject;
+					tile.transform.parent = GridObject.transform;
 					// Example: Grid "121" gives Pivot (1,0), so the tile at i=0 sits at x=-128
 					// with GridPosition (-1,0), and later rows move toward negative z.
-					G.transform.localPosition = new Vector3((i * 128) - (Pivot.x * 128f), 0, -((counter * 128) - Pivot.y * 128f));
-                    G.name = "Grid";
-                    G.GetComponent<tk2dSprite>().SortingOrder = -1;
-                    G.GetComponent<DragObjectMobile>().GridPosition = new Vector2(i - Pivot.x,counter- Pivot.y);
+					tile.transform.localPosition = new Vector3((i * 128) - (Pivot.x * 128f), 0, -((row * 128) - Pivot.y * 128f));
+                    tile.name = "Grid";
+                    tile.GetComponent<tk2dSprite>().SortingOrder = -1;
+                    tile.GetComponent<DragObjectMobile>().GridPosition = new Vector2(i - Pivot.x,row- Pivot.y);
                     // GridPathFinding needs a character at every tile's row and column, or the
                     // indexing throws; '0' gives weight 0, '1' gives 1 and anything else gives
                     // 1000.
-                    switch (LinesPathFinding[counter][i].ToString())
+                    switch (LinesPathFinding[row][i].ToString())
 					{
 						case "0":
-							G.GetComponent<DragObjectMobile>().PathFindingWeight = 0;
+							tile.GetComponent<DragObjectMobile>().PathFindingWeight = 0;
 							break;
 						case "1":
-							G.GetComponent<DragObjectMobile>().PathFindingWeight = 1;
+							tile.GetComponent<DragObjectMobile>().PathFindingWeight = 1;
 							break;
 						default:
-							G.GetComponent<DragObjectMobile>().PathFindingWeight = 1000;
+							tile.GetComponent<DragObjectMobile>().PathFindingWeight = 1000;
 							break;
 					}
 
 
-					GridObjects.Add (G.GetComponent<tk2dSprite>());
-					GridObjectsInfo.Add (G.GetComponent<DragObjectMobile>());
+					GridObjects.Add (tile.GetComponent<tk2dSprite>());
+					GridObjectsInfo.Add (tile.GetComponent<DragObjectMobile>());
 				}
 				
 			}
