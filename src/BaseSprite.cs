@@ -27,7 +27,7 @@ public class BaseSpriteSave
 	public DateTime TimeWillComplete;
 	[Newtonsoft.Json.JsonIgnore]
 	public TimeSpan TimeToComplete;
-	public SpriteStatus _status = 0;
+	public SpriteStatus _status = SpriteStatus.None;
 }
 
 [System.Serializable]
