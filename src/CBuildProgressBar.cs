@@ -26,20 +26,20 @@ public class CBuildProgressBar : MonoBehaviour {
 	{
 		myTK2DProgressBar.Value = position;
 
-		TimeSpan timeobj = TimeSpan.FromSeconds(timeLeft);
-		int hours = (int)timeobj.TotalHours;
+		TimeSpan remaining = TimeSpan.FromSeconds(timeLeft);
+		int hours = (int)remaining.TotalHours;
 
 		// Whole hours (days counted in them), minutes and seconds are tested: 3725 s shows
 		// "01h:02m:05 s", a day shows "24h:00m:00 s", and anything under one second, or negative,
 		// shows "completed".
-		if (hours > 0 || timeobj.Minutes > 0 || timeobj.Seconds > 0)
+		if (hours > 0 || remaining.Minutes > 0 || remaining.Seconds > 0)
 		{
 			if (hours > 0)
-				labelTime.text = string.Format("{0:D2}h:{1:D2}m:{2:D2} s", hours, timeobj.Minutes, timeobj.Seconds);
-			else if (timeobj.Minutes > 0)
-				labelTime.text = string.Format("{0:D2}m:{1:D2} s", timeobj.Minutes, timeobj.Seconds);
+				labelTime.text = string.Format("{0:D2}h:{1:D2}m:{2:D2} s", hours, remaining.Minutes, remaining.Seconds);
+			else if (remaining.Minutes > 0)
+				labelTime.text = string.Format("{0:D2}m:{1:D2} s", remaining.Minutes, remaining.Seconds);
 			else
-				labelTime.text = string.Format("{0:D2} s", timeobj.Seconds);
+				labelTime.text = string.Format("{0:D2} s", remaining.Seconds);
 		}
 		else
 		{
