@@ -39,10 +39,10 @@ public class BoardSaveLoad
         BoardTabs = new List<BoardTabSave>();
 
         BoardTab tab;
-        var count0 = _board.Tabs.GetLength(0);
-        var count1 = _board.Tabs.GetLength(1);
-        for (var i = 0; i < count0; i++)
-            for (var j = 0; j < count1; j++)
+        var columns = _board.Tabs.GetLength(0);
+        var rows = _board.Tabs.GetLength(1);
+        for (var i = 0; i < columns; i++)
+            for (var j = 0; j < rows; j++)
             {
                 tab = _board.Tabs[i, j];
                 if (tab.Visible)
@@ -63,7 +63,7 @@ public class BoardSaveLoad
 
     public static bool Load(int _level)
     {
-        var path = string.Empty;
+        string path;
         if (Board.board.EditorMode || BoardEditor.Running)
             path = Application.persistentDataPath + "/levels/" + _level + ".txt";
         else
@@ -85,8 +85,7 @@ public class BoardSaveLoad
 
         if (bytes != null)
         {
-            var content = string.Empty;
-            content = Encoding.UTF8.GetString(bytes, 0, bytes.Length);
+            var content = Encoding.UTF8.GetString(bytes, 0, bytes.Length);
 
             var save = JsonConvert.DeserializeObject<BoardSaveLoad>(content);
             Board.board.Info = save.Info;
@@ -111,10 +110,10 @@ public class BoardSaveLoad
         if (Board.board.Tabs != null)
         {
             BoardTab tab;
-            var count0 = Board.board.Tabs.GetLength(0);
-            var count1 = Board.board.Tabs.GetLength(1);
-            for (var i = 0; i < count0; i++)
-                for (var j = 0; j < count1; j++)
+            var columns = Board.board.Tabs.GetLength(0);
+            var rows = Board.board.Tabs.GetLength(1);
+            for (var i = 0; i < columns; i++)
+                for (var j = 0; j < rows; j++)
                 {
                     tab = Board.board.Tabs[i, j];
                     if (tab.Token)
