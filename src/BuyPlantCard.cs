@@ -294,5 +294,4 @@ public class BuyPlantCard : BuyCard
 		Update();
 	}
 	
-	private static Dictionary<string, int> ft;
 }
