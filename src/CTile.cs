@@ -89,7 +89,7 @@ public class CTile : MonoBehaviour
             else if (child.name == "MyGraphic")
             {
                 spriteNoChao = child.GetComponent<tk2dSprite>();
-                // The ground sprite stays hidden until CTileSaveData.UpdateLoadedDate activates
+                // The ground sprite stays hidden until CTileSaveData.UpdateLoadedData activates
                 // it.
                 spriteNoChao.gameObject.SetActive(false);
                 spriteNoChao.GetComponent<Renderer>().enabled = true;

@@ -25,7 +25,7 @@ public class CTileSaveData
         Locked = cTile.Locked;
     }
 
-    public void UpdateLoadedDate(CTile tile)
+    public void UpdateLoadedData(CTile tile)
     {
         tile.status = status;
         tile.PathWay = pathWay;

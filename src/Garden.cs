@@ -396,7 +396,7 @@ public class SaveLoadGarden
             CTile tmp = Garden.garden.IsoManager.GetCTile(_CTile.Position);
             if (tmp)
             {
-                _CTile.UpdateLoadedDate(tmp);
+                _CTile.UpdateLoadedData(tmp);
             }
         }
 
