@@ -34,10 +34,10 @@ public class CObjectInfo
             else
                 Garden.garden.GardenPool.Add(tile);
         }
-        UpdateTileAndNeightbouds(tile, updateNeighbours);
+        UpdateTileAndNeighbours(tile, updateNeighbours);
     }
 
-    public void UpdateTileAndNeightbouds(CTile tile, bool neighboursToo)
+    public void UpdateTileAndNeighbours(CTile tile, bool neighboursToo)
     {
         var up = IsoManager.instance.GetCTile((int)tile.GridPosition.x, (int)tile.GridPosition.y - 1);
         var right = IsoManager.instance.GetCTile((int)tile.GridPosition.x + 1, (int)tile.GridPosition.y);
@@ -56,7 +56,7 @@ public class CObjectInfo
             return;
         foreach (var neighbour in new[] { up, right, down, left })
             if (neighbour != null && neighbour.PathWay != null)
-                neighbour.PathWay.UpdateTileAndNeightbouds(neighbour, false);
+                neighbour.PathWay.UpdateTileAndNeighbours(neighbour, false);
 
         string Side(CTile neighbour, string letter)
         {

@@ -336,7 +336,7 @@ public class CTile : MonoBehaviour
         // neighbours.
         if (this != null)
             if (PathWay != null)
-                PathWay.UpdateTileAndNeightbouds(this, true);
+                PathWay.UpdateTileAndNeighbours(this, true);
     }
 
     public bool TemRoad()
