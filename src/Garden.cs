@@ -183,14 +183,14 @@ public class Garden : MonoBehaviour
     /// </summary>
     public int GardenersAvailableCount()
     {
-        int GardenersAvailableCount = 0;
+        int availableCount = 0;
         for (int i = 0; i < GardenerList.Count; i++)
         {
             Gardener gardener = GardenerList[i];
             if (gardener.LivrePraTrabalhar())
-                GardenersAvailableCount++;
+                availableCount++;
         }
-        return GardenersAvailableCount;
+        return availableCount;
     }
 
     /// <summary>
@@ -282,11 +282,11 @@ public class SaveLoadGarden
         for (int x = 0; x < Garden.garden.IsoManager.gridTileScripts.GetLength(0); x++)
             for (int z = 0; z < Garden.garden.IsoManager.gridTileScripts.GetLength(1); z++)
             {
-                CTile tmpc = Garden.garden.IsoManager.gridTileScripts[x, z];
-                if (tmpc != null)
-                    if (tmpc.PathWay != null)
+                CTile tile = Garden.garden.IsoManager.gridTileScripts[x, z];
+                if (tile != null)
+                    if (tile.PathWay != null)
                     {
-                        ListCTile.Add(new CTileSaveData(tmpc));
+                        ListCTile.Add(new CTileSaveData(tile));
                     }
             }
         UpdateGardenCompleted();
@@ -300,23 +300,23 @@ public class SaveLoadGarden
     public void UpdateGardenCompleted()
     {
         int TotalConstruida = 0;
-        int TempGardenCompleted = 0;
+        int TotalNaoConstruida = 0;
         for (int x = 0; x < Garden.garden.IsoManager.gridTileScripts.GetLength(0); x++)
             for (int z = 0; z < Garden.garden.IsoManager.gridTileScripts.GetLength(1); z++)
             {
-                CTile tmpc = Garden.garden.IsoManager.gridTileScripts[x, z];
-                if (tmpc != null)
+                CTile tile = Garden.garden.IsoManager.gridTileScripts[x, z];
+                if (tile != null)
                 {
-                    if (tmpc.GameObjectBuilt != null || tmpc.PathWay != null)
+                    if (tile.GameObjectBuilt != null || tile.PathWay != null)
                     {
                         TotalConstruida++;
                     }
                     else
-                        TempGardenCompleted++;
+                        TotalNaoConstruida++;
                 }
             }
 
-        CompletedPercentage = (float)TotalConstruida / 509f;
+        CompletedPercentage = TotalConstruida / 509f;
     }
 
     /// <summary>
@@ -345,14 +345,14 @@ public class SaveLoadGarden
             GameObject NewObject;
             // Names containing "Items" load straight from Prefabs. Any other name is split on '/',
             // its second part is looked up in the plant catalogue, and that card's prefab name is
-            // loaded. A name without a slash makes _PrefabName[1] throw, and a name with no
+            // loaded. A name without a slash makes prefabNameParts[1] throw, and a name with no
             // matching card leaves _BuyCard null.
             if (_boughtitem.prefab_name.Contains("Items"))
                 NewObject = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/" + _boughtitem.prefab_name)) as GameObject;
             else
             {
-                string[] _PrefabName = _boughtitem.prefab_name.Split('/');
-                BuyPlantCard _BuyCard = GardenPlants.instance.getPlantCard(_PrefabName[1]);
+                string[] prefabNameParts = _boughtitem.prefab_name.Split('/');
+                BuyPlantCard _BuyCard = GardenPlants.instance.getPlantCard(prefabNameParts[1]);
                 NewObject = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/" + _BuyCard.prefabObject.MyPrefabName)) as GameObject;
             }
             // Tile placement is restored before the sprite data, and each is followed by its
@@ -393,10 +393,10 @@ public class SaveLoadGarden
         // dropped.
         foreach(CTileSaveData _CTile in ListCTile)
         {
-            CTile tmp = Garden.garden.IsoManager.GetCTile(_CTile.Position);
-            if (tmp)
+            CTile tile = Garden.garden.IsoManager.GetCTile(_CTile.Position);
+            if (tile)
             {
-                _CTile.UpdateLoadedData(tmp);
+                _CTile.UpdateLoadedData(tile);
             }
         }
 
