@@ -46,9 +46,9 @@ public class GardenPlants : MonoBehaviour
     {
         for (int i = 0; i < BuyPlantCards.Count; i++)
         {
-            BuyPlantCard tmp = BuyPlantCards[i];
-            if ((tmp.prefabObject && ((tmp.prefabObject.MyPrefabName == _MyPrefabName) || ("prefab_" + tmp.prefabObject.MyName == _MyPrefabName))) || tmp.name == _MyPrefabName)
-                return tmp;
+            BuyPlantCard card = BuyPlantCards[i];
+            if ((card.prefabObject && ((card.prefabObject.MyPrefabName == _MyPrefabName) || ("prefab_" + card.prefabObject.MyName == _MyPrefabName))) || card.name == _MyPrefabName)
+                return card;
         }
         return null;
     }
@@ -60,32 +60,31 @@ public class GardenPlants : MonoBehaviour
     /// </summary>
     private void LoadPlantsFromXML()
     {
-        TextAsset _xmlDoc = (TextAsset)Resources.Load("Buildings/plants");
+        TextAsset xmlAsset = (TextAsset)Resources.Load("Buildings/plants");
         XmlDocument xmlDoc = new XmlDocument(); // xmlDoc is the new xml document.
         xmlDoc.XmlResolver = null;
-        xmlDoc.LoadXml(_xmlDoc.text);
-        XmlNodeList elemList = xmlDoc.GetElementsByTagName("plant"); // array of the level nodes.
+        xmlDoc.LoadXml(xmlAsset.text);
+        XmlNodeList elemList = xmlDoc.GetElementsByTagName("plant"); // the plant nodes.
 
-        foreach (XmlNode level in elemList)
+        foreach (XmlNode plant in elemList)
         {
-            string Name = level.Attributes["name"].Value;
-            string Currency = level.Attributes["currency"].Value;
-            int Price = XmlConvert.ToInt32(level.Attributes["price"].Value);
-            string Category = level.Attributes["category"].Value;
-            int XPToUnlock = 0;
-            XPToUnlock = XmlConvert.ToInt32(level.Attributes["xptounlock"].Value);
-            int MaxQtde = XmlConvert.ToInt32(level.Attributes["maxqtde"].Value);
-            int TimeToBuy = XmlConvert.ToInt32(level.Attributes["timetobuy"].Value);
-            int TimeToDestroy = XmlConvert.ToInt32(level.Attributes["timetodestroy"].Value);
-            string strID = level.Attributes["id"].Value;
-            BuyPlantCard tmp = getPlantCard(Name);
-            if (tmp == null)
+            string Name = plant.Attributes["name"].Value;
+            string Currency = plant.Attributes["currency"].Value;
+            int Price = XmlConvert.ToInt32(plant.Attributes["price"].Value);
+            string Category = plant.Attributes["category"].Value;
+            int XPToUnlock = XmlConvert.ToInt32(plant.Attributes["xptounlock"].Value);
+            int MaxQtde = XmlConvert.ToInt32(plant.Attributes["maxqtde"].Value);
+            int TimeToBuy = XmlConvert.ToInt32(plant.Attributes["timetobuy"].Value);
+            int TimeToDestroy = XmlConvert.ToInt32(plant.Attributes["timetodestroy"].Value);
+            string strID = plant.Attributes["id"].Value;
+            BuyPlantCard card = getPlantCard(Name);
+            if (card == null)
             {
                 Debug.Log("Plant " + Name + " not found!");
                 continue;
             }
-            tmp.Configure(Name, strID, Currency, Price, Category, XPToUnlock, MaxQtde, TimeToBuy, TimeToDestroy);
-            tmp.transform.parent = this.interfaceGardenPlants.transform;
+            card.Configure(Name, strID, Currency, Price, Category, XPToUnlock, MaxQtde, TimeToBuy, TimeToDestroy);
+            card.transform.parent = this.interfaceGardenPlants.transform;
         }
     }
 }
