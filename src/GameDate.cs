@@ -29,14 +29,12 @@ public class GameDate
 		if (dayMonthFrom == null || dayMonthFrom.Year == 0)
 			return -1;
 
-		DateTime a = new DateTime(dayMonthTo.Year, dayMonthTo.Month, dayMonthTo.Day);
-		DateTime b = new DateTime(dayMonthFrom.Year, dayMonthFrom.Month, dayMonthFrom.Day);
+		DateTime dateTo = new DateTime(dayMonthTo.Year, dayMonthTo.Month, dayMonthTo.Day);
+		DateTime dateFrom = new DateTime(dayMonthFrom.Year, dayMonthFrom.Month, dayMonthFrom.Day);
 
 		// The result is to minus from in whole days: the 3rd minus the 1st of the same month is 2,
 		// and it is negative when "to" is the earlier date.
-		var DaysBetween = (a - b).Days;
-
-		return DaysBetween;
+		return (dateTo - dateFrom).Days;
 	}
 
 	public string AsText()
