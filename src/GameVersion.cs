@@ -19,7 +19,7 @@ public class GameVersion
 		if (Build > 0)
 			return (Major + "." + Minor + "." + Build);
 
-		return (Major + "." + Minor).ToString();
+		return (Major + "." + Minor);
 	}
 
 	public string GameVersionAsTextWithBetaLabel()
