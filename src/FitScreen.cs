@@ -21,14 +21,14 @@ public class FitScreen : MonoBehaviour
         if (FitWidth)
         {
             // Measured before the background is resized; reading it afterwards would give zero.
-            WidthDifference = tk2dCamera.Instance.ScreenExtents.width - (InterfaceBackground).dimensions.x;
+            WidthDifference = tk2dCamera.Instance.ScreenExtents.width - InterfaceBackground.dimensions.x;
         }
         else
         {
             WidthDifference = 0;
         }
-        InterfaceBackground.dimensions = new Vector2(FitWidth ? tk2dCamera.Instance.ScreenExtents.width : (InterfaceBackground).dimensions.x,
-            FitHeight ? tk2dCamera.Instance.ScreenExtents.height : (InterfaceBackground).dimensions.y);
+        InterfaceBackground.dimensions = new Vector2(FitWidth ? tk2dCamera.Instance.ScreenExtents.width : InterfaceBackground.dimensions.x,
+            FitHeight ? tk2dCamera.Instance.ScreenExtents.height : InterfaceBackground.dimensions.y);
 
         foreach (var item in CollidersToResize)
         {
