@@ -15,10 +15,10 @@ public class EditorLoadLevel : MonoBehaviour
     private void OnEnable()
     {
         //remove old items
-        var array = Buttons.GetComponentsInChildren<Transform>();
+        var children = Buttons.GetComponentsInChildren<Transform>();
         // GetComponentsInChildren includes the Buttons container itself, so its name is checked to
         // keep it. Destroy takes effect at the end of the frame.
-        foreach (var t in array)
+        foreach (var t in children)
             if (t.name != "Buttons") Destroy(t.gameObject);
 
         var path = Application.persistentDataPath + "/levels/";
@@ -27,27 +27,27 @@ public class EditorLoadLevel : MonoBehaviour
 
         Debug.Log(path);
 
-        var d = new DirectoryInfo(path);
-        var Files = d.GetFiles("*.txt");
+        var directory = new DirectoryInfo(path);
+        var files = directory.GetFiles("*.txt");
 
         var x = -200;
         var y = 235;
 
         // Buttons move 38 units right and wrap past x 200, which gives 11 per row (x -200 to 180)
         // with rows 30 apart. The order comes from GetFiles, which does not sort.
-        foreach (var file in Files)
+        foreach (var file in files)
         {
-            var prefab = (GameObject)Instantiate(Resources.Load("Prefabs/prefab_LoadLevelButton"));
-            prefab.transform.parent = Buttons.transform;
-            prefab.transform.localPosition = new Vector3(x, y, 0);
+            var button = (GameObject)Instantiate(Resources.Load("Prefabs/prefab_LoadLevelButton"));
+            button.transform.parent = Buttons.transform;
+            button.transform.localPosition = new Vector3(x, y, 0);
             var levelName = Path.GetFileNameWithoutExtension(file.Name);
 
-            prefab.GetComponent<tk2dSlicedSprite>().SetSprite("base_blue");
+            button.GetComponent<tk2dSlicedSprite>().SetSprite("base_blue");
             if (Board.board.Info.Level.ToString() == levelName)
-                prefab.GetComponent<tk2dSlicedSprite>().SetSprite("base_yellow");
+                button.GetComponent<tk2dSlicedSprite>().SetSprite("base_yellow");
 
-            prefab.name = levelName;
-            prefab.GetComponentInChildren<TextMeshPro>().text = levelName;
+            button.name = levelName;
+            button.GetComponentInChildren<TextMeshPro>().text = levelName;
             x += 38;
 
             if (x > 200)
