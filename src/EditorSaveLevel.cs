@@ -14,8 +14,8 @@ public class EditorSaveLevel : MonoBehaviour
     private void OnEnable()
     {
         //remove old items
-        var array = Buttons.GetComponentsInChildren<Transform>();
-        foreach (var t in array)
+        var children = Buttons.GetComponentsInChildren<Transform>();
+        foreach (var t in children)
             if (t.name != "Buttons") Destroy(t.gameObject);
 
         var path = Application.persistentDataPath + "/levels/";
@@ -27,19 +27,19 @@ public class EditorSaveLevel : MonoBehaviour
         // At 11 per row, the 150 slots fill 14 rows, and the last row holds 7.
         for (var i = 1; i <= 150; i++)
         {
-            var prefab = (GameObject)Instantiate(Resources.Load("Prefabs/prefab_SaveLevelButton"));
-            prefab.transform.parent = Buttons.transform;
-            prefab.transform.localPosition = new Vector3(x, y, 0);
+            var button = (GameObject)Instantiate(Resources.Load("Prefabs/prefab_SaveLevelButton"));
+            button.transform.parent = Buttons.transform;
+            button.transform.localPosition = new Vector3(x, y, 0);
             // A slot turns blue when its file exists, and the current level turns yellow,
             // overriding blue. Other slots keep the prefab's sprite.
             if (File.Exists(path + i + ".txt"))
-                prefab.GetComponent<tk2dSlicedSprite>().SetSprite("base_blue");
+                button.GetComponent<tk2dSlicedSprite>().SetSprite("base_blue");
 
             if (Board.board.Info.Level == i)
-                prefab.GetComponent<tk2dSlicedSprite>().SetSprite("base_yellow");
+                button.GetComponent<tk2dSlicedSprite>().SetSprite("base_yellow");
 
-            prefab.name = i.ToString();
-            prefab.GetComponentInChildren<TextMeshPro>().text = i.ToString();
+            button.name = i.ToString();
+            button.GetComponentInChildren<TextMeshPro>().text = i.ToString();
             x += 38;
 
             if (x > 200)
