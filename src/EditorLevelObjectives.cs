@@ -20,13 +20,13 @@ public class EditorLevelObjectives : MonoBehaviour
     {
         var x = -40;
         var y = -50;
-        foreach (var obj in Objectives)
+        foreach (var widget in Objectives)
         {
             // Widgets scaled to zero are skipped, so with only the first and third visible they
             // land at y -50 and -87.
-            if (obj.transform.localScale != Vector3.zero)
+            if (widget.transform.localScale != Vector3.zero)
             {
-                obj.transform.localPosition = new Vector3(x, y, -1);
+                widget.transform.localPosition = new Vector3(x, y, -1);
                 y -= 37;
             }
         }
