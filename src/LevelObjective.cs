@@ -22,16 +22,16 @@ public class LevelObjective : MonoBehaviour
 
   private void FixedUpdate()
   {
-    var num = Objective.Qtde - Objective.QtdeCompleted;
+    var remaining = Objective.Qtde - Objective.QtdeCompleted;
     // With a 0.02 s physics step this moves 0.4 per step, so going from 10 to 7 takes about eight
     // steps. The clamp stops it from passing the target.
-    if (Value > num)
-      Value = Mathf.Clamp(Value - Time.fixedDeltaTime * 20f, num, Value);
-    if (Value < num)
-      Value = Mathf.Clamp(Value + Time.fixedDeltaTime * 20f, Value, num);
+    if (Value > remaining)
+      Value = Mathf.Clamp(Value - Time.fixedDeltaTime * 20f, remaining, Value);
+    if (Value < remaining)
+      Value = Mathf.Clamp(Value + Time.fixedDeltaTime * 20f, Value, remaining);
     // The displayed count is truncated, so 6.6 shows " x 6".
     label.text = " x " + (int) Value;
-    if ((double) Value < 0.0)
+    if (Value < 0.0)
     {
       Value = 0.0f;
       label.text = " x 0";
