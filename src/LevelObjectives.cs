@@ -68,24 +68,24 @@ public class LevelObjectives : MonoBehaviour
   private void AddObjective(string image, string spriteId, BoardObjective _objective)
   {
     // Each icon is a new copy of the Prefabs/LevelObjective resource, parented to this object.
-    var gameObject = (GameObject) Instantiate(Resources.Load("Prefabs/LevelObjective"));
-    gameObject.transform.parent = transform;
-    gameObject.GetComponent<LevelObjective>().Set(spriteId, _objective);
-    gameObject.gameObject.transform.localPosition = new Vector3(StartX, 0.0f, -1f);
+    var icon = (GameObject) Instantiate(Resources.Load("Prefabs/LevelObjective"));
+    icon.transform.parent = transform;
+    icon.GetComponent<LevelObjective>().Set(spriteId, _objective);
+    icon.gameObject.transform.localPosition = new Vector3(StartX, 0.0f, -1f);
     // Up to two objectives use full size and 95 units of spacing, while three or more use 0.72
     // scale and 70 units. For example, four icons sit at x -115, -45, 25 and 95.
-    gameObject.transform.localScale = TotalObjetivos < 3 ? Vector3.one : new Vector3(0.72f, 0.72f, 0.72f);
+    icon.transform.localScale = TotalObjetivos < 3 ? Vector3.one : new Vector3(0.72f, 0.72f, 0.72f);
     StartX += TotalObjetivos < 3 ? 95 : 70;
-    Objectives.Add(gameObject.GetComponent<LevelObjective>());
-    gameObject.GetComponent<LevelObjective>().Objective.spriteID = spriteId;
+    Objectives.Add(icon.GetComponent<LevelObjective>());
+    icon.GetComponent<LevelObjective>().Objective.spriteID = spriteId;
   }
 
-  public LevelObjective GetSpecialObjective(string s)
+  public LevelObjective GetSpecialObjective(string spriteId)
   {
     foreach (var objective in Objectives)
     {
-      // The special-token entry matches only when s is "token_special_1".
-      if (objective.Objective == Board.board.Objectives.SpecialToken1 && s == "token_special_1")
+      // The special-token entry matches only when spriteId is "token_special_1".
+      if (objective.Objective == Board.board.Objectives.SpecialToken1 && spriteId == "token_special_1")
         return objective;
       if (objective.Objective == Board.board.Objectives.Butterfly)
         return objective;
