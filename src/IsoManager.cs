@@ -184,8 +184,8 @@ public class IsoManager : MonoBehaviour
                             _gridArrayPathFind[x, y] = 1;
                             for (var index = 0; index < MovePathGrid.CoisasAndando.Count; index++)
                             {
-                                var _thisgrid = MovePathGrid.CoisasAndando[index];
-                                if (_thisgrid.LastValidGridTile == gridTileScripts[x, y].GridPosition)
+                                var walker = MovePathGrid.CoisasAndando[index];
+                                if (walker.LastValidGridTile == gridTileScripts[x, y].GridPosition)
                                 {
                                     _gridArrayPathFind[x, y] = 5;
                                     break;
@@ -294,13 +294,13 @@ public class IsoManager : MonoBehaviour
     }
 
 
-    public void SetActiveOperation(ActiveOperationType tools)
+    public void SetActiveOperation(ActiveOperationType operation)
     {
-        _activeOperation = tools;
+        _activeOperation = operation;
 
         // Both building modes give EasyTouch a separate pickable mask; every other mode uses the
         // default mask.
-        if (tools == ActiveOperationType.Building || tools == ActiveOperationType.BuildingRoad)
+        if (operation == ActiveOperationType.Building || operation == ActiveOperationType.BuildingRoad)
             EasyTouch.SetPickableLayer(LayerMaskDefaultCreatingObject);
         else
             EasyTouch.SetPickableLayer(LayerMaskDefault);
@@ -310,9 +310,8 @@ public class IsoManager : MonoBehaviour
     {
         // The hover position is shifted by -0.5 on x and +0.5 on z before GridToWorld, so a hover
         // of (4, 0, 7) is converted as (3.5, 0, 7.5).
-        var mePosition1 = new Vector3(myHoverLastGoodPosition.x - .5f, myHoverLastGoodPosition.y, myHoverLastGoodPosition.z + .5f);
-        var mePosition = new Vector3(myHoverLastGoodPosition.x, myHoverLastGoodPosition.y, myHoverLastGoodPosition.z);
-        var cart = grid.GridToWorld(mePosition1);
+        var gridPoint = new Vector3(myHoverLastGoodPosition.x - .5f, myHoverLastGoodPosition.y, myHoverLastGoodPosition.z + .5f);
+        var cart = grid.GridToWorld(gridPoint);
         var _prefab = Instantiate(Resources.Load("Prefabs/" + _myPrefabToBuildName)) as GameObject;
         if (_prefab != null)
         {
@@ -338,8 +337,7 @@ public class IsoManager : MonoBehaviour
 
     public GameObject getTileAtGrid(int x, int y)
     {
-        var _CTile = gridTileScripts[x, y];
-        return _CTile.gameObject;
+        return gridTileScripts[x, y].gameObject;
     }
 
     public GameObject getTileAtGrid(float x, float y)
@@ -440,7 +438,6 @@ public class IsoManager : MonoBehaviour
         // operation and drops the ghost.
         if (SelectedBuilding != null)
         {
-            var _sprite = SelectedBuilding.GetComponent<CSprite>();
             if (!SelectedBuilding.IsBlocked() && SelectedBuilding.Status == SpriteStatus.Selected)
             {
                 SelectedBuilding.UnSelect();
