@@ -37,9 +37,9 @@ public class Level : MonoBehaviour
     Main.main.SetBlockedUITickCount(4f);
     CoinBonus.CoinList.Clear();
     string eventName = "LevelStarted " + Main.main.player.Level;
-    var myDictionary = new System.Collections.Generic.Dictionary<string, object>();
-    myDictionary.Add("GameTime", Main.main.player.GameTime);
-    Analytics.CustomEvent(eventName, myDictionary);
+    var eventData = new System.Collections.Generic.Dictionary<string, object>();
+    eventData.Add("GameTime", Main.main.player.GameTime);
+    Analytics.CustomEvent(eventName, eventData);
   }
 
   public void FadeInBlack()
