@@ -71,13 +71,13 @@ public class LevelInterface : MonoBehaviour
     // not open while that counter is still below it.
     if (time > 0 || Board.board.LastMovimentTickCount < 1.0)
       return;
-    // Cleared first so the failure event and dialog fire once, not on every later step.
+    // Cleared first so the failure event and dialog fire once, not on every later frame.
     Playing = false;
     var eventName = "LevelFailed " + Main.main.player.Level;
-    var myDictionary = new System.Collections.Generic.Dictionary<string, object>();
-    myDictionary.Add("time", Board.board.Statistics.TimePlaying);
-    myDictionary.Add("movements", Board.board.Statistics.Movements);
-    Analytics.CustomEvent(eventName, myDictionary);
+    var eventData = new System.Collections.Generic.Dictionary<string, object>();
+    eventData.Add("time", Board.board.Statistics.TimePlaying);
+    eventData.Add("movements", Board.board.Statistics.Movements);
+    Analytics.CustomEvent(eventName, eventData);
     GameUtils.ShowDialog(formTimeOver);
     MasterAudio.PlaySound("Queen's Garden Halloween - MFX 2 Defeat");
   }
