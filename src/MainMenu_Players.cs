@@ -27,7 +27,7 @@ public class MainMenu_Players : MonoBehaviour
   {
     // Puts the selected slot's displayed name into the localized confirmation text before the
     // delete dialog opens.
-    deleteplayertext.text = string.Format(LocalizationManager.GetTranslation("areyousuredeleteplayer"), (object) listPlayers.SelectedToggleButton.GetComponent<TextMeshPro>().text);
+    deleteplayertext.text = string.Format(LocalizationManager.GetTranslation("areyousuredeleteplayer"), listPlayers.SelectedToggleButton.GetComponent<TextMeshPro>().text);
     GameUtils.ShowDialog(dialogDeletePlayer, 0f, 1f, false);
   }
 
@@ -38,32 +38,32 @@ public class MainMenu_Players : MonoBehaviour
 
   public void UpdatePlayerList()
   {
-    // index1 is the next 1-based slot to fill; index2 is the 0-based slot to select, which stays 0
-    // when the active player is not found.
-    var index1 = 1;
-    var index2 = 0;
+    // slotNumber is the next 1-based slot to fill; selectedSlot is the 0-based slot to select,
+    // which stays 0 when the active player is not found.
+    var slotNumber = 1;
+    var selectedSlot = 0;
     foreach (var player in Main.main.SaveData.playerList)
     {
-      var transform = gameObject.transform.Find("Player" + index1);
+      var slot = gameObject.transform.Find("Player" + slotNumber);
       // A player whose slot object is missing is skipped without using up a slot number.
-      if ((bool) transform)
+      if (slot)
       {
-        transform.GetComponent<TextMeshPro>().text = player.Name;
+        slot.GetComponent<TextMeshPro>().text = player.Name;
         if (Main.main.player != null && player.Name == Main.main.player.Name)
-          index2 = index1 - 1;
-        transform.gameObject.GetComponent<Renderer>().enabled = true;
-        transform.gameObject.GetComponent<Collider>().enabled = true;
-        ++index1;
+          selectedSlot = slotNumber - 1;
+        slot.gameObject.GetComponent<Renderer>().enabled = true;
+        slot.gameObject.GetComponent<Collider>().enabled = true;
+        ++slotNumber;
       }
     }
     // Hides and disables clicks on every slot left over. For example, three players fill Player1
     // to Player3 and hide Player4.
-    for (; index1 <= 4; ++index1)
+    for (; slotNumber <= 4; ++slotNumber)
     {
-      gameObject.transform.Find("Player" + index1).transform.gameObject.GetComponent<Renderer>().enabled = false;
-      gameObject.transform.Find("Player" + index1).transform.gameObject.GetComponent<Collider>().enabled = false;
+      gameObject.transform.Find("Player" + slotNumber).transform.gameObject.GetComponent<Renderer>().enabled = false;
+      gameObject.transform.Find("Player" + slotNumber).transform.gameObject.GetComponent<Collider>().enabled = false;
     }
-    listPlayers.SelectedIndex = index2;
+    listPlayers.SelectedIndex = selectedSlot;
   }
 
   private void New(tk2dUIItem obj)
