@@ -39,23 +39,23 @@ public class TutoritalItem : MonoBehaviour
 
   public IEnumerator FadeIn()
   {
-    var a = 0f;
+    var alpha = 0f;
     // Alpha rises by the frame time, so a full fade takes about one second.
-    while (a < 1.0)
+    while (alpha < 1.0)
     {
-      a = Mathf.Clamp(a + Time.deltaTime, 0.0f, 1f);
-      sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, a);
+      alpha = Mathf.Clamp(alpha + Time.deltaTime, 0.0f, 1f);
+      sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, alpha);
       yield return null;
     }
   }
 
   public IEnumerator FadeOut()
   {
-    var a = 1f;
-    while (a > 0.0)
+    var alpha = 1f;
+    while (alpha > 0.0)
     {
-      a = Mathf.Clamp(a - Time.deltaTime, 0.0f, 1f);
-      sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, a);
+      alpha = Mathf.Clamp(alpha - Time.deltaTime, 0.0f, 1f);
+      sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, alpha);
       yield return null;
     }
     // Deactivating here triggers OnDisable, which takes the item off LevelTutorial.Items.
