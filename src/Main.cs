@@ -53,9 +53,8 @@ public class Main : MainBase {
         // Legacy path: save.sav holds UTF-8 JSON and replaces SaveData with a new object.
         if (File.Exists(Path.Combine(SaveFolder, "save.sav"))) {
             var SavePath = Path.Combine(SaveFolder, "save.sav");
-            string inputJson = string.Empty;
-            var bytes = (File.ReadAllBytes(SavePath));
-            inputJson = System.Text.Encoding.UTF8.GetString(bytes, 0, bytes.Length);
+            var bytes = File.ReadAllBytes(SavePath);
+            string inputJson = System.Text.Encoding.UTF8.GetString(bytes, 0, bytes.Length);
             SaveData = JsonConvert.DeserializeObject<SaveData>(inputJson);
             SetFullScreen(SaveData.FullScreen);
             SetMusicVolume(SaveData.MusicVolume);
@@ -162,13 +161,13 @@ public class Main : MainBase {
             SaveData.ActivePlayerIndex = SaveData.playerList.IndexOf(main.player);
 
             var path = Path.Combine(SaveFolder, "save.dat");
-            var s = new JsonSerializerSettings();
+            var settings = new JsonSerializerSettings();
             // These converters let Vector2 and Vector3 fields serialize through Newtonsoft.
-            s.Converters = new List<JsonConverter> {new Vector2Converter(), new Vector3Converter()};
+            settings.Converters = new List<JsonConverter> {new Vector2Converter(), new Vector3Converter()};
 
             // FileMode.Create overwrites any earlier save.dat.
             using (FileStream stream = new FileStream(path, FileMode.Create)) {
-                JsonSerializer serializer = JsonSerializer.Create(s);
+                JsonSerializer serializer = JsonSerializer.Create(settings);
                 using (BsonWriter writer = new BsonWriter(stream)) {
                     serializer.Serialize(writer, SaveData);
                 }
