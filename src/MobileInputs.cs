@@ -16,7 +16,7 @@ public class MobileInputs : MonoBehaviour
 	void Start()
 	{
 		grid = IsoManager.instance.grid;
-		isoManagerScript = isoManagerScript = IsoManager.instance;
+		isoManagerScript = IsoManager.instance;
 		ISOCamObject = IsoManager.instance.isoCamera.gameObject;
 		cameraZoomScript = ISOCamObject.GetComponent<CameraZoom>();                         //Pegando script CameraZoom que está na isoCamera
 	}
