@@ -73,9 +73,9 @@ public class interfaceLevelUp : MonoBehaviour
         else
             labelXPValue.text = LocalizationManager.GetTranslation("maxxp");
         // Cards are laid out left to right, 210 units apart, starting at x = -330. With three
-        // unlocked items they sit at -330, -120 and 90, and offSetY ends at 300, which becomes the
+        // unlocked items they sit at -330, -120 and 90, and offsetX ends at 300, which becomes the
         // scroll area's content length.
-        int offSetY = -330;
+        int offsetX = -330;
         foreach (Transform item in UpgradeCardsArea.transform)
         {
             // Cards from a previous level-up are cleared. Unity destroys them at the end of the
@@ -107,17 +107,17 @@ public class interfaceLevelUp : MonoBehaviour
                     backCard.GetComponentInChildren<TextMeshPro>().text = LocalizationManager.GetTranslation(card.prefabObject.MyName);
                 }
                 backCard.transform.parent = UpgradeCardsArea.transform;
-                backCard.transform.localPosition = new Vector3(offSetY, -115f, -1f);
+                backCard.transform.localPosition = new Vector3(offsetX, -115f, -1f);
                 backCard.transform.localScale = Vector3.one;
                 // FitSprite runs after the card is parented, positioned and scaled, since it
                 // shrinks the sprite starting from its current scale.
                 backCard.GetComponent<CardLevelUp>().FitSprite();
                 backCard.gameObject.SetActive(true);
-                offSetY += 210;
+                offsetX += 210;
             }
         // The content length comes from the final offset, so the scroll range grows with the
         // number of cards added.
-        UpgradeCardsArea.transform.parent.GetComponent<tk2dUIScrollableArea>().ContentLength = offSetY;
+        UpgradeCardsArea.transform.parent.GetComponent<tk2dUIScrollableArea>().ContentLength = offsetX;
         FireWorks.Play();
         // Fireworks stop on their own 6.5 seconds later even if the scroll is still open;
         // CloseLevelUp stops them earlier.
