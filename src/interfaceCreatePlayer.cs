@@ -32,8 +32,8 @@ public class interfaceCreatePlayer : MonoBehaviour {
             if (Main.main.SaveData.TemPlayer(this.edName.text)) {
                 MainMenu.instance.formError.Show(LocalizationManager.GetTranslation("alreadyexists"));
             } else {
-                Player playerName = new Player(this.edName.text);
-                Main.main.SaveData.playerList.Add(playerName);
+                Player newPlayer = new Player(this.edName.text);
+                Main.main.SaveData.playerList.Add(newPlayer);
                 // The new player was appended, so its index is Count - 1.
                 Main.main.SaveData.ActivePlayerIndex = Main.main.SaveData.playerList.Count - 1;
                 if (MainMenu.instance.formPlayers.gameObject.activeSelf) {
