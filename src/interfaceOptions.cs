@@ -43,7 +43,7 @@ public class interfaceOptions : MonoBehaviour {
         this.SFXVolume.OnScroll += new Action<tk2dUIScrollbar>(SFXVolume_OnScroll);
         this.MusicVolume.OnScroll += new Action<tk2dUIScrollbar>(MusicVolume_OnScroll);
        
-        this.SfxSliderButton.OnReleaseUIItem += new Action<tk2dUIItem>(interfaceOptions_OnReleaseUIItem);
+        this.SfxSliderButton.OnReleaseUIItem += new Action<tk2dUIItem>(SfxSliderButton_OnReleaseUIItem);
         // The cursor and fullscreen toggles are optional, so their handlers attach only when they
         // are assigned; OnEnable tests them the same way.
         if (this.cbFullScreen) {
@@ -125,7 +125,7 @@ public class interfaceOptions : MonoBehaviour {
         Main.main.SetFullScreen(obj.IsOn);
     }
 
-    private void interfaceOptions_OnReleaseUIItem(tk2dUIItem obj) {
+    private void SfxSliderButton_OnReleaseUIItem(tk2dUIItem obj) {
         MasterAudio.PlaySound("sfx-click");
     }
 
