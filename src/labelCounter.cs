@@ -32,7 +32,7 @@ public class labelCounter : MonoBehaviour
         // A tween still running is stopped, so only the newest one writes the label.
         DOTween.Kill(this);
         // The same value set twice starts no tween.
-        if (_oldvalue == (double) _value)
+        if (_oldvalue == _value)
           return;
         DOTween.To(() => _oldvalue, x =>
         {
@@ -43,14 +43,14 @@ public class labelCounter : MonoBehaviour
     }
   }
 
-  private void updatelabel(float _value)
+  private void updatelabel(float value)
   {
     // With a format set, the value goes through string.Format; otherwise it is rounded up, so 2.1
     // shows "3".
     if (StringFormat != string.Empty)
-      label.text = string.Format(StringFormat, _value);
+      label.text = string.Format(StringFormat, value);
     else
-      label.text = Mathf.CeilToInt(_value).ToString();
+      label.text = Mathf.CeilToInt(value).ToString();
   }
 
   private void Start()
