@@ -61,13 +61,13 @@ public class formLevelCompleted : MonoBehaviour {
     }
 
     private void OnEnable() {
-        base.StartCoroutine("DoTheMagic", (float)(0.5f));
+        base.StartCoroutine("DoTheMagic", 0.5f);
         ParticleSystem.gameObject.SetActive(true);
         // Gold starts at the level's gold reward, and Update shows it truncated as " x N".
         this.Gold = Board.board.Info.LevelGold;
         instance = this;
         this.lbLevelGem.text = "x 0";
-        this.labelTitle.SetText(LocalizationManager.GetTranslation("levelcompleted", true, 0, true, false, null, null), (float)Main.main.player.Level);
+        this.labelTitle.SetText(LocalizationManager.GetTranslation("levelcompleted"), Main.main.player.Level);
         // Both XP labels start at zero scale so that DoTheMagic can bounce one of them in at the
         // end.
         this.lbLevelXP.transform.localScale = new Vector3(0f, 0f, 1f);
@@ -97,24 +97,22 @@ public class formLevelCompleted : MonoBehaviour {
         // completed gem count is above zero.
         this.lbLevelGem.transform.parent.gameObject.SetActive((Board.board.Objectives.Gem.Qtde + Board.board.Objectives.Gem.QtdeCompleted > 0));
         if (Main.main.player.GameMode == GameMode.gmTimed) {
-            TextMeshPro timeLimit = lbTimeLimit;
-            string format = "{0}:{1:00}";
             int timeLimitSec = Board.board.Info.TimeLimit;
             // The limit in seconds is shown as minutes and seconds, so 125 gives "2:05".
-            timeLimit.text = string.Format(format, timeLimitSec / 60, timeLimitSec % 60);
+            lbTimeLimit.text = string.Format("{0}:{1:00}", timeLimitSec / 60, timeLimitSec % 60);
         }
         else {
             lbTimeLimit.text = LocalizationManager.GetTranslation("NA");
         }
         this.btContinue.SetActive(false);
         yield return new WaitForSeconds(0.5f / Turbo);
-        float LevelTime = 0f;
+        float timeFraction = 0f;
         // The fraction grows by deltaTime times Turbo and is clamped to 1. The count takes about
         // one second at Turbo 1 and 0.2 s at Turbo 5, and the last frame shows the full play time.
-        while (LevelTime < 1f) {
-            LevelTime = Mathf.Clamp(LevelTime + Time.deltaTime * Turbo, 0f, 1f);
+        while (timeFraction < 1f) {
+            timeFraction = Mathf.Clamp(timeFraction + Time.deltaTime * Turbo, 0f, 1f);
             // Seconds are truncated before formatting, so 95.7 s at fraction 1 shows "1:35".
-            TimeSpan ts = TimeSpan.FromSeconds((int)(Board.board.Statistics.TimePlaying * LevelTime));
+            TimeSpan ts = TimeSpan.FromSeconds((int)(Board.board.Statistics.TimePlaying * timeFraction));
             lbTime.text = string.Format("{0}:{1:D2}", ts.Minutes, ts.Seconds);
             MasterAudio.PlaySound("sfx-results-number-increase");
             yield return null;
@@ -133,13 +131,12 @@ public class formLevelCompleted : MonoBehaviour {
         }
         yield return new WaitForSeconds(0.3f / Turbo);
         this.lbMovements.gameObject.SetActive(true);
-        float LevelMoviments = 0f;
-        while (LevelMoviments < 1f) {
-            LevelMoviments = Mathf.Clamp(LevelMoviments + Time.deltaTime * Turbo, 0f, 1f);
-            TimeSpan ts = TimeSpan.FromSeconds(Board.board.Statistics.TimePlaying * LevelTime);
+        float movesFraction = 0f;
+        while (movesFraction < 1f) {
+            movesFraction = Mathf.Clamp(movesFraction + Time.deltaTime * Turbo, 0f, 1f);
             // The shown count is the fraction times the total, truncated, so only the final frame
             // at fraction 1 shows the exact move count.
-            lbMovements.text = ((int)(LevelMoviments*Board.board.Statistics.Movements)).ToString();
+            lbMovements.text = ((int)(movesFraction*Board.board.Statistics.Movements)).ToString();
             MasterAudio.PlaySound("sfx-results-number-increase");
             yield return null;
         }
@@ -197,17 +194,17 @@ public class formLevelCompleted : MonoBehaviour {
     /// </summary>
     void CheckObjective(ref int ObjectiveIndex, ref float Delay, BoardObjective _objective) {
         if (_objective.Qtde > 0) {
-            string Sprite = string.Empty;
+            string spriteName = string.Empty;
             if (_objective.LevelObjective.ObjectiveSprite.CurrentSprite.name == "goal_gold") {
-                Sprite = "token_special_1";
+                spriteName = "token_special_1";
             } else if (_objective.LevelObjective.ObjectiveSprite.CurrentSprite.name == "goal_butterfly") {
-                Sprite = "silver_butterfly04";
+                spriteName = "silver_butterfly04";
             } else if (_objective.LevelObjective.ObjectiveSprite.CurrentSprite.name == "goal_gem") {
-                Sprite = "gem";
+                spriteName = "gem";
             } else {
-                Sprite = _objective.LevelObjective.ObjectiveSprite.CurrentSprite.name;
+                spriteName = _objective.LevelObjective.ObjectiveSprite.CurrentSprite.name;
             }            
-            Objectives[ObjectiveIndex].Show(Sprite, Delay, _objective.Qtde, _objective.Gold());
+            Objectives[ObjectiveIndex].Show(spriteName, Delay, _objective.Qtde, _objective.Gold());
             Delay += (1f / Turbo);
             ObjectiveIndex++;
         }
