@@ -33,7 +33,7 @@ public class crosspromotion_avatar : MonoBehaviour
     {
         this.LabelTitle.text = this.Game.Name;
 
-        OffPorcentage.SetText( LocalizationManager.GetTranslation("discountporcentage"), (float)Game.DiscountPorcentage );
+        OffPorcentage.SetText( LocalizationManager.GetTranslation("discountporcentage"), Game.DiscountPorcentage );
         OffPorcentage.transform.parent.gameObject.SetActive( Game.DiscountPorcentage > 0 );
 
         NewGame.gameObject.SetActive(Game.New);
