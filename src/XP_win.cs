@@ -62,10 +62,10 @@ public class XP_win : MonoBehaviour
 
         Transform _clone = PathologicalGames.PoolManager.Pools["GardenPool"].Spawn("XP_win");
 
-        XP_win o = _clone.GetComponent<XP_win>();
+        XP_win popup = _clone.GetComponent<XP_win>();
 
-        o.labelAmmount.text = "+ " + ammount.ToString();
-        o.Speed = 3;
+        popup.labelAmmount.text = "+ " + ammount.ToString();
+        popup.Speed = 3;
         _clone.position = position;
 
 	    Main.main.player.GanhouXP(ammount);
@@ -75,27 +75,27 @@ public class XP_win : MonoBehaviour
     {
         Transform _clone = PathologicalGames.PoolManager.Pools["GardenPool"].Spawn("Coin_use");
 
-        XP_win o = _clone.GetComponent<XP_win>();
+        XP_win popup = _clone.GetComponent<XP_win>();
 
-        o.labelAmmount.text = "- " + ammount.ToString();
-        o.Speed = 0.5f;
+        popup.labelAmmount.text = "- " + ammount.ToString();
+        popup.Speed = 0.5f;
         _clone.position = position;
-        o.TimeToDisappear = 2.5f;
+        popup.TimeToDisappear = 2.5f;
 
-        o.transform.localScale = new Vector3(0,0,1);
-        o.transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutSine).SetDelay(0.2f);
-        o.transform.DOScale(new Vector3(0, 0, 1), 0.5f).SetEase(Ease.InBack).SetDelay(1.5f);
+        popup.transform.localScale = new Vector3(0,0,1);
+        popup.transform.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutSine).SetDelay(0.2f);
+        popup.transform.DOScale(new Vector3(0, 0, 1), 0.5f).SetEase(Ease.InBack).SetDelay(1.5f);
     }
 
     public static void SpawnGem(Vector3 position, int ammount)
     {
         Transform _clone = PathologicalGames.PoolManager.Pools["GardenPool"].Spawn("Gem_use");
 
-        XP_win o = _clone.GetComponent<XP_win>();
+        XP_win popup = _clone.GetComponent<XP_win>();
 
-        o.labelAmmount.text = "- " + ammount.ToString();
-        o.Speed = -0.5f;
+        popup.labelAmmount.text = "- " + ammount.ToString();
+        popup.Speed = -0.5f;
         _clone.position = position;
-        o.TimeToDisappear = 1f;
+        popup.TimeToDisappear = 1f;
     }
 }
