@@ -50,9 +50,6 @@ public class UIScript : MonoBehaviour
     /// </summary>
     public bool Showing = true;
 
-    private static Action fm;
-    private static Action fn;
-
     public void Awake()
     {
     }
