@@ -1,7 +1,7 @@
 /*
  * Helpers the scene builders use to make the minimal object graph the game's scripts need:
- * named objects under a parent, components, and a blank placeholder for each reference field a
- * job does not need in a particular shape.
+ * named objects under a parent, components, and a blank placeholder for each reference field the
+ * scripts do not need in a particular shape.
  */
 using System;
 using System.Collections;
