@@ -45,7 +45,7 @@ public static class EditorScene
 
         var objectives = Inactive(Obj("dlgObjectives", go)).AddComponent<EditorLevelObjectives>();
         objectives.Objectives = new GameObject[8];
-        for (var i = 0; i < 8; i++)
+        for (var i = 0; i < objectives.Objectives.Length; i++)
         {
             var widget = Obj<EditorBoardObjective>(((BoardObjectiveType)i).ToString(), objectives.gameObject);
             widget.gameObject.AddComponent<tk2dSprite>();
