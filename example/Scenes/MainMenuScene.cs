@@ -41,8 +41,8 @@ public static class MainMenuScene
         menu.jack = Obj("jack", go, -300);
         menu.princess = Obj("princess", go, 300);
         menu.Black = Inactive(Obj("Black", go)).AddComponent<SpriteRenderer>();
-        var options = Obj<formMenu>("formMenu", go);
-        options.btOptions = Obj<tk2dUIItem>("btOptions", options.gameObject);
+        var menuForm = Obj<formMenu>("formMenu", go);
+        menuForm.btOptions = Obj<tk2dUIItem>("btOptions", menuForm.gameObject);
         menu.formError = ErrorDialog(go);
         menu.formCreatePlayer = CreatePlayer(go);
         menu.formPlayers = Players(go);
@@ -96,7 +96,7 @@ public static class MainMenuScene
         var players = Obj<MainMenu_Players>("formPlayers", menu);
         var go = players.gameObject;
         var slots = new tk2dUIToggleButton[4];
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < slots.Length; i++)
         {
             slots[i] = Toggle<tk2dUIToggleButton>("Player" + (i + 1), go);
             slots[i].gameObject.AddComponent<TextMeshPro>();
