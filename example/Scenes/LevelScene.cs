@@ -209,7 +209,7 @@ public static class LevelScene
         form.Leaves2 = Inactive(Obj("Leaves2", go));
         form.ParticleSystem = Inactive(Obj("ParticleSystem", go)).AddComponent<ParticleSystem>();
         form.Objectives = new ObjectiveCompleted[4];
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < form.Objectives.Length; i++)
         {
             var row = form.Objectives[i] = Obj<ObjectiveCompleted>("Objective" + (i + 1), go, -100, 20 - 45 * i);
             row.spriteObjective = Sprite("spriteObjective", row.gameObject, "");
