@@ -93,7 +93,7 @@ public static class GardenShop
         var tabs = Obj<tk2dUIToggleButtonGroup>("Tabs", go);
         var toggles = new tk2dUIToggleButton[3];
         string[] names = { "GardenPlants", "ManMade", "Halloween" };
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < names.Length; i++)
         {
             var scroll = Obj<tk2dUIScrollableArea>("Scroll" + names[i], go);
             scroll.scrollAxes = tk2dUIScrollableArea.Axes.XAxis;
@@ -210,7 +210,7 @@ public static class GardenShop
         var pick = Pick(Host.Find(w[1]));
         var target = new Vector2(int.Parse(w[2]), int.Parse(w[3]));
         if (CTile.getCTile(target) == null) throw new ArgumentException("no tile at " + w[2] + "," + w[3]);
-        Vector2 from = Screen(pick.transform.position);
+        Vector2 from = ScreenPoint(pick.transform.position);
         var cell = Under(from).GridPosition;
         var gesture = new Gesture { pickObject = pick, startPosition = from, position = from };
         EasyTouch.RaiseDragStart(gesture);
@@ -236,7 +236,7 @@ public static class GardenShop
         return grid != null && grid.childCount > 0 ? grid.GetChild(0).gameObject : go;
     }
 
-    static Vector3 Screen(Vector3 world)
+    static Vector3 ScreenPoint(Vector3 world)
     {
         return IsoManager.instance.isoCamera.GetComponent<Camera>().WorldToScreenPoint(world);
     }
@@ -248,7 +248,7 @@ public static class GardenShop
         float nearest = float.MaxValue;
         foreach (var tile in CTile.CTileList)
         {
-            float d = Vector2.Distance(Screen(tile.transform.position), screen);
+            float d = Vector2.Distance(ScreenPoint(tile.transform.position), screen);
             if (d < nearest)
             {
                 nearest = d;
@@ -261,7 +261,7 @@ public static class GardenShop
     /// <summary>Puts the mouse over the point: the tile under it gets OnMouseOver, the one left OnMouseExit.</summary>
     static Vector3 Hover(Vector3 world)
     {
-        var screen = Screen(world);
+        var screen = ScreenPoint(world);
         Input.SetMousePosition(screen);
         var tile = Under(screen).gameObject;
         if (hovered != null && hovered != tile) hovered.SendMessage("OnMouseExit", SendMessageOptions.DontRequireReceiver);
