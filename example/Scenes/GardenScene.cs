@@ -62,8 +62,7 @@ public static class GardenScene
         });
         foreach (string name in Catalogue().Except(NoPrefab).Concat(Scenario))
         {
-            string n = name;
-            Engine.RegisterPrefab("Prefabs/Garden/prefab_" + n, () => Item(n));
+            Engine.RegisterPrefab("Prefabs/Garden/prefab_" + name, () => Item(name));
         }
         Host.Commands["pinch"] = (h, w) =>
         {
@@ -229,7 +228,7 @@ public static class GardenScene
         script.dialogGardens.AddComponent<Gardens>();
         Button("btClose", script.dialogGardens, script.dialogGardens, "Close");
         int[] xpNeeded = { 1, 20, 22, 24, 26, 28 };
-        for (int i = 1; i <= 6; i++)
+        for (int i = 1; i <= xpNeeded.Length; i++)
         {
             var b = Obj<GardensButton>("Garden" + i, script.dialogGardens);
             b.Garden = i;
