@@ -79,13 +79,13 @@ public class ShopTests
         game.Run("wait 10");
         Assert.NotEqual(new Vector2(15, 15), builder.LastValidGridTile);
         game.Run(Shop, "click " + Cards + "boxwood", "wait 1", Cancel, "wait 1");
-        Assert.Equal(0, (int)IsoManager.instance.ActiveOperation);
+        Assert.Equal(ActiveOperationType.Normal, IsoManager.instance.ActiveOperation);
         Assert.Null(GameObject.Find("boxwood"));
         // With every gardener busy, Confirm cancels the purchase.
         game.Run(Shop, "click " + Cards + "boxwood", "wait 1");
         Garden.garden.GardenerList.ForEach(g => g.ObjetoAcaoAtual = Ghost);
         game.Run(Confirm, "wait 1");
-        Assert.Equal(0, (int)IsoManager.instance.ActiveOperation);
+        Assert.Equal(ActiveOperationType.Normal, IsoManager.instance.ActiveOperation);
         Assert.Null(GameObject.Find("boxwood"));
         IsoManager.instance.prepareToBuildAndWaitPosition("Garden/prefab_rose");
         Assert.True(IsoManager.instance.PlaceBuild(true));
@@ -190,7 +190,7 @@ public class ShopTests
         Assert.False(Enabled(Create + "btConfirm"));
         Assert.Contains("Sound: sfx-wrong", game.Run("send interfaceCreateItem Confirm", "wait 1"));
         Assert.Null(GameObject.Find("rose"));
-        Assert.Equal(0, (int)IsoManager.instance.ActiveOperation);
+        Assert.Equal(ActiveOperationType.Normal, IsoManager.instance.ActiveOperation);
         var p = Main.main.player;
         int ok = 0, fail = 0;
         p.Gem = 10;
