@@ -10,7 +10,7 @@ public class MainMenuTests
         O = "Main/formOptions(Clone)/", CO = "click " + O, G = "Main/formGameMode(Clone)/", CG = "click " + G, E = "Main/formExtras(Clone)/", CE = "click " + E,
         More = "click MainMenu/MoreGames/frame/btMoreGames", Opt = "send MainMenu Options\nwait 1", Ext = "send MainMenu Extras\nwait 1",
         Delete = CP + "btDelete\nwait 1\nclick MainMenu/formDeletePlayer/btYes", Saved = "Time taken Save Dat",
-        Boot = "wait 8\nmouse\nwait 4", Mode = Opt + K + "btGameMode\nwait 1";
+        Boot = "wait 8\nmouse\nwait 4", Mode = Opt + ThenClickOptions + "btGameMode\nwait 1";
 
     // The menu on a save with these players, the one at active playing.
     static GameRun Menu(string players = "Ann", int active = 0, params string[] args)
@@ -94,7 +94,7 @@ public class MainMenuTests
         var game = Menu();
         Main.main.player.GameMode = GameMode.gmPieceOfCake;
         game.Run(Mode);
-        Assert.Equal(2, Selected(G + "GameModeGroup"));
+        Assert.Equal((int)GameMode.gmPieceOfCake, Selected(G + "GameModeGroup"));
         game.Run(CG + "GameModeGroup/Timed");
         Assert.Equal(GameMode.gmTimed, Main.main.player.GameMode);
         Assert.Contains(Saved, game.Run(CG + "btOk"));
@@ -108,8 +108,8 @@ public class MainMenuTests
         Assert.Contains("dialogs: formOptions(Clone) |", shown);
     }
 
-    const string K = "\n" + CO, Changes = "slide " + O + "MusicVolume 0.3" + K + "cbFullScreen" + K
-        + "cbCustomCursor" + K + "cbShowHelp" + K + "btLanguage\nwait 1" + K + "PanelLanguage/GroupLanguage/French" + K + "PanelLanguage/btLanguageOk\nwait 1";
+    const string ThenClickOptions = "\n" + CO, Changes = "slide " + O + "MusicVolume 0.3" + ThenClickOptions + "cbFullScreen" + ThenClickOptions
+        + "cbCustomCursor" + ThenClickOptions + "cbShowHelp" + ThenClickOptions + "btLanguage\nwait 1" + ThenClickOptions + "PanelLanguage/GroupLanguage/French" + ThenClickOptions + "PanelLanguage/btLanguageOk\nwait 1";
 
     [Fact]
     public void OptionsApplyAtOnceAndOkSavesThem()
