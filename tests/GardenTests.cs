@@ -7,8 +7,8 @@ using Xunit;
 public class GardenTests
 {
     static readonly string[] Play = { "wait 8", "mouse", "wait 4", "send MainMenu Play", "wait 8" };
-    const string T = "click UI/TopInterface/bt";
-    static readonly string[] Leave = { T + "MainMenu", "wait 8" };
+    const string ClickTopButton = "click UI/TopInterface/bt";
+    static readonly string[] Leave = { ClickTopButton + "MainMenu", "wait 8" };
 
     // Ann's save, the first hints seen unless hints.
     static string Saved(Action<Player> setup, bool hints = false)
@@ -103,7 +103,7 @@ public class GardenTests
     public void GardensPickerShowsLocksAndPercentagesAndSwitchesTheSlot()
     {
         var game = Enter(Saved(p => { p.XPLevel = 21; p.ShowHelp = false; p.Garden2.CompletedPercentage = 0.49f; }));
-        string shown = game.Run(T + "Gardens", "wait 1", "show UI/dialogGardens") + "  Garden";
+        string shown = game.Run(ClickTopButton + "Gardens", "wait 1", "show UI/dialogGardens") + "  Garden";
         Assert.Contains("Time taken Save Dat", shown);
         string[] b = Regex.Split(shown, "  Garden\\d");
         Assert.Matches("sprite=garden_on(.|\n)*text=\"[1-9]\\d*%\"(.|\n)*GardenLock inactive", b[1]);
@@ -115,15 +115,15 @@ public class GardenTests
         Assert.Equal(2, Main.main.player.ActiveGardenIndex);
         Assert.Contains("text=\"2\"", game.Run("show Garden/GardenLabel"));
         Assert.NotEmpty(Main.main.player.Garden.ListScenarioItem);
-        Assert.Contains("dialogs:  |", game.Run(T + "Gardens", "wait 1", "click UI/dialogGardens/btClose", "wait 1", "dialogs"));
+        Assert.Contains("dialogs:  |", game.Run(ClickTopButton + "Gardens", "wait 1", "click UI/dialogGardens/btClose", "wait 1", "dialogs"));
     }
 
     [Fact]
     public void GardenMenuOpensOptionsQuitsAndReturnsToTheMainMenuSaving()
     {
         var game = Enter(Saved(p => { }));
-        Assert.Contains("dialogs:  |", game.Run(T + "ShowMenu", "wait 1", "click UI/formMenuGarden/btMenuClose", "wait 1", "dialogs"));
-        Assert.Contains("dialogs: formMenuGarden, formOptions", game.Run(T + "ShowMenu", "wait 1", "click UI/formMenuGarden/btOptions", "wait 1", "dialogs"));
+        Assert.Contains("dialogs:  |", game.Run(ClickTopButton + "ShowMenu", "wait 1", "click UI/formMenuGarden/btMenuClose", "wait 1", "dialogs"));
+        Assert.Contains("dialogs: formMenuGarden, formOptions", game.Run(ClickTopButton + "ShowMenu", "wait 1", "click UI/formMenuGarden/btOptions", "wait 1", "dialogs"));
         Assert.Empty(Main.main.player.Garden.ListScenarioItem);
         string quit = game.Run("click UI/formMenuGarden/btQuit", "wait 1", "dialogs");
         Assert.Matches("Time taken Save Dat(.|\n)*, formQuitGame", quit);
@@ -163,7 +163,7 @@ public class GardenTests
             p.Garden.ListBoughtItems[0]._baseData.TimeWillComplete = GameEconomy.CurrentTime.AddSeconds(45);
         }, true));
         string[] persons = { "Princess", "Jack", "Princess", "Princess", "Princess", "Jack" };
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < persons.Length; i++)
         {
             // Hint 5 waits for the first plant to finish (the rose, 45 s after the save); the oak is none.
             if (i == 4)
