@@ -17,26 +17,26 @@ namespace UnityEngine
 
     public static class Application
     {
-        static string dataPath_;
+        static string persistentPath;
 
         public static string persistentDataPath
         {
             get
             {
-                if (dataPath_ == null)
+                if (persistentPath == null)
                 {
                     string env = Environment.GetEnvironmentVariable("GARDEN_DATA_PATH");
-                    dataPath_ = string.IsNullOrEmpty(env) ? Path.Combine(Directory.GetCurrentDirectory(), "data") : env;
+                    persistentPath = string.IsNullOrEmpty(env) ? Path.Combine(Directory.GetCurrentDirectory(), "data") : env;
                 }
-                Directory.CreateDirectory(dataPath_);
-                return dataPath_;
+                Directory.CreateDirectory(persistentPath);
+                return persistentPath;
             }
         }
 
         /// <summary>Host/tests: where save data and PlayerPrefs live.</summary>
         public static void SetPersistentDataPath(string path)
         {
-            dataPath_ = path;
+            persistentPath = path;
             PlayerPrefs.Reload();
         }
 
