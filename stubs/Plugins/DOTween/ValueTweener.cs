@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening.Core): getter/setter delegates and the tweener that moves one
-// value (float, int, Vector2, Vector3, Color) from its start to its end. Own code.
+// value (float, int, Vector3) from its start to its end. Own code.
 using System;
 using UnityEngine;
 
