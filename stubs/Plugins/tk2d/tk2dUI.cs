@@ -66,7 +66,7 @@ public class tk2dUIItem : MonoBehaviour
     }
 }
 
-/// Shows overStateGO while hovered, outStateGO otherwise.
+/// The object shown while the item is not hovered (nothing hovers here, so it is only held).
 public class tk2dUIHoverItem : MonoBehaviour
 {
     public GameObject outStateGO;
