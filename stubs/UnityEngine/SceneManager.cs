@@ -143,7 +143,7 @@ namespace UnityEngine.SceneManagement
                 Time.SceneLoaded();
             }
             Engine.BeginDefer();
-            var prevBuilding = building; var prevFlag = isBuilding;
+            var prevBuilding = building; var prevIsBuilding = isBuilding;
             building = scene; isBuilding = true;
             try
             {
@@ -155,7 +155,7 @@ namespace UnityEngine.SceneManagement
             }
             finally
             {
-                building = prevBuilding; isBuilding = prevFlag;
+                building = prevBuilding; isBuilding = prevIsBuilding;
                 Engine.EndDefer();
             }
             if (r.op != null) r.op.Complete();
