@@ -293,5 +293,4 @@ public class BuyPlantCard : BuyCard
 		// Calling Update applies the locked look and CardColor at once instead of waiting a frame.
 		Update();
 	}
-	
 }

@@ -109,7 +109,8 @@ public class MainMenuTests
     }
 
     const string ThenClickOptions = "\n" + CO, Changes = "slide " + O + "MusicVolume 0.3" + ThenClickOptions + "cbFullScreen" + ThenClickOptions
-        + "cbCustomCursor" + ThenClickOptions + "cbShowHelp" + ThenClickOptions + "btLanguage\nwait 1" + ThenClickOptions + "PanelLanguage/GroupLanguage/French" + ThenClickOptions + "PanelLanguage/btLanguageOk\nwait 1";
+        + "cbCustomCursor" + ThenClickOptions + "cbShowHelp" + ThenClickOptions + "btLanguage\nwait 1"
+        + ThenClickOptions + "PanelLanguage/GroupLanguage/French" + ThenClickOptions + "PanelLanguage/btLanguageOk\nwait 1";
 
     [Fact]
     public void OptionsApplyAtOnceAndOkSavesThem()
